@@ -1,0 +1,11 @@
+using Owin;
+
+namespace TalsaTix.Tool.Api.App_Start
+{
+    public class Startup
+    {
+        public void Configuration(IAppBuilder app)
+        {
+        }
+    }
+}

@@ -1,0 +1,125 @@
+using TalsaTix.Tool.Abstractions;
+using TalsaTix.Tool.Abstractions.DomainModels;
+using TalsaTix.Tool.Abstractions.Entities;
+using TalsaTix.Tool.Abstractions.Repositories;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace TalsaTix.Tool.Core
+{
+    public class MenuService : IMenuService
+    {
+        private readonly IUnitOfWork _unitOfWork;
+        private readonly ILogger _logger;
+        private readonly IUserContext _userContext;
+        private readonly IGenericStoredProcRepository _genericStoredProcedureRepository;
+
+        public MenuService(IUnitOfWork unitOfWork,
+                          ILogger logger,
+                           IUserContext userContext,
+                            IGenericStoredProcRepository genericStoredProcedureRepository)
+        {
+            _unitOfWork = unitOfWork;
+            _logger = logger;
+            _userContext = userContext;
+            _genericStoredProcedureRepository = genericStoredProcedureRepository;
+
+        }
+
+        //This method is used to get the user id
+        public long GetUserId(string userName)
+        {
+            _logger.Debug("MenuService.GetUserId method calling.");
+            // Matches the user name without regard to case and skips inactive users. Returns 0
+            // when no active user matches.
+            var result = _unitOfWork.GetRepository<User>().Queryable().Where(x => x.UserName.ToLower() == userName.ToLower() && x.IsActive).Select(y => y.UserId).FirstOrDefault();
+            _logger.Debug("MenuService.GetUserId method called.");
+            return result;
+        }
+
+        //This method is used to get the project name
+        public string GetProjectName(int projectId)
+        {
+            _logger.Debug("MenuService.GetProjectName method calling.");
+            // Returns null when the project is missing or inactive.
+            var result = _unitOfWork.GetRepository<Project>().Queryable().Where(x => x.ProjectId == projectId && x.IsActive).Select(y => y.ProjectName).FirstOrDefault();
+            _logger.Debug("MenuService.GetProjectName method called.");
+            return result;
+        }
+
+        //This method is used to update the project id based on the selection of the project from the dropdown option
+        public bool UpdateSelectedProject(int projectId, long userId)
+        {
+            _logger.Debug("MenuService.UpdateSelectedProject method calling.");
+            // The user is found whether or not it is active, unlike GetUserId.
+            var user = _unitOfWork.GetRepository<User>().Queryable().FirstOrDefault(x => x.UserId == userId);
+            if (user == null)
+                return false;
+            user.SelectedProject = projectId;
+            _unitOfWork.GetRepository<User>().Update(user);
+            // Save comes before Commit. Returns false, and writes nothing, only when no user has
+            // this id.
+            _unitOfWork.Save();
+            _unitOfWork.Commit();
+            _logger.Debug("MenuService.UpdateSelectedProject method called.");
+            return true;
+        }
+        /// <summary>
+        /// Recursively attaches children to menuItem.subMenuItems, depth first. Repository folder
+        /// nodes take their children from OR_repositorydetails, and other nodes take them from
+        /// menuData by ParentMenuId.
+        /// </summary>
+        private void buildTreeviewMenu(MenuInformation menuItem, IEnumerable<MenuInformation> menuData)
+        {
+            // Stays null for a node whose RepositoryType is "Local" or "Global" when its title is
+            // not one of the two folder titles, so such a node gets no children.
+            IEnumerable<MenuInformation> menus = null;
+            // Get the details of the child menu and add it to the list based on the parent id
+            if (menuItem.Title == "Local Repository" || menuItem.Title == "Global Repository")
+            {
+                var localRepositories = _unitOfWork.GetRepository<OR_repositorydetails>().Queryable().Where(x => x.ParentMenuId == menuItem.MenuId);
+                // An empty folder returns early and keeps no submenu.
+                if (localRepositories.Count() == 0)
+                    return;
+
+
+                // Fetch Details
+                var subMenuList = localRepositories.OrderBy(m => m.DisplayOrder).Select(m => new MenuInformation
+                {
+                    MenuId = m.MenuId,
+                    Title = m.Title,
+                    Description = m.Title + "_" + m.CreatedBy,
+                    ParentMenuId = m.ParentMenuId,
+                    DisplayName = (m.Title + "_" + m.CreatedBy).Length >= 29 ? (m.Title + "_" + m.CreatedBy).Substring(0, 27) + "..." : m.Title + "_" + m.CreatedBy,
+                    ImagePath = m.ImagePath,
+                    DisplayOrder = m.DisplayOrder,
+                    PageState = m.PageState,
+                    RepositoryType = m.RepositoryType,
+                    CreatedBy = m.CreatedBy
+                }).Distinct().ToList();
+
+                // The list holds the rows in DisplayOrder, so children are added in that order.
+                menus = subMenuList.ToList();
+            }
+
+            else if (menuItem.RepositoryType != "Local" && menuItem.RepositoryType != "Global")
+            {
+                // Lazily evaluated, so menuData is filtered again each time this sequence is
+                // enumerated below.
+                menus = menuData.Where(menu => menu.ParentMenuId == menuItem.MenuId);
+            }
+
+            if (menus != null && menus.Count() > 0)
+            {
+                foreach (var subMenu in menus)
+                {
+
+                    // Each child is added before its own subtree is built, so the parent order is
+                    // kept. A menuData cycle through ParentMenuId would recurse without end.
+                    menuItem.subMenuItems.Add(subMenu);
+                    buildTreeviewMenu(subMenu, menuData);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace TalsaTix.Tool.Abstractions.Entities
+{
+    /// <summary>
+    /// Mapped to OR_ObjectDetails; ObjectName has a unique index, so the same name cannot be saved
+    /// twice even under different pages.
+    /// </summary>
+    [Table("OR_ObjectDetails")]
+    public class ObjectDetails: BaseEntity
+    {
+        [Key]
+        [Column("ObjectId")]
+        public long ObjectId { get; set; }
+
+        [Required]
+        [Index(IsUnique = true)]
+        [StringLength(250)]
+        [Column("ObjectName")]
+        public string ObjectName { get; set; }
+
+        /// <summary>
+        /// Refers to a page by id only, with no navigation property or foreign key mapping.
+        /// </summary>
+        public long PageId { get; set; }
+
+        public string PageImageName { get; set; }
+        public string ObjectImageName { get; set; }
+        public string ObjectProperties { get; set; }
+
+        public long CreatedByUserId { get; set; }
+        public long ModifiedByUserId { get; set; }
+
+        public bool IsDeleted { get; set; }
+    }
+}
