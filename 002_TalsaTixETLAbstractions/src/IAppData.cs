@@ -1,3 +1,4 @@
+using TalsaTix.Tool.Abstractions.DomainModels;
 using System.Collections.Generic;
 using TalsaTix.ETL.Abstractions.DomainModels;
 using System.Security.Cryptography.X509Certificates;

@@ -481,18 +481,18 @@ namespace TalsaTix.Tool.Core
 
         }
 
-        public Dictionary<string, List<ReositoryDetails>> repositoryName(long  projectId)
+        public Dictionary<string, List<RepositoryDetails>> repositoryName(long  projectId)
         {
            
 
-            List<ReositoryDetails> localRepositoryList = new List<ReositoryDetails>();
-            List<ReositoryDetails> localReposityList = new List<ReositoryDetails>();
-            List<ReositoryDetails> globalReposityList = new List<ReositoryDetails>();
-            Dictionary<string, List<ReositoryDetails>> dic = new Dictionary<string, List<ReositoryDetails>>();
+            List<RepositoryDetails> localRepositoryList = new List<RepositoryDetails>();
+            List<RepositoryDetails> localReposityList = new List<RepositoryDetails>();
+            List<RepositoryDetails> globalReposityList = new List<RepositoryDetails>();
+            Dictionary<string, List<RepositoryDetails>> dic = new Dictionary<string, List<RepositoryDetails>>();
             var repositoryDetails = (from x in _unitOfWork.GetRepository<OR_repositorydetails>().Get() where x.ProjectId==projectId select x).ToList();
             foreach (var repoName in repositoryDetails)
             {
-                var ReposityDetailsObj = new TalsaTix.Tool.Abstractions.DomainModels.ReositoryDetails();
+                var ReposityDetailsObj = new TalsaTix.Tool.Abstractions.DomainModels.RepositoryDetails();
                 ReposityDetailsObj.RepoId =repoName.MenuId;
                 ReposityDetailsObj.value = repoName.MenuId;
                 if (repoName.RepositoryType.Equals("Local"))

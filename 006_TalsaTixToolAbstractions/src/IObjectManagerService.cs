@@ -20,7 +20,7 @@ namespace TalsaTix.Tool.Abstractions
         string deleteRepositoryDetailsByRepoId(long repoId);
         string updatePageDetails(ObjectDetailsRequest pageDetailsRequest, long pageId);
         string exceuteObjectCutCopy(ObjectUtilityRequest objectUtilityRequest);
-        Dictionary<string,List<ReositoryDetails>> repositoryName(long projectId);
+        Dictionary<string,List<RepositoryDetails>> repositoryName(long projectId);
         string exceutePageCutCopy(PageUtilityRequest pagetUtilityObject);
         /// <summary>
         /// Compares the left-hand repository with the right-hand one.

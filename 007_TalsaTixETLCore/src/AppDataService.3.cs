@@ -1,3 +1,4 @@
+using TalsaTix.Tool.Abstractions.DomainModels;
 #pragma warning disable
 using TalsaTix.ETL.Abstractions;
 using TalsaTix.ETL.Abstractions.DomainModels;

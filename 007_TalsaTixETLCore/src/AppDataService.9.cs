@@ -1,3 +1,4 @@
+using TalsaTix.Tool.Abstractions.DomainModels;
 using System;
 using System.Data.OleDb;
 using System.Data.SqlClient;

@@ -1,3 +1,4 @@
+using TalsaTix.Tool.Abstractions.DomainModels;
 namespace TalsaTix.ETL.Abstractions.DomainModels
 {
     /// <summary>

@@ -1,3 +1,4 @@
+using TalsaTix.Tool.Abstractions.DomainModels;
 using System;
 namespace TalsaTix.ETL.Abstractions.DomainModels
 {

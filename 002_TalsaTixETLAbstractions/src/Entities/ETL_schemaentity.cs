@@ -2,7 +2,6 @@ using TalsaTix.Tool.Abstractions.Entities;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Xml.Serialization;
-using static TalsaTix.Tool.Abstractions.Common.CommonEnum;
 
 namespace TalsaTix.ETL.Abstractions.Entities
 {

@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Xml.Serialization;
-using static TalsaTix.Tool.Abstractions.Common.CommonEnum;
 
 namespace TalsaTix.ETL.Abstractions.Entities
 {

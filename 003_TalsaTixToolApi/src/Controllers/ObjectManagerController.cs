@@ -100,7 +100,7 @@ namespace TalsaTix.Tool.Api.Controllers
 
         [Route("getRepoName/{projectId}")]
         [HttpGet]
-        public Dictionary<string, List<ReositoryDetails>> repositoryName(long projectId)
+        public Dictionary<string, List<RepositoryDetails>> repositoryName(long projectId)
         {
             return _IObjectManagerService.repositoryName(projectId);
         }

@@ -1,8 +1,6 @@
 using TalsaTix.Tool.Abstractions;
 using TalsaTix.Tool.Abstractions.DynamicTemplate;
 using TalsaTix.Tool.Abstractions.Entities;
-using TalsaTix.Tool.Abstractions.Generic;
-using TalsaTix.Tool.Abstractions.Models.DynamicTemplate;
 using TalsaTix.Tool.Abstractions.Repositories;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,11 +1,9 @@
 using System;
 using TalsaTix.Tool.Abstractions.DynamicTemplate;
-using TalsaTix.Tool.Abstractions.Base;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TalsaTix.Tool.Abstractions.Entities;
 using System.Linq;
-using TalsaTix.Tool.Core.Base;
 
 namespace TalsaTix.Tool.Core.DynamicTemplate
 {

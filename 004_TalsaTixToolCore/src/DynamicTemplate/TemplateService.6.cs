@@ -10,7 +10,6 @@ namespace TalsaTix.Tool.Core.DynamicTemplate
     using System.Linq;
     using Newtonsoft.Json.Linq;
     using System.Data;
-    using TalsaTix.Tool.Abstractions.Constants;
 
     public partial class TemplateService : ITemplateService
     {

@@ -11,7 +11,7 @@ namespace TalsaTix.Tool.Core.DynamicTemplate
     /// Reshapes JSON data so the result holds only the properties named in a template, keeping the
     /// data's own values.
     /// </summary>
-    public class TemplateService : ITemplateService
+    public partial class TemplateService : ITemplateService
     {
         public dynamic GetDynamicWithUpdatedValues(dynamic source, dynamic replaceWith)
         {

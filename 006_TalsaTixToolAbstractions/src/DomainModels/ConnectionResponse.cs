@@ -2,6 +2,7 @@ namespace TalsaTix.Tool.Abstractions.DomainModels
 {
     using System;
     using System.Collections.Generic;
+    using TalsaTix.Tool.Abstractions.Entities;
 
     public class RepositoryRequest
     {

@@ -1,4 +1,4 @@
-namespace TalsaTix.ETL.Abstractions.DomainModels
+namespace TalsaTix.Tool.Abstractions.DomainModels
 {
     /// <summary>
     /// Base for models that return a result. Id is long, and subclasses declaring an int Id hide it

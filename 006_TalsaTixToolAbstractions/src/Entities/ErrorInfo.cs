@@ -1,6 +1,6 @@
 using TalsaTix.Tool.Abstractions.Entities;
 using System.ComponentModel.DataAnnotations;
-namespace TalsaTix.ETL.Abstractions.Entities
+namespace TalsaTix.Tool.Abstractions.Entities
 {
     /// <summary>
     /// Holds the message, exception type and stack trace of an error.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace TalsaTix.ETL.Abstractions.DynamicForm
+namespace TalsaTix.Tool.Abstractions.DynamicForm
 {
     public class DynamicEntityMetadata
     {

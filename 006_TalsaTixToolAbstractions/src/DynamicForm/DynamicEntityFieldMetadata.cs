@@ -1,6 +1,6 @@
 using System;
 
-namespace TalsaTix.ETL.Abstractions.DynamicForm
+namespace TalsaTix.Tool.Abstractions.DynamicForm
 {
     /// <summary>
     /// Describes one field of a dynamically built form or grid. Order defaults to 0, so fields left
