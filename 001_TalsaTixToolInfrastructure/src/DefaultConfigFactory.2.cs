@@ -1,4 +1,3 @@
-using TalsaTix.Tool.Abstractions.Global;
 using TalsaTix.Tool.Abstractions.Models.Configuration;
 using TalsaTix.Tool.Infrastructure.Configuration;
 using System.Collections.Generic;

@@ -75,23 +75,13 @@ namespace Oracle.ManagedDataAccess.Client
             return new OracleParameter();
         }
 
-        // A command runs only on an open connection; an OracleConnection of this stand-in is never
-        // open (Open() always fails), so this reports the error the real client gives for that.
-        private System.Exception NotOpen()
+        // A command runs only on an open connection. An OracleConnection of this stand-in is never
+        // open (Open() always fails), so execution reports what the real client reports then.
+        private System.InvalidOperationException NotOpen()
         {
-            if (Connection == null)
-            {
-                return new System.InvalidOperationException("Connection must be set for this operation");
-            }
-            try
-            {
-                Connection.EnsureOpen();
-            }
-            catch (System.InvalidOperationException e)
-            {
-                return e;
-            }
-            return new System.InvalidOperationException("Connection must be open for this operation");
+            return new System.InvalidOperationException(Connection == null
+                ? "Connection must be set for this operation"
+                : "Connection must be open for this operation");
         }
     }
 }

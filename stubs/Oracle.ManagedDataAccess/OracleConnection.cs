@@ -118,6 +118,11 @@ namespace Oracle.ManagedDataAccess.Client
         // something answers and the Oracle handshake cannot be carried out by this stand-in.
         private static OracleException TryReach(string host, int port)
         {
+            if (string.IsNullOrWhiteSpace(host))
+            {
+                return new OracleException(12545, "Connect failed because target host or object does not exist");
+            }
+
             using (var client = new TcpClient())
             {
                 try

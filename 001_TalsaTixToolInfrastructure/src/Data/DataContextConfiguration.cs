@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data.Entity;
 using System.Data.Entity.Migrations;
 using System.IO;
-using TalsaTix.Tool.Abstractions.Data;
 using System;
 using System.Text.RegularExpressions;
 

@@ -1,5 +1,4 @@
 using TalsaTix.Tool.Abstractions;
-using TalsaTix.Tool.Abstractions.Global;
 using TalsaTix.Tool.Abstractions.Repositories;
 using System;
 using System.Collections.Generic;

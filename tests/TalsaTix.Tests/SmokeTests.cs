@@ -1,0 +1,14 @@
+using TalsaTix.Tool.Abstractions.DomainModels;
+using Xunit;
+
+namespace TalsaTix.Tests
+{
+    public class SmokeTests
+    {
+        [Fact]
+        public void AbstractionsLoad()
+        {
+            Assert.False(new MessageInfo().IsValid);
+        }
+    }
+}
