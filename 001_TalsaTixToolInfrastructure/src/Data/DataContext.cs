@@ -113,6 +113,12 @@ namespace TalsaTix.Tool.Infrastructure.Data
         public DbSet<ObjectDetails> or_objectdetails { get; set; }
         public DbSet<ORConfig> or_config { get; set; }
 
+        protected override void OnModelCreating(DbModelBuilder modelBuilder)
+        {
+            modelBuilder.Conventions.Add(new ForeignKeyNamingConvention());
+            base.OnModelCreating(modelBuilder);
+        }
+
         public void CreateAutomationDatabase()
         {
             // A separate context is opened by connection string name, so this works regardless of

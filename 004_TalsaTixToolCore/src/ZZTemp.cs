@@ -1,3 +1,0 @@
-namespace System.DirectoryServices.AccountManagement { public class UserPrincipal{} public class Principal{} public class PrincipalSearchResult<T>{} }
-namespace TalsaTix.Tool.Core { public partial class MenuService { public System.Collections.Generic.IEnumerable<TalsaTix.Tool.Abstractions.DomainModels.MenuInformation> GetAllMenus(string u)=>null; public System.Collections.Generic.IEnumerable<TalsaTix.Tool.Abstractions.DomainModels.MenuInformation> GetAllRightMenus(string u)=>null;} }
-namespace TalsaTix.Tool.Core.DynamicTemplate { public partial class DynamicTemplateCrudService { public TalsaTix.Tool.Abstractions.DynamicTemplate.TemplateEditResponse Get(TalsaTix.Tool.Abstractions.DynamicTemplate.TemplateEditRequest r)=>null; } }

@@ -1,0 +1,8 @@
+namespace TalsaTix.Tool.Abstractions.DomainModels
+{
+    public class MasterConfigParameterValueDetail
+    {
+        public long MasterConfigParameterValueId { get; set; }
+        public string Value { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace TalsaTix.Tool.Abstractions.Entities
+{
+    public class UserDefaultReport : BaseEntity
+    {
+        [Key]
+        public long DefaultReportId { get; set; }
+        public string DefaultReportName { get; set; }
+    }
+}
