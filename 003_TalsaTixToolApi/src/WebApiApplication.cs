@@ -30,6 +30,8 @@ namespace TalsaTix.Tool.Api
             }
 
             GlobalConfiguration.Configure(WebApiConfig.Register);
+            RouteConfig.RegisterRoutes(System.Web.Routing.RouteTable.Routes);
+            BundleConfig.RegisterBundles(System.Web.Optimization.BundleTable.Bundles);
 
             var container = new Container();
 

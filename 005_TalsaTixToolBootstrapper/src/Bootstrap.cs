@@ -13,6 +13,7 @@ using TalsaTix.Tool.Abstractions.Auth;
 using TalsaTix.Tool.Abstractions.Entities;
 using TalsaTix.Tool.Abstractions.DynamicForm;
 using TalsaTix.Tool.Abstractions.DynamicTemplate;
+using TalsaTix.Tool.Abstractions.Enterprise;
 using TalsaTix.Tool.Abstractions.Repositories;
 
 
@@ -20,6 +21,7 @@ using TalsaTix.Tool.Core;
 using TalsaTix.Tool.Core.Auth;
 using TalsaTix.Tool.Core.DynamicForm;
 using TalsaTix.Tool.Core.DynamicTemplate;
+using TalsaTix.Tool.Core.Enterprise;
 
 using TalsaTix.Tool.Infrastructure;
 using TalsaTix.Tool.Infrastructure.Data;
@@ -91,7 +93,8 @@ namespace TalsaTix.Tool.Bootstrapper
             container.Register<IProjectSetupService, ProjectSetupService>();
             container.Register<IProjectTemplateService, ProjectTemplateService>();
             container.Register<ITemplateService, TemplateService>();
-            container.Register<ITestCaseService, TestCaseService>();
+            container.Register<IEnterpriseTestCaseService, EnterpriseTestCaseService>();
+            container.Register<IEnterpriseDefectService, EnterpriseDefectService>();
             container.Register<IMenuService, MenuService>();
             container.Register<IReportService, ReportService>();
             container.Register<IDynamicTemplateCrudService, DynamicTemplateCrudService>();

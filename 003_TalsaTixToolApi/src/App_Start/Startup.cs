@@ -6,6 +6,7 @@ namespace TalsaTix.Tool.Api.App_Start
     {
         public void Configuration(IAppBuilder app)
         {
+            app.Use(typeof(MyOwinMiddleware));
         }
     }
 }

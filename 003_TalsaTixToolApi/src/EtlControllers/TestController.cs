@@ -1,4 +1,3 @@
-using TalsaTix.Tool.Api.Contexts;
 using System.Collections.Generic;
 using System.Web.Http;
 

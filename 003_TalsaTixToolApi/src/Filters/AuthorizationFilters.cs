@@ -29,6 +29,7 @@ namespace TalsaTix.Tool.Api.Filters
             {
                 return;
             }
+            AuthorizeBasedOnValidToken(actionContext);
         }
 
         private void AuthorizeBasedOnValidToken(HttpActionContext actionContext)
@@ -41,7 +42,7 @@ namespace TalsaTix.Tool.Api.Filters
             if (actionContext.ActionDescriptor.ActionName == "GetDataInExcel")
                 token = actionContext.Request.GetRouteData().Values["EvlemexTokenHeader"].ToString();
             else
-                 token = actionContext.Request.Headers.GetValues("EvlemexTokenHeader").First();
+                 token = actionContext.Request.Headers.TryGetValues("EvlemexTokenHeader", out var values) ? values.First() : null;
 
             if (!_session.IsTokenValid(token))
             {

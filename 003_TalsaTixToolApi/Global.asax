@@ -1,0 +1,1 @@
+<%@ Application Inherits="TalsaTix.Tool.Api.WebApiApplication" Language="C#" %>
