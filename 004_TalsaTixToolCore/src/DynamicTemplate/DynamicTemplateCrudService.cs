@@ -1,7 +1,9 @@
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using TalsaTix.Tool.Abstractions;
 using TalsaTix.Tool.Abstractions.DynamicTemplate;
 using TalsaTix.Tool.Abstractions.Entities;
+using TalsaTix.Tool.Abstractions.Exceptions;
 using TalsaTix.Tool.Abstractions.Repositories;
 using System;
 using System.Collections.Generic;
@@ -159,6 +161,41 @@ namespace TalsaTix.Tool.Core.DynamicTemplate
                 return template.FirstOrDefault();
             }
             return null;
+        }
+
+        /// <summary>
+        /// Get one saved form to edit: its template layout and its assigned values
+        /// </summary>
+        /// <param name="request"></param>
+        /// <returns></returns>
+        public TemplateEditResponse Get(TemplateEditRequest request)
+        {
+            _logger.Debug("DynamicTemplateCrudService.Get method calling.");
+            var templateForm = _unitOfWork.GetRepository<TemplateForm>().Queryable()
+                .Where(x => x.TemplateFormId == request.TemplateFormId && x.TemplateId == request.TemplateId && !x.IsDeleted).FirstOrDefault();
+            if (templateForm == null)
+                throw new ApiExcecuteException("The form does not exist.");
+            var data = new Dictionary<string, object>();
+            // A field with one value gives its text, one with several gives the list; a table
+            // column gives one {"ColumnContent": value} row per value, in row order.
+            GetTemplateFields(templateForm.TemplateFormId).ForEach((x) =>
+            {
+                data[x.FieldName] = x.FieldValue.Length > 1 ? (object)x.FieldValue : x.FieldValue.FirstOrDefault() ?? "";
+            });
+            GetTemplateTableColumns(templateForm.TemplateFormId).ForEach((x) =>
+            {
+                data[x.FieldName] = x.FieldValue.Select(v => new Dictionary<string, string> { { "ColumnContent", v } }).ToList();
+            });
+            var templateJson = _unitOfWork.GetRepository<TemplateJsonDetail>().Queryable()
+                .Where(x => x.TemplateId == templateForm.TemplateId).Select(x => x.TemplateJson).FirstOrDefault();
+            _logger.Debug("DynamicTemplateCrudService.Get method called.");
+            return new TemplateEditResponse
+            {
+                TemplateId = templateForm.TemplateId,
+                TemplateFormId = templateForm.TemplateFormId,
+                TemplateJson = templateJson,
+                Data = data
+            };
         }
 
         /// <summary>
@@ -479,6 +516,64 @@ namespace TalsaTix.Tool.Core.DynamicTemplate
             if (result == null) return false;
             _unitOfWork.Save();
             return true;
+        }
+
+
+        /// <summary>
+        /// Save the value of a new field or table column by its type: a table column's rows
+        /// ({"ColumnContent": value} objects) become ordered column values, a list gives one field
+        /// value per item, anything else one field value
+        /// </summary>
+        /// <param name="value"></param>
+        /// <param name="templateFieldId">TemplateFieldId, or TemplateTableColumnId for a table column</param>
+        /// <returns></returns>
+        private bool GetTypeForTemplateFiledValueDuringInsert(object value, long templateFieldId)
+        {
+            if (IsJson(value.ToString()) && value.ToString().Contains("ColumnContent"))
+            {
+                GetTableColumnValues(value).ForEach((columnValue) => SaveColumnValue(templateFieldId, columnValue));
+                return true;
+            }
+            var values = value as JArray;
+            if (values == null) return SaveFiledValue(templateFieldId, value.ToString());
+            values.ToList().ForEach((item) => SaveFiledValue(templateFieldId, item.ToString()));
+            return true;
+        }
+        /// <summary>
+        /// Update the rows of a table column of a saved form
+        /// </summary>
+        /// <param name="value"></param>
+        /// <param name="templateFieldId">TemplateTableColumnId</param>
+        /// <returns></returns>
+        private bool GetTypeForTemplateTableColumnValueDuringUpdate(object value, long templateFieldId)
+        {
+            if (templateFieldId == 0) return false;
+            return ValidateTableColumnValueIsExistInList(templateFieldId, GetTableColumnValues(value));
+        }
+        /// <summary>
+        /// Update the value of a field of a saved form: a list goes through the assigned /
+        /// unassigned comparison, a single value overwrites the stored one
+        /// </summary>
+        /// <param name="value"></param>
+        /// <param name="templateFieldId"></param>
+        /// <returns></returns>
+        private bool GetTypeForTemplateFieldValueDuringUpdate(object value, long templateFieldId)
+        {
+            if (templateFieldId == 0) return false;
+            var values = value as JArray;
+            if (values == null) return UpdateFieldValue(templateFieldId, value.ToString());
+            return UpdateExistingFieldValue(templateFieldId, values.Select(x => x.ToString()).ToList());
+        }
+        /// <summary>
+        /// Get the cell values of a table column: one per row object, a single object being one row
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        private List<string> GetTableColumnValues(object value)
+        {
+            var rows = value as JToken ?? JToken.Parse(value.ToString());
+            var rowList = rows is JArray ? rows.Children().ToList() : new List<JToken> { rows };
+            return rowList.Select(x => GetValueFromJson(x.ToString())).ToList();
         }
 
 
