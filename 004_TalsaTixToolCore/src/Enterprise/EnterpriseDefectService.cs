@@ -342,6 +342,25 @@ namespace TalsaTix.Tool.Core.Enterprise
             else { _unitOfWork.Save(); return true; }
         }
 
+        bool GetTypeForTemplateFiledValueDuringInsert(object value, long templateFieldId)
+        {
+            // A table column's rows ({"ColumnContent": value} objects, or one object) become
+            // ordered column values; a list gives one field value per item; anything else is one
+            // field value.
+            if (IsJson(value.ToString()) && value.ToString().Contains("ColumnContent"))
+            {
+                JToken rows = value as JToken ?? JToken.Parse(value.ToString());
+                List<JToken> rowList = rows is JArray ? rows.Children().ToList() : new List<JToken> { rows };
+                rowList.ForEach(row => SaveColumnValue(templateFieldId, GetValueFromJson(row.ToString())));
+                return true;
+            }
+            JArray values = value as JArray;
+            if (values == null)
+                return SaveFiledValue(templateFieldId, value.ToString());
+            values.ToList().ForEach(item => SaveFiledValue(templateFieldId, item.ToString()));
+            return true;
+        }
+
         string GetValueFromJson(string value)
         {
             Dictionary<Object, Object> values = JsonConvert.DeserializeObject<Dictionary<Object, Object>>(value);

@@ -9,5 +9,6 @@ namespace TalsaTix.Tool.Abstractions.Enterprise
         public long TemplateFieldId { get; set; }
         public long TemplateFormId { get; set; }
         public bool IsTableColumn { get; set; }
+        public string[] FieldValue { get; set; }
     }
 }
