@@ -26,6 +26,65 @@ namespace TalsaTix.Tool.Core
 
         }
 
+        //This method is used to get the menu tree of the user: root menus with their sub menus
+        public IEnumerable<MenuInformation> GetAllMenus(string userName)
+        {
+            _logger.Debug("MenuService.GetAllMenus method calling.");
+            var menuData = GetUserMenus(userName);
+            var rootMenus = menuData.Where(m => m.ParentMenuId == 0).ToList();
+            rootMenus.ForEach(m => buildTreeviewMenu(m, menuData));
+            _logger.Debug("MenuService.GetAllMenus method called.");
+            return rootMenus;
+        }
+
+        //This method is used to get every menu the user has the right to, as a flat list
+        public IEnumerable<MenuInformation> GetAllRightMenus(string userName)
+        {
+            _logger.Debug("MenuService.GetAllRightMenus method calling.");
+            var result = GetUserMenus(userName);
+            _logger.Debug("MenuService.GetAllRightMenus method called.");
+            return result;
+        }
+
+        /// <summary>
+        /// Active menus in DisplayOrder that the user may see: a super admin sees all of them,
+        /// another user those whose RoleTypeId is the RoleType of a role that one of the user's
+        /// active, assigned groups grants with View or Allow. An unknown user sees none.
+        /// </summary>
+        private List<MenuInformation> GetUserMenus(string userName)
+        {
+            var userId = GetUserId(userName);
+            var isSuperAdmin = _unitOfWork.GetRepository<User>().Queryable().Where(x => x.UserId == userId).Select(y => y.IsSuperAdmin).FirstOrDefault();
+            var menus = _unitOfWork.GetRepository<Menu>().Queryable().Where(x => x.IsActive);
+            if (!isSuperAdmin)
+            {
+                var userGroupMaps = _unitOfWork.GetRepository<UserGroupMap>().Queryable().Where(x => x.UserId == userId && x.IsActive && x.IsAssigned);
+                var groups = _unitOfWork.GetRepository<Group>().Queryable().Where(x => x.IsActive && !x.IsDeleted);
+                var groupRoles = _unitOfWork.GetRepository<GroupRole>().Queryable().Where(x => x.IsActive && !x.IsDeleted && (x.View || x.Allow));
+                var roles = _unitOfWork.GetRepository<Role>().Queryable().Where(x => x.IsActive);
+                var roleTypes = (from ug in userGroupMaps
+                                 join g in groups on ug.GroupId equals g.GroupId
+                                 join gr in groupRoles on g.GroupId equals gr.GroupId
+                                 join r in roles on gr.RoleId equals r.RoleId
+                                 select r.RoleType).Distinct().ToList();
+                menus = menus.Where(x => roleTypes.Contains(x.RoleTypeId));
+            }
+            return menus.OrderBy(m => m.DisplayOrder).Select(m => new MenuInformation
+            {
+                MenuId = m.MenuId,
+                Title = m.Title,
+                Description = m.Description,
+                DisplayName = m.Title,
+                ParentMenuId = m.ParentMenuId,
+                ImagePath = m.ImagePath,
+                DisplayOrder = m.DisplayOrder,
+                PageState = m.PageState,
+                FontIcon = m.FontIcon,
+                IsActive = m.IsActive,
+                CreatedBy = m.CreatedBy
+            }).ToList();
+        }
+
         //This method is used to get the user id
         public long GetUserId(string userName)
         {
