@@ -542,32 +542,6 @@ namespace TalsaTix.ETL.Core
             return responseValue;
         }
 
-        /// <summary>
-        /// Returns a Snowflake identifier that can be placed straight into statement text.
-        /// </summary>
-        private static string FormatSnowflakeIdentifier(string name)
-        {
-            name = name ?? string.Empty;
-            // A plain unquoted identifier, starting with a letter or underscore and then letters,
-            // digits, underscore or dollar, is left as is so the engine applies its usual case
-            // folding to it.
-            if (Regex.IsMatch(name, @"^[A-Za-z_][A-Za-z0-9_$]*$"))
-            {
-                return name;
-            }
-            // A name already wrapped in double quotes is passed through as is when every inner
-            // quote is doubled; stripping the doubled pairs and finding no quote left proves that.
-            // For example "my""wh" stays unchanged, while "a"b" falls through and gets quoted
-            // again.
-            if (name.Length > 1 && name.StartsWith("\"") && name.EndsWith("\"") && !name.Substring(1, name.Length - 2).Replace("\"\"", string.Empty).Contains("\""))
-            {
-                return name;
-            }
-            // Any other name, including null or empty, is wrapped in double quotes with inner
-            // quotes doubled, so it cannot end the identifier early. For example ab"c becomes
-            // "ab""c", and an empty name becomes "".
-            return "\"" + name.Replace("\"", "\"\"") + "\"";
-        }
         #endregion
         #region Get Table Grid Data Index
 

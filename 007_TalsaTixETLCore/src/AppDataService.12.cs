@@ -12,7 +12,6 @@ using System.Data.SqlClient;
 using System.Data.Common;
 using TalsaTix.Tool.Abstractions;
 using System.Threading.Tasks;
-using MapType = TalsaTix.ETL.Abstractions.DomainModels.MapType;
 
 namespace TalsaTix.ETL.Core
 {

@@ -21,6 +21,7 @@ namespace TalsaTix.ETL.Core
   using System.Data.SqlClient;
   using System.Linq;
   using System.Text.RegularExpressions;
+  using JsonConvert = Newtonsoft.Json.JsonConvert;
 
   #endregion
 
@@ -413,19 +414,6 @@ namespace TalsaTix.ETL.Core
       return rowName;
     }
 
-    private static string SnowflakeIdentifier(string name)
-    {
-      string value = name ?? string.Empty;
-      // Names made only of letters, digits, underscore and dollar, not starting with a digit, are
-      // used bare, so Snowflake folds them to upper case. Anything else is wrapped in double
-      // quotes with inner quotes doubled, which keeps case and stops the name from ending the
-      // identifier early. For example, my"db becomes "my""db".
-      if (Regex.IsMatch(value, "^[A-Za-z_][A-Za-z0-9_$]*$"))
-      {
-        return value;
-      }
-      return "\"" + value.Replace("\"", "\"\"") + "\"";
-    }
     public string GetPostGreTriggerProp(ConnectionAllFormDataInformation dataValue)
     {
       string rowName = string.Empty;

@@ -33,26 +33,6 @@ namespace TalsaTix.ETL.Core
         }
 
         /// <summary>
-        /// Builds a Snowflake identifier for USE WAREHOUSE and for the database prefix of a FROM
-        /// clause, neither of which can be bound as a parameter. A null name is treated as an empty
-        /// string.
-        /// </summary>
-        private static string QuoteSnowflakeIdentifier(string name)
-        {
-            var value = name ?? string.Empty;
-            // Names made only of letters, digits, underscore and dollar, not starting with a
-            // digit, are left unquoted. Snowflake then resolves them case-insensitively, the same
-            // as if the user had typed them.
-            if (Regex.IsMatch(value, "^[A-Za-z_][A-Za-z0-9_$]*$"))
-            {
-                return value;
-            }
-            // Any other name is double-quoted with embedded quotes doubled, e.g. my"db becomes
-            // "my""db". Quoting makes Snowflake match the name with its exact case.
-            return "\"" + value.Replace("\"", "\"\"") + "\"";
-        }
-
-        /// <summary>
         /// Loads the reader into dt, adds the tag columns and returns the rows as a JSON array of
         /// objects. Every caller passes a new, empty table. On any failure this logs and returns an
         /// empty string rather than "Error", so callers pass "" on, not their own error text.

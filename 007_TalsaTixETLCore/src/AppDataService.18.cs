@@ -1170,27 +1170,6 @@ namespace TalsaTix.ETL.Core
         }
 
         /// <summary>
-        /// Returns a name that can follow USE WAREHOUSE as one identifier. A plain unquoted name
-        /// such as WH_1 passes unchanged, and an already double-quoted name passes as given.
-        /// Anything else, null included, is wrapped in quotes with inner quotes doubled: my"wh
-        /// becomes "my""wh", and null becomes "".
-        /// </summary>
-        private static string FormatSnowflakeIdentifier(string name)
-        {
-            if (name != null && Regex.IsMatch(name, "^[A-Za-z_][A-Za-z0-9_$]*$"))
-            {
-                return name;
-            }
-            // Accepts a quoted name only if every inner quote is doubled, so text cannot close the
-            // quote early and add more SQL.
-            if (name != null && Regex.IsMatch(name, "^\"(?:[^\"]|\"\")+\"$"))
-            {
-                return name;
-            }
-            return "\"" + (name ?? string.Empty).Replace("\"", "\"\"") + "\"";
-        }
-
-        /// <summary>
         /// Every value is bound as a string parameter instead of being concatenated into the SQL.
         /// Null is sent as an empty string, which matches no table name rather than producing a
         /// DBNull comparison.

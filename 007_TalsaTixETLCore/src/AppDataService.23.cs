@@ -1,9 +1,7 @@
 using TalsaTix.ETL.Abstractions;
 using TalsaTix.ETL.Abstractions.DomainModels;
 using TalsaTix.ETL.Abstractions.Entities;
-using TalsaTix.ETL.Abstractions.Entities.Queries;
 using TalsaTix.Tool.Abstractions;
-using TalsaTix.Tool.Abstractions.Queries;
 using TalsaTix.Tool.Abstractions.Repositories;
 using System;
 using System.Collections.Generic;

@@ -8,10 +8,8 @@ using TalsaTix.Tool.Abstractions.Repositories;
 
 namespace TalsaTix.ETL.Core
 {
-    public class AppDataService : IAppData
+    public partial class AppDataService : IAppData
     {
-        private readonly IUnitOfWork _unitOfWork;
-        private readonly ILogger _logger;
         public IEnumerable<SchemaTableEntity> GetSelectedDataDetail(SchemaEntity[] request)
         {
             _logger.Debug("AppDataService.GetSelectedDataDetail method calling.");

@@ -11,7 +11,6 @@ using TalsaTix.ETL.Abstractions.DomainModels;
 using System.Linq.Expressions;
 using TalsaTix.Tool.Abstractions.Repositories;
 using TalsaTix.Tool.Abstractions;
-using TalsaTix.Tool.Abstractions.Configuration;
 using TalsaTix.Tool.Abstractions.DomainModels;
 namespace TalsaTix.ETL.Core
 {

@@ -18,6 +18,10 @@ namespace TalsaTix.ETL.Core
     {
         private sealed partial class ConnectionDataLoader
         {
+            public AppDataService Owner;
+            public string[] rowName;
+            public List<string[]> termsList;
+
             internal void LoadAllFormData(long id)
             {
                 // Only connections whose status is "Authentication-Pass" and that are not deleted

@@ -1,3 +1,4 @@
+using TalsaTix.Tool.Abstractions.DomainModels;
 using MongoDB.Bson;
 using MongoDB.Driver;
 using MySql.Data.MySqlClient;
@@ -262,24 +263,13 @@ namespace TalsaTix.ETL.Core
             return termsList;
 
         }
-        private static ConnectionAllFormDataInformation CheckServiceIdServiceName(ConnectionAllFormDataInformation dataBaseData)
+        private ConnectionAllFormDataInformation CheckServiceIdServiceName(ConnectionAllFormDataInformation dataBaseData)
         {
             if (dataBaseData.ServiceId == null)
                 dataBaseData.ServiceId = "null";
             if (dataBaseData.ServiceName == null)
                 dataBaseData.ServiceName = "null";
             return dataBaseData;
-        }
-
-        private static string FormatSnowflakeIdentifier(string name)
-        {
-            if (string.IsNullOrEmpty(name))
-                return name;
-            if (Regex.IsMatch(name, "^[A-Za-z_][A-Za-z0-9_$]*$"))
-                return name;
-            if (Regex.IsMatch(name, "^\"(?:[^\"]|\"\")*\"$"))
-                return name;
-            return "\"" + name.Replace("\"", "\"\"") + "\"";
         }
 
         /// <summary>

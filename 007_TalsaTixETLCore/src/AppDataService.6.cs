@@ -1,3 +1,4 @@
+using TalsaTix.Tool.Abstractions.DomainModels;
 using MongoDB.Bson;
 using MongoDB.Driver;
 using MySql.Data.MySqlClient;

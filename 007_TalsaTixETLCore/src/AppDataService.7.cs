@@ -1,3 +1,4 @@
+using TalsaTix.Tool.Abstractions.DomainModels;
 using Newtonsoft.Json;
 using TalsaTix.Tool.Abstractions;
 using TalsaTix.Tool.Abstractions.Repositories;
@@ -747,19 +748,6 @@ namespace TalsaTix.ETL.Core
                 arrResult = errorResult;
             }
             return arrResult;
-        }
-        private static string QuoteSnowflakeIdentifier(string name)
-        {
-            name = name ?? string.Empty;
-            if (name.Length > 1 && name.StartsWith("\"") && name.EndsWith("\""))
-            {
-                name = name.Substring(1, name.Length - 2).Replace("\"\"", "\"");
-            }
-            else
-            {
-                name = name.ToUpperInvariant();
-            }
-            return "\"" + name.Replace("\"", "\"\"") + "\"";
         }
     }
 }

@@ -634,12 +634,12 @@ namespace TalsaTix.ETL.Core
 
             TalsaTix.ETL.Abstractions.Entities.ETL_schemaentity data = new TalsaTix.ETL.Abstractions.Entities.ETL_schemaentity();
 
-            // SchemaDetailsId, EntityName and EntityType are stored as strings. For a routine, the
+            // EntityName and EntityType are stored as strings. For a routine, the
             // entity name comes from ROUTINE_NAME.
             data = new TalsaTix.ETL.Abstractions.Entities.ETL_schemaentity
             {
 
-                SchemaDetailsId = Convert.ToString(request.id),
+                SchemaDetailsId = request.id,
                 EntityName = Convert.ToString(request.ROUTINE_NAME),
                 EntityType = Convert.ToString(request.Entity),
             };
@@ -748,7 +748,7 @@ namespace TalsaTix.ETL.Core
             data = new TalsaTix.ETL.Abstractions.Entities.ETL_schemaentity()
             {
 
-                SchemaDetailsId = Convert.ToString(request.id),
+                SchemaDetailsId = request.id,
                 EntityName = Convert.ToString(request.GRANTEE),
                 EntityType = Convert.ToString(request.Entity),
             };
