@@ -19,5 +19,10 @@ namespace TalsaTix.ETL.Abstractions
         /// Accepts an untyped value, so the argument type is not checked at compile time.
         /// </summary>
         string GetConnectionString(object dataValue);
+        /// <summary>
+        /// Returns the connection as JSON: a ConnectionData whose ServiceInformationJson holds the
+        /// connection's form data (ConnectionAllFormDataInformation) with the password decrypted.
+        /// </summary>
+        string GetConnectionData(int connectionId, IUnitOfWork unitOfWork, ILogger logger);
     }
 }

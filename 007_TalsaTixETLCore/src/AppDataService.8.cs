@@ -629,12 +629,12 @@ namespace TalsaTix.ETL.Core
                 var jsonString = _commonService.GetConnectionData((int)id, _unitOfWork, _logger);
                 ConnectionData connectionData = JsonConvert.DeserializeObject<ConnectionData>(jsonString);
                 var connectionInformation = JsonConvert.DeserializeObject<ConnectionAllFormDataInformation>(connectionData.ServiceInformationJson);
-                connectionInformation.ConnectionId = id;
+                connectionInformation.ConnectionId = (int)id;
                 connectionInformation = CheckServiceIdServiceName(connectionInformation);
                 switch (connectionInformation.DataBaseType)
                 {
                     case "MySQL":
-                        rowName = GetTableMySQL(connectionInformation); termsList.Add(rowName);
+                        rowName = GetEntityTableMySQL(connectionInformation); termsList.Add(rowName);
                         break;
                     case "Oracle":
                         rowName = GetEntityTableOracle(connectionInformation); termsList.Add(rowName);
@@ -651,7 +651,7 @@ namespace TalsaTix.ETL.Core
                         rowName = GetEntityTableIBMDB2(connectionInformation); termsList.Add(rowName);
                         break;
                     case "SnowflakeDB":
-                        rowName = GetEntityTableSnowFlakeDB(connectionInformation); termsList.Add(rowName);
+                        rowName = GetEntityTableSnowflack(connectionInformation); termsList.Add(rowName);
                         break;
                 }
             });
@@ -675,7 +675,7 @@ namespace TalsaTix.ETL.Core
                 var jsonString = _commonService.GetConnectionData((int)id, _unitOfWork, _logger);
                 ConnectionData connectionData = JsonConvert.DeserializeObject<ConnectionData>(jsonString);
                 var connectionInformation = JsonConvert.DeserializeObject<ConnectionAllFormDataInformation>(connectionData.ServiceInformationJson);
-                connectionInformation.ConnectionId = id;
+                connectionInformation.ConnectionId = (int)id;
                 connectionInformation = CheckServiceIdServiceName(connectionInformation);
                 var conStr = _commonService.GetConnectionString(connectionInformation);
                 switch (connectionInformation.DataBaseType)
@@ -692,6 +692,24 @@ namespace TalsaTix.ETL.Core
             });
             _logger.Debug("ConnectionService.TestConnection method called.");
             return termsList;
+        }
+
+        /// <summary>
+        /// Reaches the MongoDB server of connectionString and returns the names of its databases
+        /// joined by separator; when the server does not answer, the error message is returned.
+        /// </summary>
+        private string apply(string connectionString, string separator)
+        {
+            try
+            {
+                var client = new MongoClient(connectionString);
+                return string.Join(separator, client.ListDatabaseNames().ToList());
+            }
+            catch (Exception ex)
+            {
+                _logger.Debug("AppDataService.apply failed: " + ex.Message);
+                return ex.Message;
+            }
         }
         #endregion
     }

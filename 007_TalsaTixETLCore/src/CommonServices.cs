@@ -5,12 +5,20 @@ using TalsaTix.Tool.Abstractions;
 using TalsaTix.Tool.Abstractions.Repositories;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 
 
 namespace TalsaTix.ETL.Core
 {
     public class CommonServices : ICommon
     {
+        private readonly IEncryptionService _encryptionService;
+
+        public CommonServices(IEncryptionService encryptionService)
+        {
+            _encryptionService = encryptionService;
+        }
+
         public List<ConnectionAllFormDataInformation> GetConnectionInformation(int connectionId, IUnitOfWork unitOfWork, ILogger logger, IEncryptionService encryptionService)
         {
             // Only live connections whose status is exactly "Authentication-Pass" are loaded.
@@ -49,6 +57,21 @@ namespace TalsaTix.ETL.Core
             });
 
             return connectionData;
+        }
+        /// <summary>
+        /// Its callers get no encryption service to pass, so the one given to this class decrypts
+        /// the password. An id with no live "Authentication-Pass" connection gives empty form
+        /// data, whose DataBaseType matches no database kind.
+        /// </summary>
+        public string GetConnectionData(int connectionId, IUnitOfWork unitOfWork, ILogger logger)
+        {
+            var connectionInformation = GetConnectionInformation(connectionId, unitOfWork, logger, _encryptionService).FirstOrDefault()
+                                        ?? new ConnectionAllFormDataInformation();
+            var connectionData = new ConnectionData
+            {
+                ServiceInformationJson = JsonConvert.SerializeObject(connectionInformation)
+            };
+            return JsonConvert.SerializeObject(connectionData);
         }
         /// <summary>
         /// dataValue is read late-bound, so a missing member fails only at run time; it is shaped

@@ -14,6 +14,7 @@ namespace TalsaTix.ETL.Abstractions.DomainModels
         public string RowDelimiter { get; set; }
         public string TableName { get; set; }
         public bool ConnectionExist { get; set; }
+        public bool IsUsed { get; set; }
         public string ServiceId { get; set; }
         public string ServiceName { get; set; }
         /// <summary>
