@@ -88,6 +88,28 @@ namespace TalsaTix.ETL.Core
             return messageInfo;
         }
 
+        private bool DeleteFileColumnDetails(int connectionId)
+        {
+            _logger.Debug("ConnectionService.DeleteFileColumnDetails method calling.");
+
+            var query = _unitOfWork.GetRepository<ETL_filecolumnsdetail>().Queryable();
+            var tableDetails = _unitOfWork.GetRepository<ETL_fileconnectiondetail>().Queryable();
+            var connection = _unitOfWork.GetRepository<ETL_fileconnection>().Queryable();
+
+            var result = query.Join(tableDetails, t1 => t1.FileConnectionDetailsId, t2 => t2.FileConnectionDetailsId, (t1, t2) => new { t1, t2 })
+                              .Join(connection, h => h.t2.FileConnectionId, t3 => t3.Id, (h, t3) => new { h.t1, t3 })
+                              .Where(h => h.t3.ConnectionId == connectionId)
+                              .Select(h => h.t1).ToList();
+
+            foreach (var v in result)
+            {
+                _unitOfWork.GetRepository<ETL_filecolumnsdetail>().Delete(v);
+            }
+
+            _logger.Debug("ConnectionService.DeleteFileColumnDetails method called.");
+            return true;
+        }
+
         private bool DeleteFileTableDetails(int connectionId)
         {
             _logger.Debug("ConnectionService.DeleteFileTableDetails method calling.");
