@@ -623,11 +623,12 @@ namespace TalsaTix.ETL.Core
 
         }
         /// <summary>
-        /// Saves and commits whatever is already pending in the unit of work. The detail argument
-        /// is not read.
+        /// Queues a view detail row naming a table the view uses (its COLUMN_NAME "undefined"
+        /// is stored as null), then runs the shared save and commit.
         /// </summary>
         public MessageInfo CreateTableGridData(SchemaViewEntity detail)
         {
+            ETL_schemaviewentitydetail schemaviewentitydetailDetail = SaveNewSchemaColumnEntityDetail(detail);
 
             return SchemaEntitySaveCommit("CreateTableGridData");
         }
@@ -676,12 +677,16 @@ namespace TalsaTix.ETL.Core
             return SchemaEntitySaveCommit("CreateViewGridData");
         }
         /// <summary>
-        /// Always returns IsValid true and writes nothing. The request is not read.
+        /// Queues the view detail row of the request for its schema entity (request.Id), then
+        /// saves and commits it. IsValid is true once the commit returns.
         /// </summary>
         public MessageInfo CreateGridDataSchemaviewentitydetail(SchemaViewEntity request)
         {
             _logger.Debug("AppDataService.CreateGridDataSchemaviewentitydetail method calling.");
             MessageInfo messageInfo = new MessageInfo();
+            ETL_schemaviewentitydetail schemaviewentitydetail = SaveNewSchemaViewEntityDetailDetail(request);
+            _unitOfWork.Save();
+            _unitOfWork.Commit();
             messageInfo.IsValid = true;
             _logger.Debug("AppDataService.CreateGridDataSchemaviewentitydetail method called.");
             return messageInfo;

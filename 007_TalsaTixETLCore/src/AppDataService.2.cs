@@ -61,6 +61,8 @@ namespace TalsaTix.ETL.Core
         {
             this._logger.Debug("AppDataService.CreateSchemaTableIndexEntityDetail method calling.");
             MessageInfo message = new MessageInfo();
+            // One schema entity row per item, queued for the Save and Commit below.
+            request.ForEach(item => SaveNewTableSchemaIndexEntity(item));
             // Save and Commit each have their own try block, so Commit is still attempted after
             // Save fails. If both fail, the message holds only the Commit error, because the
             // second assignment overwrites the first.
@@ -370,6 +372,8 @@ namespace TalsaTix.ETL.Core
         {
             this._logger.Debug("AppDataService.CreateSchemaTableEntityDetail method calling.");
             MessageInfo message = new MessageInfo();
+            // One schema entity row per item, queued for the Save and Commit below.
+            request.ForEach(item => SaveNewTableSchemaEntity(item));
             // Save and Commit each have their own try block, so Commit is still attempted after
             // Save fails. If both fail, the message holds only the Commit error, because the
             // second assignment overwrites the first.

@@ -365,12 +365,22 @@ namespace TalsaTix.ETL.Core
             return model;
         }
 
+        /// <summary>
+        /// Updates only the test case header (project, case id and name, type) of the mapping
+        /// ModelId; the schema source, connection and captured entities stay as they are.
+        /// </summary>
         public MessageInfo UpdateOtherValidation(ValidationInformation request)
         {
             _logger.Debug("AppDataService.UpdateOtherValidation method calling.");
             var model = new MessageInfo();
 
+            var isvalid = UpdateMappingFileDetailSchema(request);
+
             model.IsValid = false;
+            if (isvalid == false)
+            {
+                return model;
+            }
 
             _unitOfWork.Save();
             _unitOfWork.Commit();
@@ -528,15 +538,27 @@ namespace TalsaTix.ETL.Core
             return schemaId;
         }
 
+        /// <summary>
+        /// Updates the schema validation's data source (mapping ModelId) and its connection
+        /// (schemaValidationId) without touching the header or the captured entities.
+        /// </summary>
         public MessageInfo UpdateSchemaValidationDetail(ValidationInformation request)
         {
             _logger.Debug("AppDataService.UpdateSchemaValidationDetail method calling.");
             var model = new MessageInfo();
 
+            var isvalid = UpdateSchemaValidationDetails(request);
+            var scheamId = UpdateSchemaconnectionDetails(request);
+
             model.IsValid = false;
+            if (isvalid == false)
+            {
+                return model;
+            }
 
             _unitOfWork.Save();
             _unitOfWork.Commit();
+            model.Id = scheamId;
             model.IsValid = true;
             _logger.Debug("AppDataService.UpdateSchemaValidationDetail method called.");
             return model;
