@@ -104,6 +104,48 @@ namespace TalsaTix.ETL.Core
         }
 
         /// <summary>
+        /// GetFiledetailForPaste: everything a copy of the file test case needs in one list, one
+        /// entry per live file of each live table of the mapping, carrying the source, connection,
+        /// table and path. Case id and name are left out: the copy gets its own.
+        /// </summary>
+        public IEnumerable<AppDataGridInformation> GetFiledetailForPaste(int mappingId)
+        {
+            _logger.Debug("AppDataService.GetFiledetailForPaste method calling.");
+            IQueryable<ETL_mappingfiledetail> querry1 = _unitOfWork.GetRepository<ETL_mappingfiledetail>().Queryable()
+                .Where(u => u.MappingId == mappingId && !u.IsDeleted);
+            IQueryable<ETL_filevalidationdetail> querry2 = _unitOfWork.GetRepository<ETL_filevalidationdetail>().Queryable()
+                .Where(u => u.MappingId == mappingId);
+            IQueryable<ETL_filetabledetail> querry3 = _unitOfWork.GetRepository<ETL_filetabledetail>().Queryable().Where(u => !u.IsDeleted);
+            IQueryable<ETL_filepathdetail> querry4 = _unitOfWork.GetRepository<ETL_filepathdetail>().Queryable().Where(u => !u.IsDeleted);
+
+            List<AppDataGridInformation> filevalidationlist =
+                querry1.Join(querry2, c => c.MappingId, p => p.MappingId, (c, p) => new { c, p })
+                    .Join(querry3, a => a.p.FileValidationId, t => t.FileValidationId, (a, t) => new { a.c, a.p, t })
+                    .Join(querry4, b => b.t.FileTableDetailsId, f => f.FileTableDetailsId, (b, f) => new AppDataGridInformation
+                    {
+                        Id = b.c.MappingId,
+                        MappingId = b.c.MappingId,
+                        ProjectId = b.c.ProjectId,
+                        ValidationType = b.c.ValidationType,
+                        FileValidationId = b.p.FileValidationId,
+                        DataSource = b.p.DataSourceId,
+                        ConnectionId = b.p.ConnectionId,
+                        fileTableDetailsId = b.t.FileTableDetailsId,
+                        TableName = b.t.TableName,
+                        Path = f.Path,
+                        FileName = f.FileName
+                    })
+                    .ToList();
+            filevalidationlist.ForEach(x =>
+            {
+                x.DataSourcesName = GetSourceNameById(x.DataSource);
+                x.ConnectionName = GetConnectionNameData(x.ConnectionId);
+            });
+            _logger.Debug("AppDataService.GetFiledetailForPaste method called.");
+            return filevalidationlist;
+        }
+
+        /// <summary>
         /// GetConnectionNameData
         /// </summary>
         public string GetConnectionNameData(string connectionId)
@@ -229,6 +271,47 @@ namespace TalsaTix.ETL.Core
             });
             _logger.Debug("AppDataService.GetSchemaValidationdetail method called.");
             return filevalidationlist;
+        }
+
+        /// <summary>
+        /// GetSchemadetailForPaste: everything a copy of the schema test case needs in one list,
+        /// one entry per live captured entity of the mapping, carrying the source, connection and
+        /// entity (ForeignId is its SchemaEntityId). Case id and name are left out: the copy gets
+        /// its own.
+        /// </summary>
+        public IEnumerable<AppDataGridInformation> GetSchemadetailForPaste(int mappingId)
+        {
+            _logger.Debug("AppDataService.GetSchemadetailForPaste method calling.");
+            IQueryable<ETL_mappingfiledetail> querry1 = _unitOfWork.GetRepository<ETL_mappingfiledetail>().Queryable()
+                .Where(u => u.MappingId == mappingId && !u.IsDeleted);
+            IQueryable<ETL_schemavalidationdetail> querry2 = _unitOfWork.GetRepository<ETL_schemavalidationdetail>().Queryable()
+                .Where(u => u.MappingId == mappingId);
+            IQueryable<ETL_schemadetail> querry3 = _unitOfWork.GetRepository<ETL_schemadetail>().Queryable();
+            IQueryable<ETL_schemaentity> querry4 = _unitOfWork.GetRepository<ETL_schemaentity>().Queryable().Where(u => !u.IsDeleted);
+
+            List<AppDataGridInformation> schemavalidationlist =
+                querry1.Join(querry2, c => c.MappingId, p => p.MappingId, (c, p) => new { c, p })
+                    .Join(querry3, a => a.p.SchemaValidationId, d => d.SchemaValidationId, (a, d) => new { a.c, a.p, d })
+                    .Join(querry4, b => b.d.SchemaDetailsId, e => e.SchemaDetailsId, (b, e) => new AppDataGridInformation
+                    {
+                        MappingId = b.c.MappingId,
+                        ProjectId = b.c.ProjectId,
+                        ValidationType = b.c.ValidationType,
+                        Id = b.p.SchemaValidationId,
+                        DataSource = b.p.DataSourceId,
+                        ConnectionId = b.d.ConnectionId,
+                        ForeignId = e.SchemaEntityId,
+                        EntityType = e.EntityType,
+                        EntityName = e.EntityName
+                    })
+                    .ToList();
+            schemavalidationlist.ForEach(x =>
+            {
+                x.DataSourcesName = GetSourceNameById(x.DataSource);
+                x.ConnectionName = GetConnectionNameData(x.ConnectionId);
+            });
+            _logger.Debug("AppDataService.GetSchemadetailForPaste method called.");
+            return schemavalidationlist;
         }
     }
 }
