@@ -6,7 +6,8 @@
 DROP PROCEDURE IF EXISTS sExecuteDynamicQuery;
 GO
 -- Runs the query text ReportService sends. The callers wrap the text in single quotes without
--- escaping it, so the outer pair is taken off before the text is prepared.
+-- escaping it, so the outer pair is taken off before the text is prepared (PREPARE from a local
+-- variable, as MariaDB allows).
 CREATE PROCEDURE sExecuteDynamicQuery(IN queryString LONGTEXT)
 BEGIN
     DECLARE dynamicQuery LONGTEXT DEFAULT queryString;

@@ -162,7 +162,7 @@ INSERT INTO UserDefaultReports (DefaultReportId, DefaultReportName, CreatedDate,
 (2, 'Custom Report', NOW(), 'system');
 GO
 -- Value is the type string the ETL code switches on.
-INSERT INTO ETL_DatabaseTypes (Id, Label, Value, IsActive, CreatedDate, CreatedBy) VALUES
+INSERT INTO ETL_DatabaseType (Id, Label, Value, IsActive, CreatedDate, CreatedBy) VALUES
 (1, 'MySQL', 'MySQL', 1, NOW(), 'system'),
 (2, 'Oracle', 'Oracle', 1, NOW(), 'system'),
 (3, 'SQL Server', 'SQLServer', 1, NOW(), 'system'),
@@ -173,7 +173,7 @@ INSERT INTO ETL_DatabaseTypes (Id, Label, Value, IsActive, CreatedDate, CreatedB
 GO
 -- The schema objects each database type can compare; the value, lower-cased, is the entity the
 -- schema-compare routes switch on.
-INSERT INTO ETL_DatabaseEvents (Id, DataBaseName, label, value, CreatedOn, CreatedDate, CreatedBy) VALUES
+INSERT INTO ETL_DatabaseEvent (Id, DataBaseName, label, value, CreatedOn, CreatedDate, CreatedBy) VALUES
 (1, 'MySQL', 'Table', 'Table', NOW(), NOW(), 'system'),
 (2, 'MySQL', 'View', 'View', NOW(), NOW(), 'system'),
 (3, 'MySQL', 'Trigger', 'Trigger', NOW(), NOW(), 'system'),
