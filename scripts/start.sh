@@ -7,7 +7,7 @@ ROOT=$(pwd)
 SITE="$ROOT/003_TalsaTixToolApi"
 PORT="${TALSATIX_PORT:-8080}"
 FCGI_PORT="${TALSATIX_FCGI_PORT:-9000}"
-RUN=/tmp/talsatix-run
+RUN="${TALSATIX_RUN:-/tmp/talsatix-run}"
 need=()
 command -v mono >/dev/null 2>&1 || need+=(mono-complete)
 command -v fastcgi-mono-server4 >/dev/null 2>&1 || need+=(mono-fastcgi-server4)
@@ -19,6 +19,9 @@ fi
 bash scripts/mariadb.sh
 dotnet build "$SITE/TalsaTix.Tool.Api.csproj" -v q -nologo
 mkdir -p "$RUN"
+# Log4NetLogger reads Bin/Log4net.config; Mono's ASP.NET then loads the site's assemblies from Bin,
+# so Bin is the build's bin.
+ln -sfn bin "$SITE/Bin"
 for f in "$RUN"/*.pid; do [ -f "$f" ] && kill "$(cat "$f")" 2>/dev/null || true; done
 sleep 1
 cat > "$RUN/nginx.conf" <<NGINX
@@ -45,8 +48,11 @@ http {
   }
 }
 NGINX
-(cd "$SITE" && MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI_PORT \
-  > "$RUN/fastcgi.log" 2>&1 & echo $! > "$RUN/fastcgi.pid")
-nohup nginx -c "$RUN/nginx.conf" > "$RUN/nginx.log" 2>&1 & echo $! > "$RUN/nginx-master.pid"
-for i in $(seq 1 60); do curl -s -o /dev/null "http://127.0.0.1:$PORT/" && break; sleep 1; done
+cd "$SITE"
+MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI_PORT \
+  > "$RUN/fastcgi.log" 2>&1 < /dev/null &
+echo $! > "$RUN/fastcgi.pid"
+cd "$ROOT"
+nohup nginx -c "$RUN/nginx.conf" > "$RUN/nginx.log" 2>&1 < /dev/null & echo $! > "$RUN/nginx-master.pid"
+for i in $(seq 1 60); do curl -s -m 120 -o /dev/null "http://127.0.0.1:$PORT/" && break; sleep 1; done
 echo "TalsaTix API listening on http://127.0.0.1:$PORT/ (logs in $RUN)"

@@ -121,7 +121,8 @@ namespace TalsaTix.Tool.Core.Auth
 			UserInfo userInfo = new UserInfo
 			{
 				UserName = userName,
-				Groups = ResolveGroups(WindowsIdentity.GetCurrent().Groups)
+				// Mono's WindowsIdentity has no groups (it throws NotImplementedException).
+				Groups = ResolveGroups(Type.GetType("Mono.Runtime") == null ? WindowsIdentity.GetCurrent().Groups : null)
 			};
 			_logger.Debug("WindowsAuthenticationService.ReturnUserInformation method called.");
 			return userInfo;
