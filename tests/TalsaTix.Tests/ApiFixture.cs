@@ -32,7 +32,7 @@ namespace TalsaTix.Tests
         public ApiFixture()
         {
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            Execute("DROP DATABASE IF EXISTS talsatix_test");
+            Execute("DROP DATABASE IF EXISTS " + ConfigurationManager.AppSettings["DatabaseName"]);
             // Touching System.Web makes Mono read settings through the web configuration, which
             // has no site outside ASP.NET: the test host's own configuration is put back.
             var appConfig = ConfigSystem.GetValue(null);
