@@ -1,5 +1,9 @@
+using System;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
+using TalsaTix.Tool.Abstractions;
+using TalsaTix.Tool.Bootstrapper;
 using Xunit;
 
 namespace TalsaTix.Tests
@@ -37,6 +41,36 @@ namespace TalsaTix.Tests
             request.Headers.Add("EvlemexTokenHeader", "unknown");
             Assert.Equal(HttpStatusCode.Unauthorized, _api.Client.SendAsync(request).Result.StatusCode);
             Assert.Equal(HttpStatusCode.OK, _api.Send(HttpMethod.Get, "LdapDomain", withToken: false).StatusCode);
+        }
+
+        [Fact]
+        public void ExpiredTokensAreRefused()
+        {
+            var sessions = Bootstrap.Container.GetInstance<ISessionService>();
+            var expired = sessions.GenerateToken("UserAdmin", Guid.NewGuid().ToString("N"), DateTime.Now.AddSeconds(-1).Ticks);
+            var request = new HttpRequestMessage(HttpMethod.Get, "User/getUsers");
+            request.Headers.Add("EvlemexTokenHeader", expired);
+            Assert.Equal(HttpStatusCode.Unauthorized, _api.Client.SendAsync(request).Result.StatusCode);
+        }
+
+        [Fact]
+        public void ProductOffersAreListed()
+        {
+            Assert.Equal(3, _api.Get("productoffers").Count());
+        }
+
+        [Fact]
+        public void PreflightRequestsGetTheAllowedOriginHeadersAndMethods()
+        {
+            var request = new HttpRequestMessage(HttpMethod.Options, "login");
+            request.Headers.Add("Origin", "http://client.test");
+            request.Headers.Add("Access-Control-Request-Method", "POST");
+            request.Headers.Add("Access-Control-Request-Headers", "content-type,evlemextokenheader");
+            var response = _api.Client.SendAsync(request).Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Equal("http://client.test", response.Headers.GetValues("Access-Control-Allow-Origin").Single());
+            Assert.Contains("POST", response.Headers.GetValues("Access-Control-Allow-Methods").Single());
+            Assert.Contains("evlemextokenheader", response.Headers.GetValues("Access-Control-Allow-Headers").Single());
         }
     }
 }
