@@ -3,6 +3,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using TalsaTix.Tool.Abstractions;
+using System.Web.Http;
+using SimpleInjector.Extensions.ExecutionContextScoping;
+using TalsaTix.Tool.Api;
 using TalsaTix.Tool.Bootstrapper;
 using Xunit;
 
@@ -51,6 +54,18 @@ namespace TalsaTix.Tests
             var request = new HttpRequestMessage(HttpMethod.Get, "User/getUsers");
             request.Headers.Add("EvlemexTokenHeader", expired);
             Assert.Equal(HttpStatusCode.Unauthorized, _api.Client.SendAsync(request).Result.StatusCode);
+        }
+
+        [Fact]
+        public void EveryControllerResolvesFromTheContainer()
+        {
+            var controllers = typeof(WebApiApplication).Assembly.GetTypes()
+                .Where(t => typeof(ApiController).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition);
+            using (Bootstrap.Container.BeginExecutionContextScope())
+            {
+                foreach (var controller in controllers)
+                    Assert.NotNull(Bootstrap.Container.GetInstance(controller));
+            }
         }
 
         [Fact]
