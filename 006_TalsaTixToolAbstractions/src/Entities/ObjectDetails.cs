@@ -5,8 +5,8 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace TalsaTix.Tool.Abstractions.Entities
 {
     /// <summary>
-    /// Mapped to OR_ObjectDetails; ObjectName has a unique index, so the same name cannot be saved
-    /// twice even under different pages.
+    /// Mapped to OR_ObjectDetails; ObjectName is indexed, and kept unique within a page by the
+    /// service.
     /// </summary>
     [Table("OR_ObjectDetails")]
     public class ObjectDetails: BaseEntity
@@ -16,7 +16,7 @@ namespace TalsaTix.Tool.Abstractions.Entities
         public long ObjectId { get; set; }
 
         [Required]
-        [Index(IsUnique = true)]
+        [Index]
         [StringLength(250)]
         [Column("ObjectName")]
         public string ObjectName { get; set; }

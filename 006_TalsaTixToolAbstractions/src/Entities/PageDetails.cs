@@ -5,7 +5,8 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace TalsaTix.Tool.Abstractions.Entities
 {
     /// <summary>
-    /// Mapped to OR_PageDetails; PageName has a unique index across all repositories.
+    /// Mapped to OR_PageDetails; PageName is indexed, and kept unique within a repository by the
+    /// service.
     /// </summary>
     [Table("OR_PageDetails")]
     public class PageDetails : BaseEntity
@@ -15,7 +16,7 @@ namespace TalsaTix.Tool.Abstractions.Entities
         public long PageId { get; set; }
 
         [Required]
-        [Index(IsUnique = true)]
+        [Index]
         [StringLength(250)]
         [Column("PageName")]
         public string PageName { get; set; }
