@@ -37,7 +37,7 @@ namespace TalsaTix.Tool.Core
                                            {
                                                PageId = p.PageId,
                                                PageName = p.PageName,
-                                               ImageName = $"{orConfig.VirtualPath}{p.PageImageName.Replace("\\", "/")}",
+                                               ImageName = $"{orConfig.VirtualPath}{p.PageImageName?.Replace("\\", "/")}",
                                                RepositoryId = p.RepositoryId,
                                                CreatedByUserId = p.CreatedByUserId,
                                                CreatedDate = p.CreatedDate,
