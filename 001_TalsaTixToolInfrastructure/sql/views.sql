@@ -24,15 +24,15 @@ SELECT
     CASE WHEN mtt.Name = 'Test Case' THEN f.Id END AS TestCaseId,
     CASE WHEN mtt.Name = 'Test Case' THEN f.CreatedBy END AS TestCaseCreatedBy,
     CASE WHEN mtt.Name = 'Test Case' THEN DATE_FORMAT(f.CreatedDate, '%Y-%m-%d %H:%i:%s') END AS TestCaseCreatedDate,
-    CASE WHEN mtt.Name = 'Test Case' THEN CASE WHEN f.IsActive = 1 THEN 'Active' ELSE 'Inactive' END END AS TestCaseStatus,
+    CASE WHEN mtt.Name = 'Test Case' AND f.Id IS NOT NULL THEN CASE WHEN f.IsActive = 1 THEN 'Active' ELSE 'Inactive' END END AS TestCaseStatus,
     CASE WHEN mtt.Name = 'Test Data' THEN f.Id END AS TestDataFormId,
     CASE WHEN mtt.Name = 'Test Data' THEN f.CreatedBy END AS TestDataCreatedBy,
     CASE WHEN mtt.Name = 'Test Data' THEN DATE_FORMAT(f.CreatedDate, '%Y-%m-%d %H:%i:%s') END AS TestDataCreatedDate,
-    CASE WHEN mtt.Name = 'Test Data' THEN CASE WHEN f.IsActive = 1 THEN 'Active' ELSE 'Inactive' END END AS TestDataStatus,
+    CASE WHEN mtt.Name = 'Test Data' AND f.Id IS NOT NULL THEN CASE WHEN f.IsActive = 1 THEN 'Active' ELSE 'Inactive' END END AS TestDataStatus,
     CASE WHEN mtt.Name = 'Defect' THEN f.Id END AS TestDefectId,
     CASE WHEN mtt.Name = 'Defect' THEN f.CreatedBy END AS TestDefectCreatedBy,
     CASE WHEN mtt.Name = 'Defect' THEN DATE_FORMAT(f.CreatedDate, '%Y-%m-%d %H:%i:%s') END AS TestDefectCreatedDate,
-    CASE WHEN mtt.Name = 'Defect' THEN CASE WHEN f.IsActive = 1 THEN 'Active' ELSE 'Inactive' END END AS TestDefectStatus
+    CASE WHEN mtt.Name = 'Defect' AND f.Id IS NOT NULL THEN CASE WHEN f.IsActive = 1 THEN 'Active' ELSE 'Inactive' END END AS TestDefectStatus
 FROM Projects p
 LEFT JOIN ProjectTemplates pt ON pt.ProjectId = p.ProjectId AND pt.IsDeleted = 0
 LEFT JOIN Templates t ON t.TemplateId = pt.TemplateId AND t.IsDeleted = 0

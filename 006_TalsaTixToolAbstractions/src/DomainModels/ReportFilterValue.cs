@@ -1,9 +1,10 @@
 namespace TalsaTix.Tool.Abstractions.DomainModels
 {
     /// <summary>
-    /// Row type of a dynamic filter-value query; no caller reads any member.
+    /// Row of a dynamic filter-value query: the query selects the value as Value.
     /// </summary>
     public class ReportFilterValue
     {
+        public string Value { get; set; }
     }
 }
