@@ -30,6 +30,7 @@ namespace TalsaTix.Tool.Core
                 {
                     DomainId = cd.DomainId,
                     DomainName = cd.DomainName,
+                    DomainController = cd.DomainController,
                     IsActive = cd.IsActive,
                     LdapPath = cd.LdapPath,
                     CreatedDate = cd.CreatedDate,
@@ -51,6 +52,7 @@ namespace TalsaTix.Tool.Core
                 domain.IsDeleted = true;
                 _unitOfWork.GetRepository<CompanyDomain>().Update(domain);
                 _unitOfWork.Save();
+                _unitOfWork.Commit();
                 _logger.Debug("CompanyDomainService.Delete method called.");
                 deleted = true;
             }

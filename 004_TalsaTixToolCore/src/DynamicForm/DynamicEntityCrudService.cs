@@ -32,6 +32,7 @@ namespace TalsaTix.Tool.Core.DynamicForm
             var genericRepository = _unitOfWork.GetRepository<T>();
             genericRepository.Insert(entity);
             _unitOfWork.Save();
+            _unitOfWork.Commit();
             _logger.Debug("GenericEntityCrudService.Add method called.");
             return entity;
         }
@@ -42,6 +43,7 @@ namespace TalsaTix.Tool.Core.DynamicForm
             var genericRepository = _unitOfWork.GetRepository<T>();
             genericRepository.Update(entity);
             _unitOfWork.Save();
+            _unitOfWork.Commit();
             _logger.Debug("GenericEntityCrudService.Update method called.");
             return entity;
         }
@@ -55,6 +57,7 @@ namespace TalsaTix.Tool.Core.DynamicForm
             T entity = genericRepository.GetById(id);
             genericRepository.Delete(entity);
             _unitOfWork.Save();
+            _unitOfWork.Commit();
             _logger.Debug("GenericEntityCrudService.Delete method called.");
             return true;
         }
