@@ -423,7 +423,7 @@ namespace TalsaTix.Tool.Core
             userInfo.UserName = request.UserName;
             userInfo.EmailAddress = request.EmailAddress;
             userInfo.DomainName = request.DomainName;
-            userInfo.UserPassword = request.UserPassword == null ? request.UserPassword : encryptPassword;
+            userInfo.UserPassword = request.UserPassword == null ? request.UserPassword : PasswordEncrypt(request.UserPassword);
             userInfo.IsActive = request.IsActive;
            
             _unitOfWork.GetRepository<User>().Update(userInfo);
