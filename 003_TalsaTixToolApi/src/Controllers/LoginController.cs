@@ -36,7 +36,6 @@ namespace TalsaTix.Tool.Api.Controllers
             _errorService = errorService;
             _userContext = userContext;
             _encryptionService = encryptionService;
-            GlobalConfiguration.Configuration.Filters.Add(new Filters.GlobalExceptionFilterAttribute(errorService, settingsProvider));
         }
 
         [Route("")]
