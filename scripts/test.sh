@@ -11,6 +11,7 @@ if [ ${#need[@]} -gt 0 ]; then
 fi
 bash scripts/mariadb.sh
 bash scripts/postgres.sh
+bash tests/ldap.sh
 dotnet build TalsaTix.slnx -v q -nologo
 dotnet test tests/TalsaTix.Tests/TalsaTix.Tests.csproj --no-build -nologo 2>&1 | tee /tmp/talsatix-test.log
 summary=$(grep -E "(Passed|Failed)!" /tmp/talsatix-test.log | tail -1)

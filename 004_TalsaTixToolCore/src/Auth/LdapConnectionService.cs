@@ -53,9 +53,9 @@ namespace TalsaTix.Tool.Core.Auth
             try
             {
                 var domainEntry = new DirectoryEntry(ldapPath, userName, password);
-                // Reading NativeObject forces the bind with these credentials; creating the
-                // DirectoryEntry alone does not contact the directory.
-                var userCheck = domainEntry.NativeObject; // done to check whether account can connect to the directory
+                // Loading the entry forces the bind with these credentials (Mono's DirectoryEntry
+                // has no NativeObject); creating the DirectoryEntry alone does not contact the directory.
+                domainEntry.RefreshCache(); // done to check whether account can connect to the directory
                 return true;
             }
             catch (DirectoryServicesCOMException ex)
