@@ -85,7 +85,10 @@ namespace TalsaTix.Tests
                 request.Headers.Add("EvlemexTokenHeader", Token);
             if (body != null)
                 request.Content = new StringContent(body as string ?? JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
-            return Client.SendAsync(request).Result;
+            var response = Client.SendAsync(request).Result;
+            // As the host does at the end of a request: the request's scope (its unit of work) ends.
+            request.DisposeRequestResources();
+            return response;
         }
 
         public JToken Get(string path, bool withToken = true) => Read(Send(HttpMethod.Get, path, null, withToken));
