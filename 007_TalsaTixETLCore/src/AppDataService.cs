@@ -239,9 +239,8 @@ namespace TalsaTix.ETL.Core
             _unitOfWork.Commit();
             rtnMessage.IsValid = true;
             // Message carries the highest FileTableDetailsId as text, not a status string, on
-            // success. Max throws on an empty table, so at least one file table row must already
-            // exist.
-            rtnMessage.Message = _unitOfWork.GetRepository<ETL_filetabledetail>().Queryable().Max(x => x.FileTableDetailsId).ToString();
+            // success; empty while no file table row exists yet (the first file test case).
+            rtnMessage.Message = _unitOfWork.GetRepository<ETL_filetabledetail>().Queryable().Max(x => (int?)x.FileTableDetailsId).ToString();
             // Id of the newest file validation row in the table as a whole, read after the commit,
             // so it holds whatever row has the highest FileValidationId at that moment, which need
             // not be the one just saved.
