@@ -342,11 +342,14 @@ namespace TalsaTix.ETL.Core
 
             ETL_datavalidationrule newAppData = new ETL_datavalidationrule();
             // One rule row is inserted per ColumnValidationData entry, with no filtering. An empty
-            // array inserts nothing and returns an unsaved empty instance.
+            // array inserts nothing and returns an unsaved empty instance. The rules belong to the
+            // detail ModelId when a rule is added to a saved detail (UpdateDataValidationRule);
+            // with ModelId 0 they follow the detail inserted in the same save.
             for (int i = 0; i < request.ColumnValidationData.Length; i++)
             {
                 newAppData = new ETL_datavalidationrule
                 {
+                    DataValidationId = request.ModelId,
                     ColumnName = request.ColumnValidationData[i].columnName,
                     ValidationRule = request.ColumnValidationData[i].validationRule,
                     IsSelected = request.ColumnValidationData[i].IsSelected
