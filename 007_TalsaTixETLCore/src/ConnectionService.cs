@@ -370,7 +370,6 @@ namespace TalsaTix.ETL.Core
                 return false;
             }
 
-            flatFile.FileConnectionId = request.ConnectionId;
             flatFile.Path = request.Path;
             flatFile.TableName = request.FilesName;
             flatFile.DataNode = request.DataNode;
