@@ -1621,7 +1621,7 @@ namespace TalsaTix.ETL.Core
                 {
                     for (int i = 0; i < fileinfo.Length; i++)
                     {
-                        fileChange.Add(fileinfo[i].ToString());
+                        fileChange.Add(fileinfo[i].Name);
                     }
                 }
 
@@ -1638,7 +1638,7 @@ namespace TalsaTix.ETL.Core
 
                             foreach (var f in subfiles)
                             {
-                                fileChange.Add(directories[i].Name + "/" + f.ToString());
+                                fileChange.Add(directories[i].Name + "/" + f.Name);
                             }
                         }
                     }
