@@ -1886,6 +1886,7 @@ namespace TalsaTix.ETL.Core
                             return MetaTableData;
                         }
                         MySqlDataReader readerCon = myConstra.ExecuteReader();
+                        dtMetaData.Load(readerCon);
                         readerCon.Close();
                     }
                     using (MySqlCommand metaData = new MySqlCommand("SELECT COLUMN_TYPE as LENGTH,TABLE_SCHEMA,TABLE_NAME,COLUMN_NAME,DATA_TYPE,IS_NULLABLE FROM `INFORMATION_SCHEMA`.`columns` WHERE  TABLE_SCHEMA=@schema", mySqlConnection))
