@@ -370,7 +370,6 @@ namespace TalsaTix.ETL.Core
                 return false;
             }
 
-            flatFile.FileConnectionId = request.ConnectionId;
             flatFile.Path = request.Path;
             flatFile.TableName = request.FilesName;
             flatFile.DataNode = request.DataNode;
@@ -1622,7 +1621,7 @@ namespace TalsaTix.ETL.Core
                 {
                     for (int i = 0; i < fileinfo.Length; i++)
                     {
-                        fileChange.Add(fileinfo[i].ToString());
+                        fileChange.Add(fileinfo[i].Name);
                     }
                 }
 
@@ -1639,7 +1638,7 @@ namespace TalsaTix.ETL.Core
 
                             foreach (var f in subfiles)
                             {
-                                fileChange.Add(directories[i].Name + "/" + f.ToString());
+                                fileChange.Add(directories[i].Name + "/" + f.Name);
                             }
                         }
                     }
@@ -1887,6 +1886,7 @@ namespace TalsaTix.ETL.Core
                             return MetaTableData;
                         }
                         MySqlDataReader readerCon = myConstra.ExecuteReader();
+                        dtMetaData.Load(readerCon);
                         readerCon.Close();
                     }
                     using (MySqlCommand metaData = new MySqlCommand("SELECT COLUMN_TYPE as LENGTH,TABLE_SCHEMA,TABLE_NAME,COLUMN_NAME,DATA_TYPE,IS_NULLABLE FROM `INFORMATION_SCHEMA`.`columns` WHERE  TABLE_SCHEMA=@schema", mySqlConnection))
