@@ -109,6 +109,8 @@ namespace TalsaTix.Tests
             var id = CreateUser(dn, domain: "talsatix.local", password: null);
             Assert.Equal(id, (long)_api.Login(dn, "DavePass1", server)["UserId"]);
             Assert.Null(_api.Login(dn, "wrong", server));
+            // This machine belongs to no Active Directory forest: the browse lists no domains.
+            Assert.Empty(_api.Get("User/getLdapUsers")["LdapDomains"]);
         }
 
         [Fact]
