@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace TalsaTix.Tool.Core
 {
-    public partial class MenuService : IMenuService
+    public class MenuService : IMenuService
     {
         private readonly IUnitOfWork _unitOfWork;
         private readonly ILogger _logger;
