@@ -54,5 +54,10 @@ MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:12
 echo $! > "$RUN/fastcgi.pid"
 cd "$ROOT"
 nohup nginx -c "$RUN/nginx.conf" > "$RUN/nginx.log" 2>&1 < /dev/null & echo $! > "$RUN/nginx-master.pid"
-for i in $(seq 1 60); do curl -s -m 120 -o /dev/null "http://127.0.0.1:$PORT/" && break; sleep 1; done
+# nginx answers 502 until the FastCGI server listens; the first request runs Application_Start.
+for i in $(seq 1 60); do
+  code=$(curl -s -m 120 -o /dev/null -w "%{http_code}" "http://127.0.0.1:$PORT/" || true)
+  [ "$code" != "000" ] && [ "$code" != "502" ] && break
+  sleep 1
+done
 echo "TalsaTix API listening on http://127.0.0.1:$PORT/ (logs in $RUN)"
