@@ -21,8 +21,6 @@ namespace TalsaTix.Tests
             _api = api;
         }
 
-        private static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
-
         private long CreateUser(string userName, object groups = null, object projects = null, string domain = null, string password = "Secret1")
         {
             var saved = _api.Post("User/save", new { UserName = userName, FirstName = "F", LastName = "L", EmailAddress = userName + "@x", UserPassword = password, DomainName = domain, IsActive = true, GroupDetails = groups ?? new object[0], ProjectDetails = projects ?? new object[0] });
@@ -60,7 +58,7 @@ namespace TalsaTix.Tests
         [Fact]
         public void CompanyDomainsAreSavedListedAndDeleted()
         {
-            var name = Unique("d");
+            var name = ApiFixture.Unique("d");
             var saved = _api.Post("CompanyDomain/save", new { DomainName = name, DomainController = name + ".local", LdapPath = "dc=" + name, IsActive = true });
             var id = (int)saved["DomainId"];
             Assert.Equal(name + ".local", (string)_api.Post("CompanyDomain").Single(d => (int)d["DomainId"] == id)["DomainController"]);
@@ -75,7 +73,7 @@ namespace TalsaTix.Tests
         [Fact]
         public void UsersAreManagedAndLogIn()
         {
-            var name = Unique("u");
+            var name = ApiFixture.Unique("u");
             var id = CreateUser(name);
             Assert.Equal("User already exists. Please choose correct user name.", (string)_api.Post("User/save", new { UserName = name, GroupDetails = new object[0], ProjectDetails = new object[0] })["Message"]);
             Assert.Equal(id, (long)_api.Login(name, "Secret1")["UserId"]);
@@ -93,7 +91,7 @@ namespace TalsaTix.Tests
         [Fact]
         public void UserWhoEditsThemselvesKeepsTheirPassword()
         {
-            var name = Unique("u");
+            var name = ApiFixture.Unique("u");
             var id = CreateUser(name);
             Assert.True((bool)_api.Post("User/update", new { UserId = id, UserName = name, FirstName = "G", UserPassword = "Secret1", IsActive = true, GroupDetails = new object[0], ProjectDetails = new object[0], ModifiedBy = name })["IsValid"]);
             Assert.NotNull(_api.Login(name, "Secret1"));
@@ -116,8 +114,8 @@ namespace TalsaTix.Tests
         [Fact]
         public void GroupsCarryRolesAndMembers()
         {
-            var userId = CreateUser(Unique("u"));
-            var name = Unique("g");
+            var userId = CreateUser(ApiFixture.Unique("u"));
+            var name = ApiFixture.Unique("g");
             var groupId = CreateGroup(name, 6, userId);
             Assert.Equal("Group already exists. Please choose correct group name.", (string)_api.Post("Group/validateNewGroupName", new { GroupName = name })["Message"]);
             Assert.Equal(6, (long)_api.Get("Group/getGroupById/" + groupId)[0]["GroupRoles"].Single()["RoleId"]);
@@ -131,7 +129,7 @@ namespace TalsaTix.Tests
         [Fact]
         public void ProjectsAreCreatedUpdatedAndDeleted()
         {
-            var name = Unique("p");
+            var name = ApiFixture.Unique("p");
             var id = CreateProject(name);
             Assert.Equal("Project already exists. Please choose correct project name.", (string)_api.Post("project/validateNewProjectName", new { ProjectName = name })["Message"]);
             var project = _api.Get("project/getAllProjects/UserAdmin").Single(p => (long)p["ProjectId"] == id);
@@ -145,12 +143,12 @@ namespace TalsaTix.Tests
         [Fact]
         public void UsersAndGroupsJoinProjects()
         {
-            var projectId = CreateProject(Unique("p"));
-            var userId = CreateUser(Unique("u"), projects: new[] { new { ProjectId = projectId } });
-            var otherId = CreateUser(Unique("u"));
+            var projectId = CreateProject(ApiFixture.Unique("p"));
+            var userId = CreateUser(ApiFixture.Unique("u"), projects: new[] { new { ProjectId = projectId } });
+            var otherId = CreateUser(ApiFixture.Unique("u"));
             Assert.Equal(1, (int)_api.Post($"User/assignedOrUnassignedUserToProject/{otherId}/{projectId}/true"));
             Assert.Equal(new[] { userId, otherId }, _api.Get("project/getUserForSelectedProject/" + projectId).Select(u => (long)u["UserId"]).OrderBy(x => x));
-            var groupId = CreateGroup(Unique("g"), 5);
+            var groupId = CreateGroup(ApiFixture.Unique("g"), 5);
             Assert.Equal(1, (int)_api.Post($"Group/assignedOrUnassignedGroupToProjectUser/{groupId}/{projectId}/true"));
             Assert.Contains(_api.Get("project/getGroupForSelectedProject/" + projectId), g => (long)g["GroupId"] == groupId);
             Assert.True((bool)_api.Post($"project/DeleteUserDependency/{otherId}/{projectId}"));
@@ -160,8 +158,8 @@ namespace TalsaTix.Tests
         [Fact]
         public void ProjectConfigurationIsSaved()
         {
-            var projectId = CreateProject(Unique("p"));
-            CreateUser(Unique("u"), projects: new[] { new { ProjectId = projectId } });
+            var projectId = CreateProject(ApiFixture.Unique("p"));
+            CreateUser(ApiFixture.Unique("u"), projects: new[] { new { ProjectId = projectId } });
             Assert.True((bool)_api.Post("project/projectConfigValue/" + projectId, new[] { new { MasterConfigParameterName = "strEnvironment", Value = "UAT", IsSelected = true }, new { MasterConfigParameterName = "strEnvironment", Value = "QA", IsSelected = false } }));
             Assert.True((bool)_api.Post("project/toolConfig/" + projectId, new { ProjectManagementConfiguration = new { ManagementConfigControl = "JIRA", Url = "http://jira", UserName = "ju", Password = "jp" }, ProjectVersionControlConfiguration = new { MasterVersionControlId = 2, Url = "http://git", UserName = "gu", Password = "gp" } }));
             var project = _api.Get("project/getAllProjects/UserAdmin").Single(p => (long)p["ProjectId"] == projectId);
@@ -174,8 +172,8 @@ namespace TalsaTix.Tests
         public void MasterConfigurationCatalogueIsMaintained()
         {
             // New values are copied to the first project's and user project's "Config", which must exist.
-            CreateUser(Unique("u"), projects: new[] { new { ProjectId = CreateProject(Unique("p")) } });
-            var name = Unique("str");
+            CreateUser(ApiFixture.Unique("u"), projects: new[] { new { ProjectId = CreateProject(ApiFixture.Unique("p")) } });
+            var name = ApiFixture.Unique("str");
             var saved = _api.Post("MasterConfigParameter/configWithValue", new { MasterConfigParameterId = 0, MasterConfigParameterName = name, MasterConfigParameterValue = new[] { new { MasterConfigParameterValueId = 0, Value = "1" }, new { MasterConfigParameterValueId = 0, Value = "2" } } });
             Assert.True((bool)saved["IsValid"]);
             Assert.Equal("1,2", (string)_api.Get("MasterConfigParameter")["ProjectConfigDesc"].Single(c => (string)c["MasterConfigParameterName"] == name)["MasterConfigParameterValueDesc"]);
@@ -187,8 +185,8 @@ namespace TalsaTix.Tests
         [Fact]
         public void UserProjectSettingsAndWorkstationSetup()
         {
-            var projectId = CreateProject(Unique("p"));
-            var name = Unique("u");
+            var projectId = CreateProject(ApiFixture.Unique("p"));
+            var name = ApiFixture.Unique("u");
             var userId = CreateUser(name, projects: new[] { new { ProjectId = projectId } });
             Assert.True((bool)_api.Post("UserProject/update", new { UserId = userId, ProjectId = projectId, FrameworkPath = "/opt/fw" }));
             Assert.Equal("/opt/fw", (string)_api.Get($"UserProject/getUserProject/{projectId}/{userId}")["FrameworkPath"]);
@@ -201,10 +199,10 @@ namespace TalsaTix.Tests
         [Fact]
         public void MenusFollowTheUsersGroupRoles()
         {
-            var projectId = CreateProject(Unique("p"));
-            var name = Unique("u");
+            var projectId = CreateProject(ApiFixture.Unique("p"));
+            var name = ApiFixture.Unique("u");
             var userId = CreateUser(name);
-            CreateGroup(Unique("g"), 9, userId);
+            CreateGroup(ApiFixture.Unique("g"), 9, userId);
             Assert.Equal(new[] { "Dashboard", "Custom Reports" }, _api.Get("Menu/getAllMenus/" + name).Single()["subMenuItems"].Select(m => (string)m["Title"]));
             Assert.Equal(3, _api.Get("Menu/getAllRightMenus/" + name).Count());
             Assert.EndsWith($"-{userId}-" + _api.Get("User/getProjects").First(p => (long)p["ProjectId"] == projectId)["ProjectName"], (string)_api.Get($"Menu/getAutomationDashboardUrl/{name}/{projectId}"));

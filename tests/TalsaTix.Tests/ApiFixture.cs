@@ -77,12 +77,17 @@ namespace TalsaTix.Tests
             return Post("login", new { UserName = userName, Password = password, DomainName = domainName }, withToken: false);
         }
 
-        public HttpResponseMessage Send(HttpMethod method, string path, object body = null, bool withToken = true)
+        public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        /// <summary>
+        /// Sends with the admin's token, another token when given, or none without withToken.
+        /// </summary>
+        public HttpResponseMessage Send(HttpMethod method, string path, object body = null, bool withToken = true, string token = null)
         {
             SetHttpContext();
             var request = new HttpRequestMessage(method, path);
-            if (withToken && Token != null)
-                request.Headers.Add("EvlemexTokenHeader", Token);
+            if (withToken && (token ?? Token) != null)
+                request.Headers.Add("EvlemexTokenHeader", token ?? Token);
             if (body != null)
                 request.Content = new StringContent(body as string ?? JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
             var response = Client.SendAsync(request).Result;
@@ -95,7 +100,7 @@ namespace TalsaTix.Tests
 
         public JToken Post(string path, object body = null, bool withToken = true) => Read(Send(HttpMethod.Post, path, body ?? new { }, withToken));
 
-        private static JToken Read(HttpResponseMessage response)
+        public static JToken Read(HttpResponseMessage response)
         {
             var text = response.Content?.ReadAsStringAsync().Result;
             if (!response.IsSuccessStatusCode)

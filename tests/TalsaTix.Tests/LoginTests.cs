@@ -40,9 +40,7 @@ namespace TalsaTix.Tests
         public void ProtectedRoutesRefuseMissingOrUnknownTokens()
         {
             Assert.Equal(HttpStatusCode.Unauthorized, _api.Send(HttpMethod.Get, "User/getUsers", withToken: false).StatusCode);
-            var request = new HttpRequestMessage(HttpMethod.Get, "User/getUsers");
-            request.Headers.Add("EvlemexTokenHeader", "unknown");
-            Assert.Equal(HttpStatusCode.Unauthorized, _api.Client.SendAsync(request).Result.StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, _api.Send(HttpMethod.Get, "User/getUsers", token: "unknown").StatusCode);
             Assert.Equal(HttpStatusCode.OK, _api.Send(HttpMethod.Get, "LdapDomain", withToken: false).StatusCode);
         }
 
@@ -51,9 +49,7 @@ namespace TalsaTix.Tests
         {
             var sessions = Bootstrap.Container.GetInstance<ISessionService>();
             var expired = sessions.GenerateToken("UserAdmin", Guid.NewGuid().ToString("N"), DateTime.Now.AddSeconds(-1).Ticks);
-            var request = new HttpRequestMessage(HttpMethod.Get, "User/getUsers");
-            request.Headers.Add("EvlemexTokenHeader", expired);
-            Assert.Equal(HttpStatusCode.Unauthorized, _api.Client.SendAsync(request).Result.StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, _api.Send(HttpMethod.Get, "User/getUsers", token: expired).StatusCode);
         }
 
         [Fact]

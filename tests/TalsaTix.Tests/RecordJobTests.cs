@@ -22,8 +22,6 @@ namespace TalsaTix.Tests
             _api = api;
         }
 
-        private static string Unique(string name) => name + Guid.NewGuid().ToString("N").Substring(0, 8);
-
         private static object Field(string type, string id, string label, bool required, string dataType, bool auto = false, string autoVal = "", params string[] options) => new
         {
             divDataType = type, controlId = id, labelText = label,
@@ -52,7 +50,7 @@ namespace TalsaTix.Tests
 
         private string NewTemplate(int typeId)
         {
-            var name = Unique("Tpl");
+            var name = ApiFixture.Unique("Tpl");
             SaveTemplate(name, typeId, true);
             return name;
         }
@@ -62,7 +60,7 @@ namespace TalsaTix.Tests
 
         private long Project(out long[] templateIds, out string projectName, params int[] typeIds)
         {
-            projectName = Unique("Proj");
+            projectName = ApiFixture.Unique("Proj");
             var projectId = (long)_api.Post("project/save", new { ProjectName = projectName, IsActive = true, CreatedBy = "UserAdmin" })["Id"];
             _api.Post($"User/assignedOrUnassignedUserToProject/1/{projectId}/true");
             templateIds = typeIds.Select(typeId => TemplateId(NewTemplate(typeId))).ToArray();
@@ -75,7 +73,7 @@ namespace TalsaTix.Tests
         [Fact]
         public void TemplatesAreDesignedUpdatedPublishedAndDeleted()
         {
-            var name = Unique("Design");
+            var name = ApiFixture.Unique("Design");
             Assert.Equal("Template has been created.", (string)SaveTemplate(name, 2, false, isDefault: true)["Message"]);
             Assert.False((bool)SaveTemplate(name, 2, false)["IsValid"]);
             var id = TemplateId(name);
@@ -98,7 +96,7 @@ namespace TalsaTix.Tests
         [Fact]
         public void DropDownValuesComeFromAnExternalMySqlDatabase()
         {
-            var db = Unique("ext");
+            var db = ApiFixture.Unique("ext");
             ApiFixture.Execute($"CREATE DATABASE {db}");
             ApiFixture.Execute("CREATE TABLE colors (id INT, name VARCHAR(20)); INSERT INTO colors VALUES (1, 'Red'), (2, 'Blue')", db);
             try
@@ -139,7 +137,7 @@ namespace TalsaTix.Tests
         public void RecordsAreSavedListedEditedAndDeleted(string type, int typeId, string typeName)
         {
             var projectId = Project(out var ids, typeId);
-            var formIdValue = Unique("F-");
+            var formIdValue = ApiFixture.Unique("F-");
             var steps = new[] { new { ColumnContent = "open" }, new { ColumnContent = "sign in" } };
             Assert.True((bool)_api.Post($"{type}/save/{type}/{ids[0]}/0/UserAdmin", Record(false, new { FormId = formIdValue, Title = "Login", Priority = new[] { "High", "Low" }, Steps = steps })));
             var form = _api.Post($"{type}/getAll/{projectId}/{type}").Single();
@@ -219,7 +217,7 @@ namespace TalsaTix.Tests
         [Fact]
         public void ReportGraphsAreSavedPinnedAndDeleted()
         {
-            var name = Unique("Graph");
+            var name = ApiFixture.Unique("Graph");
             var graph = new JObject
             {
                 ["GraphId"] = 0, ["GraphName"] = name, ["GraphType"] = "bar", ["GraphXaxis"] = "ProjectName", ["GraphYaxisArray"] = "TestCaseId",
@@ -249,7 +247,7 @@ namespace TalsaTix.Tests
 
         private long Repository(long projectId, string type = "Local")
         {
-            var title = Unique("Repo");
+            var title = ApiFixture.Unique("Repo");
             Assert.Equal("repository saved", (string)_api.Post("objectManager/saveRepository", new { ProjectId = projectId, Title = title, RepositoryType = type, CreatedBy = "UserAdmin" }));
             return (long)_api.Get($"objectManager/getRepoName/{projectId}")[type.ToLower()].Single(r => (string)r["RepoName"] == title)["RepoId"];
         }
@@ -268,30 +266,28 @@ namespace TalsaTix.Tests
             var projectId = Project(out _, 1);
             var repoId = Repository(projectId);
             Assert.StartsWith("object repository", (string)_api.Post("objectManager/saveRepository", new { ProjectId = projectId, Title = (string)_api.Get($"objectManager/getRepoName/{projectId}")["local"][0]["RepoName"], RepositoryType = "Local" }));
-            var pageId = Page(projectId, repoId, Unique("Login"), "Sign in");
+            var pageId = Page(projectId, repoId, ApiFixture.Unique("Login"), "Sign in");
             var objects = _api.Get($"objectManager/getObjects/{pageId}");
             Assert.Equal(new[] { "txtUser", "btnLogin" }, objects.Select(o => (string)o["ObjectName"]));
             var files = _api.Get($"objectManager/compareRepos/{repoId}/{repoId}")["LHRepositoryPages"][0]["PageObjects"];
             Assert.All(files, o => Assert.True(File.Exists((string)o["ObjectImageName"])));
             var objectId = (long)objects[0]["ObjectId"];
-            Assert.Equal("ObjectDetails updated sucessfully", (string)Put($"objectManager/updateObjectDetails/{objectId}", new { objectName = Unique("txt") }));
+            Assert.Equal("ObjectDetails updated sucessfully", (string)Put($"objectManager/updateObjectDetails/{objectId}", new { objectName = ApiFixture.Unique("txt") }));
             Assert.Equal("No page found with the pageId: 0", (string)Put("objectManager/updatePageDetails/0", new { pageName = "x", pageProperties = new { } }));
             Assert.Equal("pageDetails updated sucessfully", (string)Put($"objectManager/updatePageDetails/{pageId}", new { pageName = "Renamed", pageProperties = new { url = "u" } }));
             Assert.Equal($"Renamed_{repoId}", (string)_api.Get($"objectManager/getPages/{repoId}")[0]["PageName"]);
-            Assert.Equal("Repository updated sucessfully", (string)Put($"objectManager/updateRepository/{repoId}", new { Title = Unique("Repo"), Description = "d" }));
+            Assert.Equal("Repository updated sucessfully", (string)Put($"objectManager/updateRepository/{repoId}", new { Title = ApiFixture.Unique("Repo"), Description = "d" }));
             Assert.Equal(HttpStatusCode.NoContent, _api.Send(HttpMethod.Put, $"objectManager/updateFromBrowser/{objectId}", new { userName = "UserAdmin", pageObjectDetails = new[] { new { objectProperties = new { id = "user2" }, objectImage = Png } } }).StatusCode);
             Assert.Equal("Record saved succcessfully", (string)_api.Post("objectManager/updateObject", new[] { new { type = "objectProperties", objectId, properties = new { id = "user3" }, createdBy = "UserAdmin" } }));
             Assert.Equal("user3", (string)_api.Get($"objectManager/getObjects/{pageId}")[0]["ObjectProperties"][0]["Value"]);
-            Assert.StartsWith("The data deleted", (string)Read(_api.Send(HttpMethod.Delete, $"objectManager/deleteObject/{objectId}")));
-            Assert.StartsWith("The data deleted", (string)Read(_api.Send(HttpMethod.Delete, $"objectManager/deletePage/{pageId}")));
-            Assert.StartsWith("The data deleted", (string)Read(_api.Send(HttpMethod.Delete, $"objectManager/deleteRepository/{repoId}")));
-            Assert.Equal("The RepositoryId - 0 does not exist..!", (string)Read(_api.Send(HttpMethod.Delete, "objectManager/deleteRepository/0")));
+            Assert.StartsWith("The data deleted", (string)ApiFixture.Read(_api.Send(HttpMethod.Delete, $"objectManager/deleteObject/{objectId}")));
+            Assert.StartsWith("The data deleted", (string)ApiFixture.Read(_api.Send(HttpMethod.Delete, $"objectManager/deletePage/{pageId}")));
+            Assert.StartsWith("The data deleted", (string)ApiFixture.Read(_api.Send(HttpMethod.Delete, $"objectManager/deleteRepository/{repoId}")));
+            Assert.Equal("The RepositoryId - 0 does not exist..!", (string)ApiFixture.Read(_api.Send(HttpMethod.Delete, "objectManager/deleteRepository/0")));
             Assert.Empty(_api.Get($"objectManager/getPages/{repoId}"));
         }
 
-        private JToken Put(string path, object body) => Read(_api.Send(HttpMethod.Put, path, body));
-
-        private static JToken Read(HttpResponseMessage response) => JToken.Parse(response.Content.ReadAsStringAsync().Result);
+        private JToken Put(string path, object body) => ApiFixture.Read(_api.Send(HttpMethod.Put, path, body));
 
         [Fact]
         public void ObjectsAreLocatedAndRepositoriesCompared()
@@ -299,7 +295,7 @@ namespace TalsaTix.Tests
             var projectId = Project(out _, 1);
             var left = Repository(projectId);
             var right = Repository(projectId, "Global");
-            var name = Unique("Login");
+            var name = ApiFixture.Unique("Login");
             Page(projectId, left, name, "Sign in");
             Page(projectId, right, name + "_2", "Log in");
             var compared = _api.Get($"objectManager/compareRepos/{left}/{right}")["LHRepositoryPages"].Single();
@@ -319,8 +315,8 @@ namespace TalsaTix.Tests
             var projectId = Project(out _, 1);
             var source = Repository(projectId);
             var target = Repository(projectId);
-            var pageId = Page(projectId, source, Unique("Login"), "Sign in");
-            var otherPage = Page(projectId, target, Unique("Home"), "Go", "data:,AAAA");
+            var pageId = Page(projectId, source, ApiFixture.Unique("Login"), "Sign in");
+            var otherPage = Page(projectId, target, ApiFixture.Unique("Home"), "Go", "data:,AAAA");
             var objectId = (long)_api.Get($"objectManager/getObjects/{pageId}")[0]["ObjectId"];
             Assert.Equal("sucess", (string)_api.Post("objectManager/objectUtility", new { objectId, targetPageId = otherPage, action = "copy", createdBy = "UserAdmin" }));
             Assert.Equal(new[] { "txtUser", "btnLogin", "txtUser_1" }, _api.Get($"objectManager/getObjects/{otherPage}").Select(o => (string)o["ObjectName"]));
