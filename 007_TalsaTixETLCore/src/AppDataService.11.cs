@@ -371,6 +371,7 @@ namespace TalsaTix.ETL.Core
                     // query returns one already.
                     responseValue = GetRowNameInJsonString(dataValue, dt, dataReader, "GetPostGreConstraint", "", "Database", true, true);
                 }
+                conn.Close();
             }
             catch (Exception)
             {
@@ -660,6 +661,7 @@ where t.oid = ix.indrelid
                     var dataReader = cmd.ExecuteReader();
                     responseValue = GetRowNameInJsonString(dataValue, dt, dataReader, "GetPostGreIndex", "", "Database", true, true);
                 }
+                conn.Close();
             }
             catch (Exception)
             {

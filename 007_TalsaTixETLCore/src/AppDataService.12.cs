@@ -328,7 +328,6 @@ namespace TalsaTix.ETL.Core
             {
                 _logger.Debug("AppDataService.GetPostGreRputineSchProp method calling.");
                 string connectionString = _commonService.GetConnectionString(dataValue);
-                // The connection is not in a using block and is never closed here.
                 NpgsqlConnection conn = new NpgsqlConnection(connectionString);
                 conn.Open();
                 // The subquery must return at most one row. If the routine name is overloaded or
@@ -340,6 +339,7 @@ namespace TalsaTix.ETL.Core
                     NpgsqlDataReader myReader = myCommand.ExecuteReader();
                     response = GetRowNameInJsonString(dataValue, dt, myReader, "GetPostGreRputineSchProp", "ROUTINE_NAME", "Database", true, false);
                 }
+                conn.Close();
             }
             catch (Exception exp)
             {

@@ -753,7 +753,7 @@ namespace TalsaTix.ETL.Core
                    var reader = cmd.ExecuteReader();
                     json = GetRowNameWithViewName(dataValue, dt, reader, "GetPostGreView", "VIEW_NAME", "Database", "", false, true);
                 }
-                
+                conn.Close();
             }
             catch (Exception)
             {

@@ -205,7 +205,7 @@ namespace TalsaTix.ETL.Core
                         }
                     }
                 }
-
+                conn.Close();
             }
             catch (Exception)
             {

@@ -424,7 +424,7 @@ namespace TalsaTix.ETL.Core
                         }
                     }
 
-
+                    cnn.Close();
                 }
                 catch (Exception ex)
                 {

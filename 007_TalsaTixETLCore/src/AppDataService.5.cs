@@ -677,6 +677,7 @@ namespace TalsaTix.ETL.Core
                         }
                     }
                 }
+                con.Close();
             }
             catch (Exception exception)
             {

@@ -488,6 +488,7 @@ namespace TalsaTix.ETL.Core
                         }
                     }
                 }
+                conn.Close();
             }
             catch (Exception ex)
             {

@@ -187,6 +187,7 @@ namespace TalsaTix.ETL.Core
                         }
                     }
                 }
+                connection.Close();
             }
             catch (Exception Ex)
             {
@@ -587,6 +588,7 @@ namespace TalsaTix.ETL.Core
                         }
                     }
                 }
+                connection.Close();
             }
             catch (Exception Ex)
             {

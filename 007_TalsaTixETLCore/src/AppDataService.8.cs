@@ -382,6 +382,7 @@ namespace TalsaTix.ETL.Core
                         }
                     }
                 }
+                conection.Close();
             }
             catch (Exception ex)
             {
