@@ -39,6 +39,12 @@ http {
   server {
     listen 127.0.0.1:$PORT;
     root $SITE;
+    # The object repository's screenshots: or_config's seed row writes them under BasePath and
+    # names them under VirtualPath.
+    location /talsatix-or/ {
+      alias /tmp/talsatix-or/;
+      include /etc/nginx/mime.types;
+    }
     location / {
       include /etc/nginx/fastcgi_params;
       fastcgi_param PATH_INFO "";

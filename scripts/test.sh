@@ -13,7 +13,7 @@ bash scripts/mariadb.sh
 bash scripts/postgres.sh
 bash tests/ldap.sh
 dotnet build TalsaTix.slnx -v q -nologo
-dotnet test tests/TalsaTix.Tests/TalsaTix.Tests.csproj --no-build -nologo 2>&1 | tee /tmp/talsatix-test.log
+MONO_IOMAP=all dotnet test tests/TalsaTix.Tests/TalsaTix.Tests.csproj --no-build -nologo 2>&1 | tee /tmp/talsatix-test.log
 summary=$(grep -E "(Passed|Failed)!" /tmp/talsatix-test.log | tail -1)
 passed=$(echo "$summary" | sed -E 's/.*Passed: *([0-9]+).*/\1/')
 failed=$(echo "$summary" | sed -E 's/.*Failed: *([0-9]+).*/\1/')

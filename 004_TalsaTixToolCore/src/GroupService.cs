@@ -175,8 +175,10 @@ namespace TalsaTix.Tool.Core
                 return message;
             }
             // The new group id is used for the role and user rows in the same unit of work. They
-            // are persisted together by the single Save and Commit below.
-            long insertedGroupId = InsertNewGroup(validationMessage.Name, groupInfo.IsActive);
+            // are persisted together by the single Save and Commit below; the answer reads the id
+            // the Save gives the group.
+            Group insertedGroup = InsertNewGroup(validationMessage.Name, groupInfo.IsActive);
+            long insertedGroupId = insertedGroup.GroupId;
             // GroupRoles and AssignedUsers must not be null, because ToList on a null sequence
             // throws.
             groupInfo.GroupRoles.ToList().ForEach(groupRole =>
@@ -190,7 +192,7 @@ namespace TalsaTix.Tool.Core
             _unitOfWork.Save();
             _unitOfWork.Commit();
             message.IsValid = true;
-            message.Id = insertedGroupId;
+            message.Id = insertedGroup.GroupId;
             _logger.Debug($"{nameof(GroupService)}.{nameof(SaveNewGroupAndGroupRoles)} method called.");
             return message;
         }
@@ -243,13 +245,13 @@ namespace TalsaTix.Tool.Core
             return groupsCount > 0;
         }
 
-        private long InsertNewGroup(string groupName, bool isActive)
+        private Group InsertNewGroup(string groupName, bool isActive)
         {
             _logger.Debug($"{nameof(GroupService)}.{nameof(InsertNewGroup)} method calling.");
             Group group = new Group { GroupName = groupName, IsActive = isActive };
             group = _unitOfWork.GetRepository<Group>().Insert(group);
             _logger.Debug($"{nameof(GroupService)}.{nameof(InsertNewGroup)} method called.");
-            return group.GroupId;
+            return group;
         }
         private GroupRole InsertNewGroupRole(long groupId, GroupRole groupRole)
         {

@@ -678,10 +678,22 @@ namespace TalsaTix.Tool.Core
             var projectConfigParameterValueIsUserNameList = InsertedManagementConfigUserName(projectId, managementKey, username);
             var projectConfigParameterValueIsPasswordList = InsertedManagementConfigPassword(projectId, managementKey, password);
 
-            projectConfigParameterValueRepository.Insert(projectConfigParameterValueIsUrlList);
-            projectConfigParameterValueRepository.Insert(projectConfigParameterValueIsUserNameList);
-            projectConfigParameterValueRepository.Insert(projectConfigParameterValueIsPasswordList);
+            SaveManagementConfigValue(projectConfigParameterValueRepository, projectConfigParameterValueIsUrlList);
+            SaveManagementConfigValue(projectConfigParameterValueRepository, projectConfigParameterValueIsUserNameList);
+            SaveManagementConfigValue(projectConfigParameterValueRepository, projectConfigParameterValueIsPasswordList);
             _logger.Debug("ProjectService.UpdateManagementsConfig method called.");
+        }
+
+        private void SaveManagementConfigValue(IGenericRepository<ProjectConfigParameterValue> repository, ProjectConfigParameterValue value)
+        {
+            var existingValue = GetProjectConfigParameterValue(value.ProjectConfigParameterId);
+            if (existingValue == null)
+            {
+                repository.Insert(value);
+                return;
+            }
+            existingValue.Value = value.Value;
+            repository.Update(existingValue);
         }
 
         private ProjectConfigParameterValue InsertManagementConfigUrl(long projectId, string managementKey, string url)

@@ -227,7 +227,7 @@ namespace TalsaTix.Tool.Core
                     _unitOfWork.Commit();
 
                     messageInfo.IsValid = true;
-                    messageInfo.Id = _unitOfWork.GetRepository<UserReportGraphDetail>().Queryable().Max(x => x.GraphId);
+                    messageInfo.Id = reportGraphDetail.GraphId;
               
                 }
                 else if(reportGraphDetail.GraphId == 0)

@@ -57,9 +57,6 @@ namespace TalsaTix.ETL.Core
                         DeleteDataValidationRuleDetail(request.Id);
                         DeleteDataValidationDetail(request.Id);
                         break;
-                    // This label reads "Row Count Validation", matching UpdateDataMapping, while
-                    // the label in the second switch reads "Row Count"; a stored type matches only
-                    // the label spelled the same way.
                     case "Row Count Validation":
                         DeleteDataValidationTableDetail(request.Id);
                         DeleteDataValidationDetail(request.Id);
@@ -91,7 +88,7 @@ namespace TalsaTix.ETL.Core
                         DeleteDataValidationRuleDetail(request.Id);
                         DeleteDataValidationDetail(request.Id);
                         break;
-                    case "Row Count":
+                    case "Row Count Validation":
                         DeleteDataValidationDetail(request.Id);
                         break;
                     default:

@@ -233,9 +233,9 @@ namespace TalsaTix.ETL.Core
         {
             _logger.Debug("SourceService.DeleteSource method calling.");
             MessageInfo messageInfo = new MessageInfo();
-            // Each id is checked and deleted on its own, and each save is committed separately.
-            // Ids handled before a failure stay deleted. The returned message reflects only the
-            // last id processed; with an empty list it keeps its default values.
+            // Each id is checked and deleted on its own; the request's unit of work has a single
+            // transaction, so the saves are committed once, after the last id. The returned message
+            // reflects only the last id processed; with an empty list it keeps its default values.
             sourceId.ForEach((long id) =>
             {
                 SourceDependency sourceDependency = new SourceDependency();
@@ -257,7 +257,6 @@ namespace TalsaTix.ETL.Core
                 try
                 {
                     _unitOfWork.Save();
-                    _unitOfWork.Commit();
                 }
                 catch (Exception ex)
                 {
@@ -272,6 +271,7 @@ namespace TalsaTix.ETL.Core
                 return;
 
             });
+            _unitOfWork.Commit();
             return messageInfo;
         }
 

@@ -127,6 +127,14 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
+        public void ANewGroupAnswersItsId()
+        {
+            var name = ApiFixture.Unique("g");
+            var saved = _api.Post("Group/save", new { GroupName = name, IsActive = true, GroupRoles = new object[0], AssignedUsers = new long[0] });
+            Assert.Equal((long)_api.Get("Group/getGroups").First(g => (string)g["GroupName"] == name)["GroupId"], (long)saved["Id"]);
+        }
+
+        [Fact]
         public void ProjectsAreCreatedUpdatedAndDeleted()
         {
             var name = ApiFixture.Unique("p");
@@ -166,6 +174,16 @@ namespace TalsaTix.Tests
             Assert.Equal(new[] { "UAT", "Chrome" }, project["ProjectConfiguration"].Select(c => (string)c["Value"]));
             Assert.Equal("http://jira", (string)project["ProjectToolConfiguration"]["ProjectManagementConfiguration"]["Url"]);
             Assert.Equal("Git", (string)project["ProjectToolConfiguration"]["ProjectVersionControlConfiguration"]["VersionControlName"]);
+        }
+
+        [Fact]
+        public void ToolSettingsCanBeChanged()
+        {
+            var projectId = CreateProject(ApiFixture.Unique("p"));
+            foreach (var url in new[] { "http://jira", "http://jira2" })
+                _api.Post("project/toolConfig/" + projectId, new { ProjectManagementConfiguration = new { ManagementConfigControl = "JIRA", Url = url, UserName = "ju", Password = "jp" }, ProjectVersionControlConfiguration = new { MasterVersionControlId = 2 } });
+            var project = _api.Get("project/getAllProjects/UserAdmin").Single(p => (long)p["ProjectId"] == projectId);
+            Assert.Equal("http://jira2", (string)project["ProjectToolConfiguration"]["ProjectManagementConfiguration"]["Url"]);
         }
 
         [Fact]

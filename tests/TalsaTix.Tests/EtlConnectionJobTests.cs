@@ -88,6 +88,14 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
+        public void SeveralSourcesAreDeletedAtOnce()
+        {
+            var ids = new[] { SaveSource("MySQL"), SaveSource("MySQL") };
+            Assert.Equal("Deleted Successfully", (string)_api.Post("Etl/Source/delete", ids)["Message"]);
+            Assert.All(ids, id => Assert.Empty(_api.Post("Etl/Source/edit/" + id)));
+        }
+
+        [Fact]
         public void Job28_DatabaseConnectionIsSavedTestedAndReadBack()
         {
             var id = SaveDbConnection("MySQL", 3306);

@@ -214,6 +214,29 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
+        public void PostgreSqlConnectionsAreGivenBack()
+        {
+            var pg = new { DataBaseType = "Postgre", ServerName = "localhost", PortNumber = 5432, DatabaseName = SourceDb, Username = "talsatix", Userpassword = "talsatix", ViewName = "orders", TableName = "orders" };
+            Func<long> round = () =>
+            {
+                foreach (var kind in new[] { "Table", "View", "Trigger", "Routine", "Domain" })
+                    _api.Get($"Etl/appData/get{kind}Entity/{_pgConnection}");
+                foreach (var route in new[] { "getViewGridData", "getTableGridDataIndex", "getTableGridDataColumn", "getRoutineSchemaGridData" })
+                    _api.Post("Etl/appData/" + route, pg);
+                _api.Post("Etl/appData/getsourceOfSchemaChangeFetchTableName", new[] { _pgConnection });
+                _api.Get($"Etl/appData/getDataBaseTable/SQL/Postgre/localhost/5432/{SourceDb}/talsatix/talsatix/source/x/x/x/x/public/x");
+                using (var connection = new NpgsqlConnection("Host=localhost;Username=talsatix;Password=talsatix;Pooling=false;Database=postgres"))
+                {
+                    connection.Open();
+                    return (long)new NpgsqlCommand($"SELECT COUNT(*) FROM pg_stat_activity WHERE datname = '{SourceDb}'", connection).ExecuteScalar();
+                }
+            };
+            var first = round();
+            round();
+            Assert.Equal(first, round());
+        }
+
+        [Fact]
         public void Job42_CatalogueListsRetypesAndDeletesTestCases()
         {
             var caseId = CaseId();
@@ -224,6 +247,16 @@ namespace TalsaTix.Tests
             Assert.Equal("data now Data Validation", data["TestCaseName"] + " " + data["ValidationType"]);
             Assert.Equal(mappingId, (int)_api.Post("Etl/appData/delete", new[] { mappingId })["MappingId"]);
             Assert.DoesNotContain(_api.Get("Etl/appData/getAllValidations"), v => (int)v["Id"] == mappingId);
+        }
+
+        [Fact]
+        public void ARowCountCaseRetypedToDataValidationLosesItsRowCountDetail()
+        {
+            var caseId = CaseId();
+            var mappingId = (int)_api.Post("Etl/appData/rowValidation/save", new { ProjectId = 1, ValidationType = "Row Count Validation", CaseId = caseId })["Id"];
+            _api.Post("Etl/appData/dataValidation/savingRowMapping", new { Id = mappingId, source = 1, target = 2, SourceConnection = _myConnection, TargetConnection = _pgConnection, SourceColumns = "", SourceQuery = "select count(*) from orders" });
+            Assert.True((bool)_api.Post("Etl/appData/updateValidation", new { Id = mappingId, ProjectId = 1, CaseId = caseId, ValidationType = "Data Validation" })["IsValid"]);
+            Assert.Empty(_api.Get("Etl/appData/getValidationdetail/" + mappingId));
         }
 
         [Theory]

@@ -31,6 +31,12 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
+        public void AnEmptyDomainLogsInAsNoDomain()
+        {
+            Assert.NotNull(_api.Login("UserAdmin", ApiFixture.AdminPassword, "")?["AuthToken"]);
+        }
+
+        [Fact]
         public void WrongPasswordGivesNoLogin()
         {
             Assert.Null(_api.Login("UserAdmin", "wrong"));

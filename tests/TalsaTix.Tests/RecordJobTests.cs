@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -162,6 +163,20 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
+        public void ARecordsTableGrowsAndShrinks()
+        {
+            var projectId = Project(out var ids, 1);
+            Func<int, object> steps = count => new[] { "open", "sign in", "sign out" }.Take(count).Select(s => new { ColumnContent = s });
+            _api.Post($"TestCase/save/TestCase/{ids[0]}/0/UserAdmin", Record(false, new { Title = "Steps", Steps = steps(2) }));
+            var read = new { TemplateId = ids[0], TemplateFormId = (long)_api.Post($"TestCase/getAll/{projectId}/TestCase").Single()["TemplateFormId"] };
+            Func<int, JToken> edit = count => _api.Post($"TestCase/save/TestCase/{ids[0]}/{read.TemplateFormId}/UserAdmin", Record(false, new { Steps = steps(count) }));
+            edit(3);
+            Assert.Equal(JToken.FromObject(steps(3)), _api.Post("TestCase/get", read)["Data"]["Steps"]);
+            edit(1);
+            Assert.Equal(JToken.FromObject(steps(1)), _api.Post("TestCase/get", read)["Data"]["Steps"]);
+        }
+
+        [Fact]
         public void EnterpriseApiLooksUpTestCases()
         {
             Project(out var ids, out var project, 1);
@@ -214,16 +229,17 @@ namespace TalsaTix.Tests
             Assert.Null((string)row["TestCaseStatus"]);
         }
 
+        private static JObject Graph() => new JObject
+        {
+            ["GraphId"] = 0, ["GraphName"] = ApiFixture.Unique("Graph"), ["GraphType"] = "bar", ["GraphXaxis"] = "ProjectName", ["GraphYaxisArray"] = "TestCaseId",
+            ["GraphSourceSqlQueryString"] = "SELECT * FROM vw_ProjectTestCaseDetail", ["IsDashboard"] = true, ["ViewType"] = "1,", ["Users"] = "1,",
+            ["UserReportFilterDetails"] = new JArray(new JObject { ["ModuleName"] = "Project", ["FieldName"] = "ProjectName", ["Operator"] = "=", ["Value"] = "x" })
+        };
+
         [Fact]
         public void ReportGraphsAreSavedPinnedAndDeleted()
         {
-            var name = ApiFixture.Unique("Graph");
-            var graph = new JObject
-            {
-                ["GraphId"] = 0, ["GraphName"] = name, ["GraphType"] = "bar", ["GraphXaxis"] = "ProjectName", ["GraphYaxisArray"] = "TestCaseId",
-                ["GraphSourceSqlQueryString"] = "SELECT * FROM vw_ProjectTestCaseDetail", ["IsDashboard"] = true, ["ViewType"] = "1,", ["Users"] = "1,",
-                ["UserReportFilterDetails"] = new JArray(new JObject { ["ModuleName"] = "Project", ["FieldName"] = "ProjectName", ["Operator"] = "=", ["Value"] = "x" })
-            };
+            var graph = Graph();
             var id = (long)_api.Post("Report/save/UserAdmin", graph)["Id"];
             Assert.Equal("Graph Name already exists. Please choose correct graph name.", (string)_api.Post("Report/save/UserAdmin", graph)["Message"]);
             graph["GraphId"] = id;
@@ -241,6 +257,15 @@ namespace TalsaTix.Tests
             Assert.True((bool)_api.Post($"Report/deleteReportFilter/{id}"));
             Assert.False((bool)_api.Post("Report/deleteReportFilter/0"));
             Assert.DoesNotContain(_api.Get("Report/getAllReportFilters/UserAdmin"), g => (long)g["GraphId"] == id);
+        }
+
+        [Fact]
+        public void EditingAnOlderGraphAnswersItsId()
+        {
+            var older = Graph();
+            older["GraphId"] = (long)_api.Post("Report/save/UserAdmin", older)["Id"];
+            _api.Post("Report/save/UserAdmin", Graph());
+            Assert.Equal((long)older["GraphId"], (long)_api.Post("Report/save/UserAdmin", older)["Id"]);
         }
 
         private const string Png = "data:image/png;base64,iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC";
@@ -285,6 +310,18 @@ namespace TalsaTix.Tests
             Assert.StartsWith("The data deleted", (string)ApiFixture.Read(_api.Send(HttpMethod.Delete, $"objectManager/deleteRepository/{repoId}")));
             Assert.Equal("The RepositoryId - 0 does not exist..!", (string)ApiFixture.Read(_api.Send(HttpMethod.Delete, "objectManager/deleteRepository/0")));
             Assert.Empty(_api.Get($"objectManager/getPages/{repoId}"));
+        }
+
+        // The start script serves or_config's VirtualPath, which the answers name, from its BasePath.
+        [Fact]
+        public void ScreenshotsAreServedUnderTheirVirtualPath()
+        {
+            var projectId = Project(out _, 1);
+            var image = (string)_api.Get($"objectManager/getObjects/{Page(projectId, Repository(projectId), ApiFixture.Unique("Login"), "Sign in")}")[0]["ImageName"];
+            var start = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../scripts/start.sh"));
+            var location = Regex.Match(start, @"location (/\S*/) \{\s*alias (/\S*/);");
+            Assert.StartsWith(location.Groups[1].Value, image);
+            Assert.True(File.Exists(location.Groups[2].Value + image.Substring(location.Groups[1].Value.Length)));
         }
 
         private JToken Put(string path, object body) => ApiFixture.Read(_api.Send(HttpMethod.Put, path, body));

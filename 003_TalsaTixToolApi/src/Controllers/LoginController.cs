@@ -61,7 +61,7 @@ namespace TalsaTix.Tool.Api.Controllers
             timer.Start();
             if (string.IsNullOrWhiteSpace(credential.UserName))
                 return null;
-            var password = credential.DomainName == null ? PasswordEncrypt(credential.Password) : credential.Password;
+            var password = string.IsNullOrEmpty(credential.DomainName) ? PasswordEncrypt(credential.Password) : credential.Password;
             var request = LoginRequest(credential.UserName, password, credential.DomainName);
             var result = _ldapAuthenticationService.Authenticate(request);
             if (!result.Success)

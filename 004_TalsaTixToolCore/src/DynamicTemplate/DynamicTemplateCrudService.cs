@@ -794,12 +794,18 @@ namespace TalsaTix.Tool.Core.DynamicTemplate
             {
                 isAssigned = true;
                 // Values are matched to stored rows by position: the i-th incoming value
-                // overwrites the row with the i-th smallest OrderBy for this column. More incoming
-                // values than stored rows throws ArgumentOutOfRangeException on the index.
-                var orderId = Convert.ToInt32(templateTableColumnOrderId[index]);
-                isFieldValueUpdated = UpdateTemplateTableColumnValue(templateFieldId, value, orderId, isAssigned);
+                // overwrites the row with the i-th smallest OrderBy for this column. Incoming
+                // values past the stored rows are saved as new rows.
+                if (index >= templateTableColumnOrderId.Count)
+                    isFieldValueUpdated = SaveColumnValue(templateFieldId, value);
+                else
+                    isFieldValueUpdated = UpdateTemplateTableColumnValue(templateFieldId, value, Convert.ToInt32(templateTableColumnOrderId[index]), isAssigned);
                 index++;
             });
+            // Stored rows past the incoming values are unassigned, so they are no longer listed.
+            _unitOfWork.GetRepository<TemplateTableColumnValue>().Queryable().Where(x => x.TemplateFieldId == templateFieldId)
+                .OrderBy(o => o.OrderBy).ToList().Skip(values.Count).ToList()
+                .ForEach(row => UpdateTemplateTableColumnValue(templateFieldId, row.TableColumnValue, Convert.ToInt32(row.OrderBy), false));
             if (!isFieldValueUpdated) return false;
             return true;
         }
