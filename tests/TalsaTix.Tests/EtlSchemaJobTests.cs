@@ -64,6 +64,8 @@ namespace TalsaTix.Tests
         // The live-detail routes read the object's name from ViewName or TableName, by database kind.
         private object My(string name, object more = null) => Body(new { DataBaseType = "MySQL", ServerName = "localhost", PortNumber = 3306, DatabaseName = SourceDb, Username = "talsatix", Userpassword = "talsatix", ViewName = name, TableName = name }, more);
 
+        private object Pg(string name) => new { DataBaseType = "Postgre", ServerName = "localhost", PortNumber = 5432, DatabaseName = SourceDb, Username = "talsatix", Userpassword = "talsatix", ViewName = name, TableName = name };
+
         private static object Body(object connection, object more)
         {
             var body = JObject.FromObject(connection);
@@ -113,8 +115,7 @@ namespace TalsaTix.Tests
             Assert.Equal("INSERT", (string)Rows(_api.Post("Etl/appData/getTriggerGridData", My("trg_customer")))[0]["EVENT_MANIPULATION"]);
             Assert.Equal("minimum", (string)Rows(_api.Post("Etl/appData/getRoutineParaGridData", My("p_count")))[0]["PARAMETER_NAME"]);
             Assert.Equal("DAY", (string)Rows(_api.Post("Etl/appData/getEventGridData", My("ev_cleanup")))[0]["INTERVAL_FIELD"]);
-            var pg = new { DataBaseType = "Postgre", ServerName = "localhost", PortNumber = 5432, DatabaseName = SourceDb, Username = "talsatix", Userpassword = "talsatix", ViewName = "posint", TableName = "posint" };
-            Assert.Equal("integer", (string)Rows(_api.Post("Etl/appData/getDomainSchGridData", pg))[0]["DATA_TYPE"]);
+            Assert.Equal("integer", (string)Rows(_api.Post("Etl/appData/getDomainSchGridData", Pg("posint")))[0]["DATA_TYPE"]);
             Assert.Equal("[]", (string)_api.Post("Etl/appData/getTableGridData", My("no_such_table"))[0]);
         }
 
@@ -216,13 +217,12 @@ namespace TalsaTix.Tests
         [Fact]
         public void PostgreSqlConnectionsAreGivenBack()
         {
-            var pg = new { DataBaseType = "Postgre", ServerName = "localhost", PortNumber = 5432, DatabaseName = SourceDb, Username = "talsatix", Userpassword = "talsatix", ViewName = "orders", TableName = "orders" };
             Func<long> round = () =>
             {
                 foreach (var kind in new[] { "Table", "View", "Trigger", "Routine", "Domain" })
                     _api.Get($"Etl/appData/get{kind}Entity/{_pgConnection}");
                 foreach (var route in new[] { "getViewGridData", "getTableGridDataIndex", "getTableGridDataColumn", "getRoutineSchemaGridData" })
-                    _api.Post("Etl/appData/" + route, pg);
+                    _api.Post("Etl/appData/" + route, Pg("orders"));
                 _api.Post("Etl/appData/getsourceOfSchemaChangeFetchTableName", new[] { _pgConnection });
                 _api.Get($"Etl/appData/getDataBaseTable/SQL/Postgre/localhost/5432/{SourceDb}/talsatix/talsatix/source/x/x/x/x/public/x");
                 using (var connection = new NpgsqlConnection("Host=localhost;Username=talsatix;Password=talsatix;Pooling=false;Database=postgres"))
