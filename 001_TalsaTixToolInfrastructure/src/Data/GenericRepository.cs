@@ -165,7 +165,7 @@ namespace TalsaTix.Tool.Infrastructure.Data
             {
                 _dbSet.Attach(entity);
             }
-            _dbContext.Entry(entity).State = EntityState.Modified;
+            _dbContext.Entry(entity).State = EntityState.Deleted;
         }
 
         /// <summary>
