@@ -32,8 +32,8 @@ namespace TalsaTix.Tool.Infrastructure.Data
                 var defaultParams = DefaultConfigFactory.GetEvlemexDatabaseInitParams();
                 // The schema name comes from configuration, not from the connection string, so the
                 // two must match. Otherwise the count is 0 and the database is dropped.
-                var result = ((IObjectContextAdapter)context).ObjectContext.ExecuteStoreQuery<int>("SELECT COUNT(*) FROM information_schema.tables WHERE table_schema = {0} AND table_name = '__MigrationHistory'", defaultParams.DatabaseName);
-                int tableCount = result.FirstOrDefault();
+                var result = ((IObjectContextAdapter)context).ObjectContext.ExecuteStoreQuery<long>("SELECT COUNT(*) FROM information_schema.tables WHERE table_schema = {0} AND table_name = '__MigrationHistory'", defaultParams.DatabaseName);
+                long tableCount = result.FirstOrDefault();
                 
                 if (tableCount == 0)
                 {
