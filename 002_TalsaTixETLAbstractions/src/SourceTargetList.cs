@@ -105,11 +105,10 @@ namespace TalsaTix.ETL.Abstractions
                         string DataValTestcaseId = dtSource2.Rows[i]["DataValidationTestCaseId"].ToString();
 
 
-                        // Values are separated by the <EOC> marker, which is first turned into "!"
-                        // and trailing markers trimmed. For example "10<EOC>abc<EOC>" gives ["10",
-                        // "abc"]. A literal "!" inside a value also splits it, shifting later
-                        // values one column to the right.
-                        string[] str = SourceColumnVal.Replace("<EOC>", "!").TrimEnd('!').Split('!');
+                        // Values are separated by the <EOC> marker, and trailing markers are
+                        // trimmed. For example "10<EOC>abc<EOC>" gives ["10",
+                        // "abc"].
+                        string[] str = SplitValues(SourceColumnVal);
 
 
                         // The row is positional: the test case id fills column 0 and each value
@@ -164,9 +163,8 @@ namespace TalsaTix.ETL.Abstractions
 
 
 
-                        // Same <EOC> splitting as the source values, with the same effect of a "!"
-                        // inside a value.
-                        string[] str = TargetColumnVal.Replace("<EOC>", "!").TrimEnd('!').Split('!');
+                        // Same <EOC> splitting as the source values.
+                        string[] str = SplitValues(TargetColumnVal);
 
 
                         List<string> ary = new List<string>();
@@ -189,6 +187,15 @@ namespace TalsaTix.ETL.Abstractions
             }
             return DS;
 
+        }
+
+        private static string[] SplitValues(string value)
+        {
+            while (value.EndsWith("<EOC>", StringComparison.Ordinal))
+            {
+                value = value.Substring(0, value.Length - 5);
+            }
+            return value.Split(new[] { "<EOC>" }, StringSplitOptions.None);
         }
     }
 }
