@@ -31,7 +31,7 @@ namespace TalsaTix.Tool.Api.EtlControllers
             }
         }
 
-        ~AppDataController()
+        protected override void Dispose(bool disposing)
         {
             lock (this)
             {
@@ -46,6 +46,7 @@ namespace TalsaTix.Tool.Api.EtlControllers
                     log.WriteEntry(ex.Message);
                 }
             }
+            base.Dispose(disposing);
         }
 
         #endregion Constructor
