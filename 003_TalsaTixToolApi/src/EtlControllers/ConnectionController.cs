@@ -41,7 +41,7 @@ namespace TalsaTix.Tool.Api.EtlControllers
                 }
             }
         }
-        ~ConnectionController()
+        protected override void Dispose(bool disposing)
         {
             lock (this)
             {
@@ -58,6 +58,7 @@ namespace TalsaTix.Tool.Api.EtlControllers
                     eventLog.WriteEntry(ex.Message);
                 }
             }
+            base.Dispose(disposing);
         }
 
 
