@@ -2,7 +2,7 @@
 -- DefaultAdminUserName setting) and the lookup rows the services read and no route writes.
 -- All in this one file, in key order, since the initializer does not sort the files.
 -- The admin's initial password is TalsaTixAdmin1, stored as EncryptionService.EncryptText gives
--- it. IsNewUser = 1 makes the log-in check it (with 0 a super admin gets in with any password).
+-- it; the log-in checks it whether IsNewUser is 1 or 0.
 
 INSERT INTO Users (UserId, UserName, FirstName, LastName, EmailAddress, UserPassword, DomainName, IsActive, IsDeleted, IsNewUser, IsSuperAdmin, SelectedProject, CreatedDate, CreatedBy) VALUES
 (1, 'UserAdmin', 'User', 'Admin', NULL, 'am9nNURidVRvYjlYeWZjbzhlbGpnNWxnUUk2empCd3JZbDJHdUFCRkc4ND06VGFsc2FUaXhBZG1pbjE6MA==', NULL, 1, 0, 1, 1, NULL, NOW(), 'system');

@@ -45,7 +45,7 @@ namespace TalsaTix.Tool.Core.Auth
 			if (IsSuperAdmin)
 			{
 				var userWithDefaultPassword = AuthenticateSuperAdminWithDefaultPassword(request.UserName);
-				if (userWithDefaultPassword != null)
+				if (userWithDefaultPassword != null && userWithDefaultPassword.UserPassword == request.RawPassword)
 					return ReturnUserInformation(userWithDefaultPassword.UserName);
 
 				var userWithPassword = AuthenticateSuperAdminWithPassword(request.UserName, request.RawPassword);
