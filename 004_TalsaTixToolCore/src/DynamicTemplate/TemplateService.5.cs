@@ -305,8 +305,20 @@ namespace TalsaTix.Tool.Core.DynamicTemplate
                         con.Open();
 
 
-                        using (var oracleCommand = new OracleCommand("SELECT owner FROM dba_tables", con))
+                        string query = "SELECT DISTINCT owner FROM dba_tables";
+                        if (databaseDetail.Database != null && databaseDetail.Table == null && databaseDetail.TableColumn == null)
+                            query = "SELECT table_name FROM dba_tables WHERE owner = :ownerName"; // Table
+                        if (databaseDetail.Database != null && databaseDetail.Table != null && databaseDetail.TableColumn == null)
+                            query = "SELECT column_name FROM dba_tab_columns WHERE owner = :ownerName AND table_name = :tableName"; // Column
+                        if (databaseDetail.Database != null && databaseDetail.Table != null && databaseDetail.TableColumn != null)
+                            query = "SELECT DISTINCT " + QuoteOracleIdentifier(databaseDetail.TableColumn) + " FROM " + QuoteOracleIdentifier(databaseDetail.Database) + "." + QuoteOracleIdentifier(databaseDetail.Table);
+
+                        using (var oracleCommand = new OracleCommand(query, con))
                         {
+                            if (query.Contains(":ownerName"))
+                                oracleCommand.Parameters.Add(new OracleParameter("ownerName", databaseDetail.Database));
+                            if (query.Contains(":tableName"))
+                                oracleCommand.Parameters.Add(new OracleParameter("tableName", databaseDetail.Table));
                             OracleDataReader dr = oracleCommand.ExecuteReader();
 
                             while (dr.Read())
@@ -361,6 +373,11 @@ namespace TalsaTix.Tool.Core.DynamicTemplate
         private static string QuoteMySqlIdentifier(string name)
         {
             return "`" + name.Replace("`", "``") + "`";
+        }
+
+        private static string QuoteOracleIdentifier(string name)
+        {
+            return "\"" + name.Replace("\"", "\"\"") + "\"";
         }
 
         public bool IsStrValid(string inputString, string matchType)
