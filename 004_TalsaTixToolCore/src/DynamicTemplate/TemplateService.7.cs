@@ -52,7 +52,7 @@ namespace TalsaTix.Tool.Core.DynamicTemplate
                     // Every array item is shaped against the first template element, so the
                     // template needs at least one element.
                     result.Add(new JProperty(prop.Name, new JArray(
-                                    originalValue.Select(item => UpdateDataWithTemplate(item, prop.Value.First)))));
+                                    (originalValue ?? new JArray()).Select(item => UpdateDataWithTemplate(item, prop.Value.First)))));
                 }
                 else
                 {
