@@ -40,6 +40,7 @@ namespace TalsaTix.Tool.Core
             }
             var userText = Encoding.UTF8.GetString(Convert.FromBase64String(decryptText));
             var secretInfo = userText.Split(':');
+            if (secretInfo.Length > 3) secretInfo = new[] { secretInfo[0], string.Join(":", secretInfo.Skip(1).Take(secretInfo.Length - 2)), secretInfo[secretInfo.Length - 1] };
             if (secretInfo.Length != 3)
             {
                 return decryptedString;
