@@ -66,7 +66,7 @@ namespace TalsaTix.Tool.Core
         {
             _logger.Debug("MasterConfigParameterService.AddConfigParameterValue method calling by " + _userContext.UsernameWithoutDomainName + ".");
             bool isInValid = false;
-            bool checkValue = ValidateMasterConfigurationParameterValue(masterConfigParameterId, value);
+            bool checkValue = ValidateConfigurationParameterValue(masterConfigParameterId, 0, value);
 
             if (checkValue)
             {
@@ -291,11 +291,11 @@ namespace TalsaTix.Tool.Core
             else if (isMultiple)
             {
                 // Name-only path, used when no values were sent. A new parameter's id is looked up
-                // by name without an IsActive filter, so any row with that name may match.
+                // by name among active rows.
                 if (request.MasterConfigParameterId == 0)
                 {
                     projectparam = AddNewConfiguration(request.MasterConfigParameterName);
-                    var masterconfigparam = _unitOfWork.GetRepository<MasterConfigParameter>().Queryable().Where(x => x.MasterConfigParameterName == request.MasterConfigParameterName).FirstOrDefault();
+                    var masterconfigparam = _unitOfWork.GetRepository<MasterConfigParameter>().Queryable().Where(x => x.MasterConfigParameterName == request.MasterConfigParameterName && x.IsActive == true).FirstOrDefault();
                     request.MasterConfigParameterId = masterconfigparam.MasterConfigParameterId;
                 }
                 else
