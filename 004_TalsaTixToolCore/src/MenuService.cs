@@ -155,7 +155,7 @@ namespace TalsaTix.Tool.Core
                     PageState = m.PageState,
                     RepositoryType = m.RepositoryType,
                     CreatedBy = m.CreatedBy
-                }).Distinct().ToList();
+                }).Distinct().OrderBy(m => m.DisplayOrder).ToList();
 
                 // The list holds the rows in DisplayOrder, so children are added in that order.
                 menus = subMenuList.ToList();
