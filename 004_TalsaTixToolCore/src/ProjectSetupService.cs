@@ -19,9 +19,8 @@ namespace TalsaTix.Tool.Core
 
         private UserProjectMap GetUserProject(long userId, long projectId)
         {
-            // Returns null when the user has no mapping to the project. Both public callers
-            // dereference the result without a check, so a missing mapping throws a
-            // NullReferenceException.
+            // Returns null when the user has no mapping to the project; both callers then return
+            // null.
             return _unitOfWork.GetRepository<UserProjectMap>().Get(x => x.UserId == userId && x.ProjectId == projectId).FirstOrDefault();
         }
 
@@ -30,6 +29,10 @@ namespace TalsaTix.Tool.Core
             // The result also needs its MasterVersionRepository navigation loaded, or the
             // ToolVersionName read fails.
             var result = GetUserProject(userId, projectId);
+            if (result == null)
+            {
+                return null;
+            }
             return new RepositoryConfiguration()
             {
                 ToolVersionName = result.MasterVersionRepository.MasterVersionRepositoryName,
@@ -43,6 +46,10 @@ namespace TalsaTix.Tool.Core
         public OperationStatus ConfirmUserProjectSetup(long userId, long projectId)
         {
             var result = GetUserProject(userId, projectId);
+            if (result == null)
+            {
+                return null;
+            }
             // Save then Commit must both run, or the IsSetup flag does not persist. The returned
             // OperationStatus is always the default one, even if nothing changed.
             result.IsSetup = true;
