@@ -543,8 +543,8 @@ namespace TalsaTix.ETL.Core
         }
         /// <summary>
         /// Queues the entity row and the view detail rows, then saves and commits. Any exception
-        /// from these steps is written to the console, and the method then continues to the lines
-        /// below.
+        /// from these steps is written to the console and answered with IsValid false and its
+        /// message.
         /// </summary>
         public MessageInfo CreateEntityData(SchemaViewEntity detail)
         {
@@ -556,14 +556,16 @@ namespace TalsaTix.ETL.Core
                 ETL_schemaviewentitydetail schemaviewentitydetailDetail = SaveNewSchemaViewEntityDetailDetail(detail);
                 _unitOfWork.Save();
                 _unitOfWork.Commit();
+                // This is set only once Save and Commit have returned.
+                savemessageinfo.IsValid = true;
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                savemessageinfo.IsValid = false;
+                savemessageinfo.Message = ex.Message;
             }
 
-            // This is set after the try/catch, so it runs whether or not the save succeeded.
-            savemessageinfo.IsValid = true;
             _logger.Debug("AppDataService.CreateEntityData method called.");
             return savemessageinfo;
         }
