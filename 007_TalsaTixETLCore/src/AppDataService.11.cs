@@ -363,6 +363,7 @@ namespace TalsaTix.ETL.Core
                 var connectionString = _commonService.GetConnectionString(dataValue);
                 var conn = new Npgsql.NpgsqlConnection(connectionString);
                 conn.Open();
+                using (conn)
                 using (var cmd = new Npgsql.NpgsqlCommand(@"select table_name, constraint_name,Column_name,contype from information_schema.constraint_column_usage cu left join pg_constraint c on cu.constraint_name = c.conname where cu.table_name = @tableName;", conn))
                 {
                     cmd.Parameters.AddWithValue("@tableName", (object)dataValue.TableName ?? DBNull.Value);
@@ -643,6 +644,7 @@ namespace TalsaTix.ETL.Core
                 var connectionString = _commonService.GetConnectionString(dataValue);
                 var conn = new Npgsql.NpgsqlConnection(connectionString);
                 conn.Open();
+                using (conn)
                 using (var cmd = new Npgsql.NpgsqlCommand(
                     @"select i.relname AS index_name, a.attname AS column_name,
 ix.indisunique AS index_uniqueness, null AS uniquevalues,
