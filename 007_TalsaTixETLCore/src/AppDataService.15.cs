@@ -808,15 +808,15 @@ namespace TalsaTix.ETL.Core
                 {
                     cn.ConnectionString = _commonService.GetConnectionString(dataValue);
                     cn.Open();
-                    // DISTINCT collapses the rows that the schema-level join repeats for the same
-                    // table and view fields.
+                    // DISTINCT collapses the rows that the join repeats, one per used column, for
+                    // the same table and view fields.
                     using (SqlCommand sqlCommand = new SqlCommand("use " + QuoteSqlServerDatabaseName(dataValue.DatabaseName) + ";SELECT distinct " +
                         "j.TABLE_NAME," +
                         "i.TABLE_CATALOG," +
                         "i.VIEW_DEFINITION," +
                         "i.CHECK_OPTION," +
                         "i.IS_UPDATABLE " +
-                        "FROM INFORMATION_SCHEMA.VIEWS as i INNER JOIN INFORMATION_SCHEMA.VIEW_COLUMN_USAGE as j ON i.TABLE_SCHEMA = j.TABLE_SCHEMA " +
+                        "FROM INFORMATION_SCHEMA.VIEWS as i INNER JOIN INFORMATION_SCHEMA.VIEW_COLUMN_USAGE as j ON i.TABLE_SCHEMA = j.VIEW_SCHEMA AND i.TABLE_NAME = j.VIEW_NAME " +
                         "where i.TABLE_NAME=@viewName;", cn))
                     {
                         sqlCommand.Parameters.AddWithValue("@viewName", dataValue.ViewName ?? string.Empty);
