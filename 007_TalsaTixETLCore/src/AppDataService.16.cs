@@ -40,9 +40,9 @@ namespace TalsaTix.ETL.Core
                     connection.Open();
                     // The database name cannot be passed as a parameter, so it is bracket-quoted
                     // and put into the USE statement. The view name is bound as @viewName. The
-                    // join matches on TABLE_SCHEMA only, so the tables returned are every table
-                    // used by any view in the view's schema.
-                    using (SqlCommand command = new SqlCommand("use " + QuoteSqlServerIdentifier(dataValue.DatabaseName) + ";SELECT distinct j.TABLE_NAME FROM INFORMATION_SCHEMA.VIEWS as i INNER JOIN INFORMATION_SCHEMA.VIEW_COLUMN_USAGE as j ON i.TABLE_SCHEMA = j.TABLE_SCHEMA where i.TABLE_NAME=@viewName;", connection))
+                    // join matches on the view's schema and name, so only the tables used by
+                    // this view are returned.
+                    using (SqlCommand command = new SqlCommand("use " + QuoteSqlServerIdentifier(dataValue.DatabaseName) + ";SELECT distinct j.TABLE_NAME FROM INFORMATION_SCHEMA.VIEWS as i INNER JOIN INFORMATION_SCHEMA.VIEW_COLUMN_USAGE as j ON i.TABLE_SCHEMA = j.VIEW_SCHEMA AND i.TABLE_NAME = j.VIEW_NAME where i.TABLE_NAME=@viewName;", connection))
                     {
                         // A null view name is bound as an empty string. AddWithValue cannot send a
                         // C# null, and an empty name simply matches no rows.
@@ -629,9 +629,8 @@ namespace TalsaTix.ETL.Core
                 // The ? marker is bound by position, and OleDb ignores the parameter name.
                 using (OleDbCommand command = new OleDbCommand("select PARMNAME,TYPENAME,ORDINAL,LENGTH,SCALE,RowType,CodePage,Cast_Function_Id,Locator,Target_TypeSchema,Target_TypeName,Scope_TabSchema,Scope_TabName,Transform_GrpName,Default,TypeModuleId,Target_TypeModuleId from SYSIBM.SYSROUTINEPARMS where routinename =?;", connection))
                 {
-                    // This filters by the uppercased Username, not by the routine name. A null
-                    // Username throws here, and the catch turns it into "Error".
-                    command.Parameters.AddWithValue("?", dataValue.Username.ToUpper());
+                    // This filters by the uppercased routine name, passed in ViewName.
+                    command.Parameters.AddWithValue("?", (dataValue.ViewName ?? string.Empty).ToUpper());
                     OleDbDataReader reader = command.ExecuteReader();
                     data = GetRownameWithviewRoutineDomainName(dataValue, dataTable, reader, "GetDB2RoutinePar", "", "ROUTINE_NAME", true, false);
                 }
@@ -661,10 +660,9 @@ namespace TalsaTix.ETL.Core
                 var connectionString = _commonService.GetConnectionString(dataValue);
                 NpgsqlConnection connection = new NpgsqlConnection(connectionString);
                 connection.Open();
-                // Reads the routine's own row from INFORMATION_SCHEMA.ROUTINES, not the parameters
-                // of the routine. The unquoted mixed-case column names fold to lower case in
-                // PostgreSQL.
-                using (NpgsqlCommand command = new NpgsqlCommand("select Routine_Catalog, routine_type,routine_body,routine_definition,external_name,external_language,parameter_style,is_deterministic,sql_data_access,sql_path,security_type,is_null_call,schema_level_routine,max_dynamic_result_sets,is_user_defined_cast,is_implicitly_invocable,module_catalog,module_schema,module_name,udt_catalog,udt_schema,udt_name,data_type,dtd_identifier,Type_Udt_Catalog,Type_Udt_Schema,Type_Udt_Name,Scope_Catalog,Scope_Schema,Scope_Name,Maximum_Cardinality,To_Sql_Specific_Catalog,To_Sql_Specific_Schema,To_Sql_Specific_Name,As_Locator,New_SavePoint_Level,Is_Udt_Dependent,Result_Cast_From_Data_Type,Result_Cast_As_Locator from INFORMATION_SCHEMA.ROUTINES where routine_name =@viewName;", connection))
+                // Reads the parameters of the routine from INFORMATION_SCHEMA.PARAMETERS, joined to
+                // INFORMATION_SCHEMA.ROUTINES on the specific name to filter by routine name.
+                using (NpgsqlCommand command = new NpgsqlCommand("select p.parameter_name,p.data_type,p.parameter_mode,p.ordinal_position,p.character_maximum_length,p.character_octet_length,p.numeric_precision,p.numeric_scale,p.datetime_precision,p.character_set_name,p.collation_name,p.collation_catalog,p.collation_schema,p.character_set_catalog,p.character_set_schema,p.interval_type,p.interval_precision,p.udt_catalog as user_defined_type_catalog,p.udt_schema as user_defined_type_schema,p.udt_name as user_defined_type_name from INFORMATION_SCHEMA.PARAMETERS as p inner join INFORMATION_SCHEMA.ROUTINES as r on p.specific_schema = r.specific_schema and p.specific_name = r.specific_name where r.routine_name =@viewName order by p.specific_name, p.ordinal_position;", connection))
                 {
                     command.Parameters.AddWithValue("@viewName", dataValue.ViewName ?? string.Empty);
                     NpgsqlDataReader reader = command.ExecuteReader();
