@@ -488,16 +488,13 @@ namespace TalsaTix.ETL.Core
             string nullData = "";
             finalColumnValue.ForEach(x =>
             {
-                // One row is added per column for each required entry, not per column alone. Three
-                // columns and two required names give six rows. If finalRequiredValue is empty, no
-                // rows are produced at all. A required column is written with its own name in
+                // One row is added per column. A required column is written with its own name in
                 // CONSTRAINTS, and the others get an empty string.
-                finalRequiredValue.ForEach(y =>
                 {
                     // The column name is wrapped in quotes so it can be compared against required
                     // entries that still carry their quotes.
                     string value = "\"" + x + "\"";
-                    if (value == y)
+                    if (finalRequiredValue.Contains(value))
                     {
                         // The row is built by hand in a JSON-like form with unquoted keys. It is
                         // never closed with '}', and no escaping is applied to the column or table
@@ -510,7 +507,7 @@ namespace TalsaTix.ETL.Core
                         string returnString = "{COLUMN_NAME: \"" + x + "\",IS_NULLABLE: \"" + nullData + "\",ORIGINAL_COLUMN_NAME: \"" + x + "\",CONSTRAINTS: \"" + nullData + "\",Property_hie: \"" + nullData + "\",LENGTH: \"" + nullData + "\",TABLE_NAME: \"" + Table + "\"";
                         mergeColumnValue.Add(returnString);
                     }
-                });
+                }
             });
             return mergeColumnValue;
         }
