@@ -160,10 +160,9 @@ namespace TalsaTix.ETL.Core
                                         }
 
                                         // Only the field aliased as LENGTH is reduced to its
-                                        // digits. COLUMN_TYPE "varchar(255)" gives 255, but
-                                        // "decimal(10,2)" gives 102 because all digits are joined
-                                        // together. A type with no digits, such as "text", gives
-                                        // an empty string.
+                                        // first run of digits. COLUMN_TYPE "varchar(255)" gives
+                                        // 255, and "decimal(10,2)" gives 10. A type with no
+                                        // digits, such as "text", gives an empty string.
                                         if (fied.ToUpper().Trim() == "LENGTH")
                                         {
                                             
@@ -177,14 +176,24 @@ namespace TalsaTix.ETL.Core
                                                         numbers += querynumbers[intSpace];
 
                                                     }
+                                                    else if (numbers.Length > 0)
+                                                    {
+                                                        break;
+                                                    }
                                                 }
                                                 if (numbers.Length > 0)
                                                 {
-                                                    // A digit run longer than int can hold makes
-                                                    // int.Parse throw OverflowException. The catch then
-                                                    // turns the whole table into the error pair.
-                                                    int number = int.Parse(numbers);
-                                                    obj = number;
+                                                    // A digit run longer than int can hold is kept
+                                                    // as its digit text.
+                                                    int number;
+                                                    if (int.TryParse(numbers, out number))
+                                                    {
+                                                        obj = number;
+                                                    }
+                                                    else
+                                                    {
+                                                        obj = numbers;
+                                                    }
                                                 }
                                                 else
                                                 {
