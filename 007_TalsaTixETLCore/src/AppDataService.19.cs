@@ -134,7 +134,7 @@ namespace TalsaTix.ETL.Core
                 NpgsqlConnection conn = new NpgsqlConnection(connString);
                 conn.Open();
 
-                string commandSql = "SELECT table_schema AS \"TABLE_SCHEMA\",TABLE_NAME AS \"TABLE_NAME\" FROM information_schema.tables order by TABLE_SCHEMA,TABLE_NAME";
+                string commandSql = "SELECT table_schema AS \"TABLE_SCHEMA\",TABLE_NAME AS \"TABLE_NAME\" FROM information_schema.tables where table_schema NOT IN ('pg_catalog','information_schema') order by TABLE_SCHEMA,TABLE_NAME";
 
                 using (NpgsqlCommand cmd = new NpgsqlCommand(commandSql, conn))
                 {
@@ -143,7 +143,7 @@ namespace TalsaTix.ETL.Core
                         schema.Load(reader);
                     reader.Close();
                 }
-                using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT TABLE_NAME AS \"TABLE_NAME\" FROM information_schema.tables order by TABLE_SCHEMA,TABLE_NAME", conn))
+                using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT TABLE_NAME AS \"TABLE_NAME\" FROM information_schema.tables where table_schema NOT IN ('pg_catalog','information_schema') order by TABLE_SCHEMA,TABLE_NAME", conn))
                 {
                     NpgsqlDataReader reader = cmd.ExecuteReader();
                     int count = 0;
@@ -176,6 +176,10 @@ namespace TalsaTix.ETL.Core
                                         break;
                                     }
 
+                                }
+                                if (i < schema.Rows.Count && value == schema.Rows[i]["TABLE_NAME"].ToString())
+                                {
+                                    tableSchema = schema.Rows[i]["TABLE_SCHEMA"].ToString();
                                 }
                                 if (j == 0)
                                 {
