@@ -35,11 +35,11 @@ namespace TalsaTix.ETL.Core
                 if (data.ValidationType == "Data Validation" || data.ValidationType == "Row Count Validation")
                 {
                     // Each of these three calls runs GetDataTable again with all of its queries.
-                    // Every element it returns carries the same strings, so joining n elements
-                    // repeats that value n times.
-                    data.DataSourcesName = string.Join(",", GetDataTable(data.Id).Select(x => x.DataSourcesName));
-                    data.FileAndTableName = string.Join(",", GetDataTable(data.Id).Select(x => x.FileAndTableName));
-                    data.TargetTable = string.Join(",", GetDataTable(data.Id).Select(x => x.TargetTable));
+                    // Every element it returns carries the same strings, so Distinct keeps
+                    // that value once.
+                    data.DataSourcesName = string.Join(",", GetDataTable(data.Id).Select(x => x.DataSourcesName).Distinct());
+                    data.FileAndTableName = string.Join(",", GetDataTable(data.Id).Select(x => x.FileAndTableName).Distinct());
+                    data.TargetTable = string.Join(",", GetDataTable(data.Id).Select(x => x.TargetTable).Distinct());
                 }
                 if (data.ValidationType == "File Validation")
                 {
