@@ -41,8 +41,12 @@ namespace TalsaTix.ETL.Core
             mappingId.ForEach((id) =>
             {
                 // FirstOrDefault marks only the first mapping-file row for each id; if none
-                // exists, data is null and the next line throws before anything is saved.
+                // exists, that id is skipped.
                 var data = _unitOfWork.GetRepository<ETL_mappingfiledetail>().Queryable().FirstOrDefault(x => x.MappingId == id);
+                if (data == null)
+                {
+                    return;
+                }
                 // AppData is overwritten on every pass, so the result reports only the last id in
                 // the list. An empty list returns a new AppData with nothing set.
                 AppData.MappingId = data.MappingId;
