@@ -171,6 +171,12 @@ namespace TalsaTix.ETL.Core
                 .Queryable()
                 .FirstOrDefault(x => x.FilePathDetailsId == Id && !x.IsDeleted);
 
+            if (record == null)
+            {
+                _logger.Debug("AppDataService.DeleteColumnDetails method called.");
+                return new AppData() { Id = Id, IsValid = false };
+            }
+
             AppData response = new AppData()
             {
                 Id = record.FilePathDetailsId
