@@ -61,10 +61,9 @@ namespace TalsaTix.ETL.Core
             _unitOfWork.Commit();
 
             messageInfo.IsValid = true;
-            // The returned Id is the largest SchemaDetailsId in the table after the commit, not a
-            // key read back from the inserted entity. It matches this request's row only if no
-            // other insert has committed a higher key in the meantime.
-            messageInfo.Id = _unitOfWork.GetRepository<ETL_schemadetail>().Queryable().Max(x => x.SchemaDetailsId);
+            // The returned Id is the SchemaDetailsId read back from the entity inserted by this
+            // request after the commit.
+            messageInfo.Id = newtestDataSchemaConnection.SchemaDetailsId;
 
             _logger.Debug("AppDataService.CreateSchemaValidation method called.");
 
