@@ -45,6 +45,10 @@ namespace TalsaTix.ETL.Core
                 foreach (var ap in opersv)
                 {
                     versions = "{ desc:" + QuoteOpValue(ap["desc"]) + ", Authentication :" + QuoteOpValue(dataValue.AuthenticationType) + ", Database :" + QuoteOpValue(dataValue.DatabaseName) + ", DatabaseType :" + QuoteOpValue(dataValue.DataBaseType) + ", PortNumber :" + QuoteOpValue(dataValue.PortNumber) + ", Username :" + QuoteOpValue(dataValue.Username) + ", ServerName :" + QuoteOpValue(dataValue.ServerName) + ", Userpassword :" + QuoteOpValue(dataValue.Userpassword) + ",AuthenticationType:" + QuoteOpValue(dataValue.AuthenticationType) + ",ServiceId:" + QuoteOpValue(dataValue.ServiceId) + ",ServiceName:" + QuoteOpValue(dataValue.ServiceName) + "}";
+                    if (i >= version.Length)
+                    {
+                        Array.Resize(ref version, i + 1);
+                    }
                     version[i] = versions.ToString();
                     i++;
 
