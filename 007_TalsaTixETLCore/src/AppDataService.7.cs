@@ -66,7 +66,8 @@ namespace TalsaTix.ETL.Core
             try
             {
                 var connectionString = _commonService.GetConnectionString(dataValue);
-                OleDbConnection connection = new OleDbConnection(connectionString);
+                using (OleDbConnection connection = new OleDbConnection(connectionString))
+                {
                 connection.Open();
                 using (OleDbCommand sourceColumnIBM = new OleDbCommand("select routinename as ROUTINE_NAME " +
                                                                              "from  SYSIBM.SYSROUTINES where tabschema=?; ", connection))
@@ -116,6 +117,7 @@ namespace TalsaTix.ETL.Core
                     }
                 }
 
+                }
             }
             catch (Exception Ex)
             {
@@ -139,7 +141,8 @@ namespace TalsaTix.ETL.Core
             {
                 _logger.Debug("AppDataService.GetSchemaTable method calling.");
                 var connectionString = _commonService.GetConnectionString(dataValue);
-                NpgsqlConnection connection = new NpgsqlConnection(connectionString);
+                using (NpgsqlConnection connection = new NpgsqlConnection(connectionString))
+                {
                 connection.Open();
                 using (NpgsqlCommand sourceColumnPostgre = new NpgsqlCommand("select distinct routine_name AS ROUTINE_NAME from information_schema.routines where specific_catalog = @catalog", connection))
                 {
@@ -188,6 +191,7 @@ namespace TalsaTix.ETL.Core
                     }
                 }
                 connection.Close();
+                }
             }
             catch (Exception Ex)
             {
@@ -467,7 +471,8 @@ namespace TalsaTix.ETL.Core
             try
             {
                 var connectionString = _commonService.GetConnectionString(dataValue);
-                OleDbConnection connection = new OleDbConnection(connectionString);
+                using (OleDbConnection connection = new OleDbConnection(connectionString))
+                {
                 connection.Open();
                 using (OleDbCommand sourceColumnIBM = new OleDbCommand("select tabname as TABLE_NAME " +
                                                                              "from syscat.tables where tabschema=?; ", connection))
@@ -517,6 +522,7 @@ namespace TalsaTix.ETL.Core
                     }
                 }
 
+                }
             }
             catch (Exception Ex)
             {
@@ -540,10 +546,11 @@ namespace TalsaTix.ETL.Core
             {
                 _logger.Debug("AppDataService.GetSchemaTable method calling.");
                 var connectionString = _commonService.GetConnectionString(dataValue);
-                NpgsqlConnection connection = new NpgsqlConnection(connectionString);
+                using (NpgsqlConnection connection = new NpgsqlConnection(connectionString))
+                {
                 connection.Open();
                 using (NpgsqlCommand sourceColumnPostgre = new NpgsqlCommand("SELECT TABLE_NAME AS \"TABLE_NAME\" FROM" + "" +
-                    " information_schema.tables", connection))
+                    " information_schema.tables WHERE table_schema NOT IN ('pg_catalog', 'information_schema')", connection))
                 {
                     NpgsqlDataReader sourceReader = sourceColumnPostgre.ExecuteReader();
                     if (sourceReader.HasRows)
@@ -553,7 +560,7 @@ namespace TalsaTix.ETL.Core
                     sourceReader.Close();
                 }
                 using (NpgsqlCommand sourceColumnPostgre = new NpgsqlCommand(@"SELECT TABLE_NAME AS ""TABLE_NAME"" FROM" + "" +
-                    " information_schema.tables", connection))
+                    " information_schema.tables WHERE table_schema NOT IN ('pg_catalog', 'information_schema')", connection))
                 {
 
                     NpgsqlDataReader sourceReader = sourceColumnPostgre.ExecuteReader();
@@ -589,6 +596,7 @@ namespace TalsaTix.ETL.Core
                     }
                 }
                 connection.Close();
+                }
             }
             catch (Exception Ex)
             {
