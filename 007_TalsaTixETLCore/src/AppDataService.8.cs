@@ -273,7 +273,8 @@ namespace TalsaTix.ETL.Core
             try
             {
                 var con_string = _commonService.GetConnectionString(dataValue);
-                var conn = new OleDbConnection(con_string);
+                using (var conn = new OleDbConnection(con_string))
+                {
                 conn.Open();
                 using (OleDbCommand command = new OleDbCommand("SELECT NAME as TABLE_NAME FROM SYSIBM.SYSVIEWS where CREATOR=?; ", conn))
                 {
@@ -319,6 +320,7 @@ namespace TalsaTix.ETL.Core
                     }
                 }
             }
+            }
             catch (Exception ex)
             {
                 stringValue = ex.Message;
@@ -339,9 +341,10 @@ namespace TalsaTix.ETL.Core
             {
                 _logger.Debug("AppDataService.GetSchemaTable method calling.");
                 var conStr = _commonService.GetConnectionString(dataValue);
-                var conection = new NpgsqlConnection(conStr);
+                using (var conection = new NpgsqlConnection(conStr))
+                {
                 conection.Open();
-                using (NpgsqlCommand mC = new NpgsqlCommand("SELECT TABLE_NAME AS \"TABLE_NAME\" FROM information_schema.view_table_usage", conection))
+                using (NpgsqlCommand mC = new NpgsqlCommand("SELECT TABLE_NAME AS \"TABLE_NAME\" FROM information_schema.views WHERE table_schema NOT IN ('pg_catalog', 'information_schema')", conection))
                 {
                     NpgsqlDataReader reader = mC.ExecuteReader();
                     if (reader.HasRows)
@@ -351,7 +354,7 @@ namespace TalsaTix.ETL.Core
                     }
                     reader.Close();
                 }
-                using (NpgsqlCommand mC = new NpgsqlCommand("SELECT TABLE_NAME AS \"TABLE_NAME\" FROM information_schema.view_table_usage", conection))
+                using (NpgsqlCommand mC = new NpgsqlCommand("SELECT TABLE_NAME AS \"TABLE_NAME\" FROM information_schema.views WHERE table_schema NOT IN ('pg_catalog', 'information_schema')", conection))
                 {
                     NpgsqlDataReader reader = mC.ExecuteReader();
                     var columnsCount = 0;
@@ -383,6 +386,7 @@ namespace TalsaTix.ETL.Core
                     }
                 }
                 conection.Close();
+            }
             }
             catch (Exception ex)
             {
