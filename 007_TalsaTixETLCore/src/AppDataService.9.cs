@@ -214,7 +214,7 @@ namespace TalsaTix.ETL.Core
         /// routine detail record. The order is fixed: both records are inserted into the unit of
         /// work first, then Save and Commit run once, so both are persisted together or neither
         /// reaches Commit. IsValid is set to true whenever Save and Commit return. An exception
-        /// inside the detail insert is caught there and does not change this result.
+        /// inside the detail insert propagates to the caller before Save and Commit run.
         /// </summary>
         public MessageInfo CreateRoutineEntityData(SchemaRoutineEntity detail)
         {
@@ -252,8 +252,7 @@ namespace TalsaTix.ETL.Core
         private TalsaTix.ETL.Abstractions.Entities.ETL_schemaroutineentitydetail SaveNewSchemaRoutineEntityDetail(SchemaRoutineEntity detail)
         {
 
-            // Returned unchanged if the initializer below throws, so the caller may receive an
-            // empty entity that was never inserted.
+            // Replaced by the inserted instance once the initializer and insert below succeed.
             TalsaTix.ETL.Abstractions.Entities.ETL_schemaroutineentitydetail data = new TalsaTix.ETL.Abstractions.Entities.ETL_schemaroutineentitydetail();
 
             this._logger.Debug("AppDataService.SaveNewSchemaRoutineEntityDetail method calling.");
@@ -429,8 +428,8 @@ namespace TalsaTix.ETL.Core
             string RESULT_CAST_FROM_DATA_TYPE = detail.RESULT_CAST_FROM_DATA_TYPE;
             string RESULT_CAST_AS_LOCATOR = detail.RESULT_CAST_AS_LOCATOR;
             string IsSelected = detail.IsSelected;
-            // Holds the error text if the build or insert fails. It is only written to the
-            // console.
+            // Holds the error text if the build or insert fails. It is written to the console
+            // before the exception is rethrown.
             string respons = string.Empty;
             try
             {
@@ -606,10 +605,11 @@ namespace TalsaTix.ETL.Core
             }
             catch (Exception e)
             {
-                // Failures here are caught and written to the console only. The logger is not
-                // used, and the caller continues to Save and Commit.
+                // Failures here are written to the console and rethrown. The logger is not
+                // used, and the caller does not reach Save and Commit.
                 respons = e.Message;
                 Console.WriteLine(respons);
+                throw;
             }
             // This line logs the schema-entity method name, not this method's name, so log
             // searches for this method find only the "calling" entry.
