@@ -161,8 +161,8 @@ namespace TalsaTix.ETL.Core
 
         /// <summary>
         /// Stages the operations entity and its detail rows, then saves and commits them together.
-        /// Because the detail writer absorbs its own exceptions, this method reports success even
-        /// when some or all detail rows were not staged.
+        /// An exception from the detail writer propagates, so nothing is saved or committed for
+        /// that call.
         /// </summary>
         public MessageInfo CreateMongoDBCurrentOpsEntityData(SchemaMongoCurrentOpsEntity detail)
         {
@@ -460,7 +460,7 @@ namespace TalsaTix.ETL.Core
 
                 // The desc list drives the row count, so every other list must have at least as
                 // many parts as desc. A shorter list throws IndexOutOfRangeException, which the
-                // catch below absorbs; a longer list has its extra parts ignored.
+                // catch below logs and rethrows; a longer list has its extra parts ignored.
                 for (int k = 0; k < desc.Length; k++)
                 {
                     entityModel = new Etl_schemamongocurrentopsentitydetail
@@ -523,11 +523,9 @@ namespace TalsaTix.ETL.Core
             catch (Exception ex)
             {
                 // A failure anywhere in the split or insert steps is written to the console and
-                // not rethrown, so the caller still saves, commits and reports IsValid as true.
-                // Rows inserted before the failure stay pending in the unit of work and are
-                // committed with the rest, which can leave a partial set of detail rows for one
-                // operations entry.
+                // rethrown, so the caller does not save, commit or report IsValid as true.
                 Console.WriteLine(ex);
+                throw;
             }
             _logger.Debug("AppDataService.SaveNewSchemaMongoDBEntityDetail method called.");
             return entityModel;
