@@ -43,7 +43,7 @@ namespace TalsaTix.Tool.Api.EtlControllers
                 }
             }
         }
-        ~SourceController()
+        protected override void Dispose(bool disposing)
         {
             lock (this)
             {
@@ -60,6 +60,7 @@ namespace TalsaTix.Tool.Api.EtlControllers
                     eventLog.WriteEntry(ex.Message);
                 }
             }
+            base.Dispose(disposing);
         }
 
         [Route("save")]
