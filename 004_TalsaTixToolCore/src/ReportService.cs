@@ -265,7 +265,7 @@ namespace TalsaTix.Tool.Core
                     {
                         var obj = new UserReportFilterDetail()
                         {
-                            GraphId = userReportGraphDetails.Queryable().Max(x => x.GraphId),
+                            GraphId = reportgraph.GraphId,
                             ModuleName = filter.ModuleName,
                             FieldName = filter.FieldName,
                             Operator = filter.Operator,
@@ -280,7 +280,7 @@ namespace TalsaTix.Tool.Core
 
                     _unitOfWork.Commit();
                     messageInfo.IsValid = true;
-                    messageInfo.Id = userReportGraphDetails.Queryable().Max(x => x.GraphId);
+                    messageInfo.Id = reportgraph.GraphId;
                 }
                 _logger.Debug("ReportService.InsertUserReportGraphDetails method called.");
                 return messageInfo;

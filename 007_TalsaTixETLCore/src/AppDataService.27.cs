@@ -295,10 +295,8 @@ namespace TalsaTix.ETL.Core
             _unitOfWork.Save();
             _unitOfWork.Commit();
             model.IsValid = true;
-            // Returns the highest FileTableDetailsId after the commit, taken as the id of the row
-            // just inserted; an insert from elsewhere in between would return that row's id
-            // instead.
-            model.Id = _unitOfWork.GetRepository<ETL_filetabledetail>().Queryable().Max(x => x.FileTableDetailsId);
+            // Returns the FileTableDetailsId of the row just inserted.
+            model.Id = responseFiletableId.FileTableDetailsId;
             _logger.Debug("AppDataService.UpdateTableDetail method called.");
             return model;
         }

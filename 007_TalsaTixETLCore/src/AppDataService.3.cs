@@ -159,9 +159,9 @@ namespace TalsaTix.ETL.Core
             _unitOfWork.Commit();
 
             messageInfo.IsValid = true;
-            // Rows flagged IsDeleted are excluded from the maximum, so the Id is taken from live
-            // mappings only.
-            messageInfo.Id = _unitOfWork.GetRepository<ETL_mappingfiledetail>().Queryable().Where(u => u.IsDeleted != true).Max(x => x.MappingId);
+            // The returned Id is the MappingId read back from the entity inserted by this request
+            // after the commit.
+            messageInfo.Id = newValidation.MappingId;
 
             _logger.Debug("AppDataService.CreateRowValidation method called.");
 
@@ -479,9 +479,8 @@ namespace TalsaTix.ETL.Core
             _unitOfWork.Commit();
 
             messageInfo.IsValid = true;
-            // The Id returned here is the highest FileTableDetailsId after the commit, which is
-            // assumed to be the table row just inserted.
-            messageInfo.Id = _unitOfWork.GetRepository<ETL_filetabledetail>().Queryable().Max(x => x.FileTableDetailsId);
+            // The Id returned here is the FileTableDetailsId of the table row just inserted.
+            messageInfo.Id = newTestDataTableDetails.FileTableDetailsId;
 
             _logger.Debug("AppDataService.CreateTableDetail method called.");
             return messageInfo;
@@ -504,7 +503,7 @@ namespace TalsaTix.ETL.Core
             _unitOfWork.Commit();
 
             messageInfo.IsValid = true;
-            messageInfo.Id = _unitOfWork.GetRepository<ETL_filetabledetail>().Queryable().Max(x => x.FileTableDetailsId);
+            messageInfo.Id = FileTableName.FileTableDetailsId;
 
             _logger.Debug("AppDataService.CreateTableName method called.");
             return messageInfo;

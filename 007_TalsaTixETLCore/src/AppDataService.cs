@@ -241,10 +241,8 @@ namespace TalsaTix.ETL.Core
             // Message carries the highest FileTableDetailsId as text, not a status string, on
             // success; empty while no file table row exists yet (the first file test case).
             rtnMessage.Message = _unitOfWork.GetRepository<ETL_filetabledetail>().Queryable().Max(x => (int?)x.FileTableDetailsId).ToString();
-            // Id of the newest file validation row in the table as a whole, read after the commit,
-            // so it holds whatever row has the highest FileValidationId at that moment, which need
-            // not be the one just saved.
-            rtnMessage.Id = _unitOfWork.GetRepository<ETL_filevalidationdetail>().Queryable().Max(x => x.FileValidationId);
+            // Id of the file validation row just saved.
+            rtnMessage.Id = result.FileValidationId;
             _logger.Debug("AppDataService.CreateValidation method called.");
             return rtnMessage;
         }
