@@ -353,7 +353,7 @@ namespace TalsaTix.ETL.Core
                     NpgsqlConnection cnn = new NpgsqlConnection("Host="+serverName+";Username="+username+";Password="+ userpassword + ";Database="+databaseName+"");
                     cnn.Open();
 
-                    using (var cmd = new NpgsqlCommand("SELECT table_schema AS \"TABLE_SCHEMA\",TABLE_NAME AS \"TABLE_NAME\" FROM information_schema.tables order by TABLE_SCHEMA,TABLE_NAME", cnn))
+                    using (var cmd = new NpgsqlCommand("SELECT table_schema AS \"TABLE_SCHEMA\",TABLE_NAME AS \"TABLE_NAME\" FROM information_schema.tables where table_schema NOT IN ('pg_catalog','information_schema') order by TABLE_SCHEMA,TABLE_NAME", cnn))
                     {
                         var rParams = cmd.ExecuteReader();
                         if (rParams.HasRows)
@@ -363,7 +363,7 @@ namespace TalsaTix.ETL.Core
                         rParams.Close();
                     }
 
-                    using (var cmd = new NpgsqlCommand("SELECT TABLE_NAME AS \"TABLE_NAME\" FROM information_schema.tables order by TABLE_SCHEMA,TABLE_NAME", cnn))
+                    using (var cmd = new NpgsqlCommand("SELECT TABLE_NAME AS \"TABLE_NAME\" FROM information_schema.tables where table_schema NOT IN ('pg_catalog','information_schema') order by TABLE_SCHEMA,TABLE_NAME", cnn))
                     {
                         var sqlReader = cmd.ExecuteReader();
                         int count = 0;
@@ -397,6 +397,10 @@ namespace TalsaTix.ETL.Core
                                             break;
 
                                         }
+                                    }
+                                    if (intReport < dt.Rows.Count && columnData == dt.Rows[intReport]["TABLE_NAME"].ToString())
+                                    {
+                                        schemaName = dt.Rows[intReport]["TABLE_SCHEMA"].ToString();
                                     }
                                     if (coordinateY1 == 0)
                                     {
