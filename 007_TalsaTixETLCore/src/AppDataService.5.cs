@@ -633,7 +633,7 @@ namespace TalsaTix.ETL.Core
                 string Connectionstring = _commonService.GetConnectionString(dataValue);
                 NpgsqlConnection con = new NpgsqlConnection(Connectionstring);
                 con.Open();
-                using (NpgsqlCommand cmd = new NpgsqlCommand("select distinct DOMAIN_NAME from INFORMATION_SCHEMA.DOMAINS", con))
+                using (NpgsqlCommand cmd = new NpgsqlCommand("select distinct DOMAIN_NAME from INFORMATION_SCHEMA.DOMAINS where domain_schema NOT IN ('pg_catalog', 'information_schema')", con))
                 {
                     NpgsqlDataReader reader;
                     reader = cmd.ExecuteReader();
@@ -643,7 +643,7 @@ namespace TalsaTix.ETL.Core
                     }
                     reader.Close();
                 }
-                using (NpgsqlCommand cmd = new NpgsqlCommand("select distinct DOMAIN_NAME from INFORMATION_SCHEMA.DOMAINS", con))
+                using (NpgsqlCommand cmd = new NpgsqlCommand("select distinct DOMAIN_NAME from INFORMATION_SCHEMA.DOMAINS where domain_schema NOT IN ('pg_catalog', 'information_schema')", con))
                 {
                     NpgsqlDataReader reader;
                     reader = cmd.ExecuteReader();

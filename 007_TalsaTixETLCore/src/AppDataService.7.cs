@@ -144,7 +144,7 @@ namespace TalsaTix.ETL.Core
                 using (NpgsqlConnection connection = new NpgsqlConnection(connectionString))
                 {
                 connection.Open();
-                using (NpgsqlCommand sourceColumnPostgre = new NpgsqlCommand("select distinct routine_name AS ROUTINE_NAME from information_schema.routines where specific_catalog = @catalog", connection))
+                using (NpgsqlCommand sourceColumnPostgre = new NpgsqlCommand("select distinct routine_name AS ROUTINE_NAME from information_schema.routines where specific_catalog = @catalog and specific_schema NOT IN ('pg_catalog', 'information_schema')", connection))
                 {
                     sourceColumnPostgre.Parameters.AddWithValue("@catalog", dataValue.DatabaseName ?? string.Empty);
                     NpgsqlDataReader sourceReader = sourceColumnPostgre.ExecuteReader();
@@ -154,7 +154,7 @@ namespace TalsaTix.ETL.Core
                     }
                     sourceReader.Close();
                 }
-                using (NpgsqlCommand sourceColumnPostgre = new NpgsqlCommand("select distinct routine_name AS ROUTINE_NAME from information_schema.routines where specific_catalog = @catalog", connection))
+                using (NpgsqlCommand sourceColumnPostgre = new NpgsqlCommand("select distinct routine_name AS ROUTINE_NAME from information_schema.routines where specific_catalog = @catalog and specific_schema NOT IN ('pg_catalog', 'information_schema')", connection))
                 {
                     sourceColumnPostgre.Parameters.AddWithValue("@catalog", dataValue.DatabaseName ?? string.Empty);
 
