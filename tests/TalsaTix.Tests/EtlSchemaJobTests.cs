@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Npgsql;
 using Xunit;
@@ -35,7 +36,8 @@ namespace TalsaTix.Tests
                 "CREATE EVENT ev_cleanup ON SCHEDULE EVERY 1 DAY DO DELETE FROM orders WHERE amount < 0" })
                 ApiFixture.Execute(sql, SourceDb);
             PgExecute("postgres", "DROP DATABASE IF EXISTS " + SourceDb, "CREATE DATABASE " + SourceDb);
-            PgExecute(SourceDb, "CREATE DOMAIN posint AS integer CHECK (VALUE > 0)", "CREATE TABLE orders (id posint PRIMARY KEY, amount numeric(10,2))");
+            PgExecute(SourceDb, "CREATE DOMAIN posint AS integer CHECK (VALUE > 0)", "CREATE TABLE orders (id posint PRIMARY KEY, amount numeric(10,2))",
+                "CREATE VIEW v_orders AS SELECT id FROM orders", "CREATE FUNCTION f_double(x integer) RETURNS integer AS 'SELECT x * 2' LANGUAGE SQL");
             _myConnection = Connection("MySQL", 3306);
             _pgConnection = Connection("Postgre", 5432);
         }
@@ -103,7 +105,12 @@ namespace TalsaTix.Tests
             Assert.Contains("\"trg_customer\"", Names("Trigger", _myConnection));
             Assert.Contains("\"p_count\"", Names("Routine", _myConnection));
             Assert.Contains("\"ev_cleanup\"", Names("Event", _myConnection));
-            Assert.Contains("\"posint\"", Names("Domain", _pgConnection));
+            // PostgreSQL lists hold the database's own objects, not the system catalogs' or a view's base tables.
+            string[] PgNames(string kind) => Regex.Matches(Names(kind, _pgConnection), "_NAME : (\\S+),").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+            Assert.Equal(new[] { "\"posint\"" }, PgNames("Domain"));
+            Assert.Equal(new[] { "\"orders\"", "\"v_orders\"" }, PgNames("Table"));
+            Assert.Equal(new[] { "\"v_orders\"" }, PgNames("View"));
+            Assert.Equal(new[] { "\"f_double\"" }, PgNames("Routine"));
             Assert.Empty(_api.Get("Etl/appData/getTableEntity/0"));
         }
 
@@ -116,6 +123,7 @@ namespace TalsaTix.Tests
             Assert.Equal("minimum", (string)Rows(_api.Post("Etl/appData/getRoutineParaGridData", My("p_count")))[0]["PARAMETER_NAME"]);
             Assert.Equal("DAY", (string)Rows(_api.Post("Etl/appData/getEventGridData", My("ev_cleanup")))[0]["INTERVAL_FIELD"]);
             Assert.Equal("integer", (string)Rows(_api.Post("Etl/appData/getDomainSchGridData", Pg("posint")))[0]["DATA_TYPE"]);
+            Assert.Equal("x", (string)Rows(_api.Post("Etl/appData/getRoutineParaGridData", Pg("f_double")))[0]["PARAMETER_NAME"]);
             Assert.Equal("[]", (string)_api.Post("Etl/appData/getTableGridData", My("no_such_table"))[0]);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -40,6 +41,17 @@ namespace TalsaTix.Tests
         public void WrongPasswordGivesNoLogin()
         {
             Assert.Null(_api.Login("UserAdmin", "wrong"));
+            // An admin whose password another admin has set is no longer flagged new.
+            ApiFixture.Execute("UPDATE Users SET IsNewUser = 0 WHERE UserName = 'UserAdmin'", ConfigurationManager.AppSettings["DatabaseName"]);
+            try
+            {
+                Assert.Null(_api.Login("UserAdmin", "wrong"));
+                Assert.NotNull(_api.Login("UserAdmin", ApiFixture.AdminPassword));
+            }
+            finally
+            {
+                ApiFixture.Execute("UPDATE Users SET IsNewUser = 1 WHERE UserName = 'UserAdmin'", ConfigurationManager.AppSettings["DatabaseName"]);
+            }
         }
 
         [Fact]

@@ -30,7 +30,7 @@ namespace TalsaTix.Tests
             options = new { option = options.Select(o => new { value = o }) }
         };
 
-        // The designer's layout: plain fields, a table (values come as ColumnContent rows), a grid and a tab.
+        // The designer's layout: plain fields, a table and an Excel grid (values come as ColumnContent rows), a grid and a tab.
         private static readonly string Layout = JsonConvert.SerializeObject(new object[]
         {
             new { divDataType = "Header", labelText = "Record" },
@@ -38,6 +38,7 @@ namespace TalsaTix.Tests
             Field("TextBox", "Title", "Title", true, "FreeText"),
             Field("DropDown", "Priority", "Priority", false, "Alpha", false, "", "High", "Low"),
             new { divDataType = "Table", controlId = "Steps", labelText = "Steps", options = new { option = new[] { new { value = "Step" } } } },
+            new { divDataType = "ExcelGrid", options = new { option = new[] { new { rowItem = new[] { new { rowCellValue = "Browser" } } } } } },
             new { divDataType = "Grid", options = new { option = new[] { new { rowCellContent = new[] { new { control = Field("TextBox", "Env", "Env", false, "FreeText") } } } } } },
             new { divDataType = "Tab", options = new { option = new[] { new { ContentItem = new[] { Field("TextBox", "Notes", "Notes", false, "FreeText") } } } } }
         });
@@ -176,28 +177,37 @@ namespace TalsaTix.Tests
             Assert.Equal(JToken.FromObject(steps(1)), _api.Post("TestCase/get", read)["Data"]["Steps"]);
         }
 
+        // Faults: a form with table columns came along although its fields did not match; an empty
+        // search found nothing.
         [Fact]
         public void EnterpriseApiLooksUpTestCases()
         {
             Project(out var ids, out var project, 1);
-            _api.Post($"TestCase/save/TestCase/{ids[0]}/0/UserAdmin", Record(false, new { FormId = "TC-9", Title = "Checkout" }));
-            var found = JToken.Parse(_api.Send(HttpMethod.Get, $"v1/enterprise/enterprisetestcase/{project}/UserAdmin", new { SearchCriteria = new { Title = "Checkout" } }).Content.ReadAsStringAsync().Result);
-            Assert.Equal("Checkout", (string)found["Data"]["0"][0]["Title"]);
+            _api.Post($"TestCase/save/TestCase/{ids[0]}/0/UserAdmin", Record(false, new { FormId = "TC-9", Title = "Checkout", Browser = new[] { new { ColumnContent = "Edge" } } }));
+            _api.Post($"TestCase/save/TestCase/{ids[0]}/0/UserAdmin", Record(false, new { Title = "Sign in", Browser = new[] { new { ColumnContent = "Firefox" } } }));
+            Func<object, JToken> search = body => JToken.Parse(_api.Send(HttpMethod.Get, $"v1/enterprise/enterprisetestcase/{project}/UserAdmin", body).Content.ReadAsStringAsync().Result)["Data"];
+            var found = search(new { SearchCriteria = new { Title = "Checkout" } });
+            Assert.Equal("Checkout", (string)found.Single().First[0]["Title"]);
+            Assert.Equal("Edge", (string)found.Single().First[0]["Browser"]);
+            Assert.Equal(2, search(new { }).Count());
             var missing = JToken.Parse(_api.Send(HttpMethod.Get, "v1/enterprise/enterprisetestcase/NoSuchProject/UserAdmin", new { }).Content.ReadAsStringAsync().Result);
             Assert.Equal("Invalid Project", (string)missing["Data"]);
         }
 
+        // Fault: a defect with table columns came along although its fields did not match.
         [Fact]
         public void EnterpriseApiCreatesAndLooksUpDefects()
         {
             Project(out var ids, out var project, 3);
             var path = $"v1/enterprise/enterprisedefect/PostDefect/{project}/UserAdmin";
-            var created = _api.Post(path, new { data = new { Title = "Crash", Priority = new[] { "High" } } });
+            var created = _api.Post(path, new { data = new { Title = "Crash", Priority = new[] { "High" }, Browser = new[] { new { ColumnContent = "Edge" } } } });
+            _api.Post(path, new { data = new { Title = "Freeze", Browser = new[] { new { ColumnContent = "Firefox" } } } });
             Assert.StartsWith("REC-00", (string)created["Data"]);
             Assert.Equal("Title are mandatory", (string)_api.Post(path, new { data = new { Priority = new[] { "High" } } })["Data"]);
             Assert.Equal("Priority - has invalid values", (string)_api.Post(path, new { data = new { Title = "x", Priority = new[] { "Urgent" } } })["Data"]);
             var found = JToken.Parse(_api.Send(HttpMethod.Get, $"v1/enterprise/enterprisedefect/{project}/UserAdmin", new { SearchCriteria = new { Title = "Crash" } }).Content.ReadAsStringAsync().Result);
-            Assert.Equal((string)created["Data"], (string)found["Data"]["0"][0]["Form Id"]);
+            Assert.Equal((string)created["Data"], (string)found["Data"].Single().First[0]["Form Id"]);
+            Assert.Equal("Edge", (string)found["Data"].Single().First[0]["Browser"]);
         }
 
         [Fact]
