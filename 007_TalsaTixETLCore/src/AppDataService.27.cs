@@ -228,8 +228,12 @@ namespace TalsaTix.ETL.Core
         {
             _logger.Debug("AppDataService.DeleteFileValidationTableData method calling.");
             // Matches deleted rows too, so deleting again only sets IsDeleted to true once more.
-            // No match leaves model null and the next line throws.
             var model = (from u in _unitOfWork.GetRepository<ETL_filetabledetail>().Queryable() where u.FileTableDetailsId == Id select u).FirstOrDefault();
+            if (model == null)
+            {
+                _logger.Debug("AppDataService.DeleteFileValidationTableData method called.");
+                return new AppData() { Id = Id, IsValid = false };
+            }
             var isvalid = new AppData()
             {
                 Id = model.FileTableDetailsId
@@ -247,9 +251,14 @@ namespace TalsaTix.ETL.Core
         public AppData DeleteSchemaColumnData(int Id)
         {
             _logger.Debug("AppDataService.DeleteSchemaColumnData method calling.");
-            // Only live rows match; an id already soft-deleted or unknown gives null and the
-            // initializer throws.
+            // Only live rows match; an id already soft-deleted or unknown is reported as not
+            // deleted.
             var model = (from u in _unitOfWork.GetRepository<ETL_schematabledetail>().Queryable() where u.SchemaTableDetailsId == Id && !u.IsDeleted select u).FirstOrDefault();
+            if (model == null)
+            {
+                _logger.Debug("AppDataService.DeleteSchemaColumnData method called.");
+                return new AppData() { Id = Id, IsValid = false };
+            }
 
             var isvalid = new AppData()
             {
@@ -268,6 +277,11 @@ namespace TalsaTix.ETL.Core
         {
             _logger.Debug("AppDataService.DeleteSchemaTableData method calling.");
             var model = (from u in _unitOfWork.GetRepository<ETL_schematable>().Queryable() where u.SchemaTableId == Id && !u.IsDeleted select u).FirstOrDefault();
+            if (model == null)
+            {
+                _logger.Debug("AppDataService.DeleteSchemaTableData method called.");
+                return new AppData() { Id = Id, IsValid = false };
+            }
             var isvalid = new AppData()
             {
                 Id = model.SchemaTableId

@@ -22,6 +22,11 @@ namespace TalsaTix.ETL.Core
             // Matches on DataValidationId. If several rows share the id, only the first one is
             // flagged.
             var record = _unitOfWork.GetRepository<ETL_datavalidationdetail>().Queryable().FirstOrDefault(x => x.DataValidationId == Id);
+            if (record == null)
+            {
+                _logger.Debug("AppDataService.DeleteDataValidationTableData method called.");
+                return new AppData() { Id = Id, IsValid = false };
+            }
 
             AppData response = new AppData()
             {
@@ -49,6 +54,11 @@ namespace TalsaTix.ETL.Core
             _logger.Debug("AppDataService.DeleteDataValidationColumnTableData method calling.");
 
             var record = _unitOfWork.GetRepository<ETL_datavalidationrule>().Queryable().FirstOrDefault(x => x.DataValidationRulesId == Id);
+            if (record == null)
+            {
+                _logger.Debug("AppDataService.DeleteDataValidationColumnTableData method called.");
+                return new AppData() { Id = Id, IsValid = false };
+            }
 
             AppData response = new AppData()
             {
