@@ -9,7 +9,7 @@ using Xunit;
 namespace TalsaTix.Tests
 {
     /// <summary>
-    /// Access and administration jobs (JOBS.md 2-13) through the API, on data each test makes.
+    /// Access and administration jobs through the API, on data each test makes.
     /// </summary>
     [Collection("api")]
     public class AccessJobTests

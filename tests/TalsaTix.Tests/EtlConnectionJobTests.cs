@@ -9,7 +9,7 @@ using Xunit;
 namespace TalsaTix.Tests
 {
     /// <summary>
-    /// ETL jobs 27-34 (sources, database and flat-file connections, metadata, pick-lists) against
+    /// ETL jobs (sources, database and flat-file connections, metadata, pick-lists) against
     /// a MariaDB and a PostgreSQL database that the tests make as the user's own databases.
     /// </summary>
     [Collection("api")]
@@ -72,7 +72,7 @@ namespace TalsaTix.Tests
         private JToken ConnectionRow(int id) => _api.Get("Etl/Connection/ConnectionTable").SingleOrDefault(c => (int)c["ConnectionId"] == id);
 
         [Fact]
-        public void Job27_SourcesAreSavedListedUpdatedRenamedAndDeleted()
+        public void SourcesAreSavedListedUpdatedRenamedAndDeleted()
         {
             var name = NewName("Src");
             Assert.True((bool)_api.Post("Etl/Source/save", new { sourceName = name, Environment = "Dev", DatabaseDetails = "MySQL" })["IsValid"]);
@@ -96,7 +96,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job28_DatabaseConnectionIsSavedTestedAndReadBack()
+        public void DatabaseConnectionIsSavedTestedAndReadBack()
         {
             var id = SaveDbConnection("MySQL", 3306);
             var form = _api.Get("Etl/Connection/getDatabaseFormsData/" + id).Single();
@@ -112,7 +112,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job29_FlatFileConnectionKeepsItsLayoutFilesAndColumns()
+        public void FlatFileConnectionKeepsItsLayoutFilesAndColumns()
         {
             var (id, fileConnectionId) = SaveFlatConnection();
             Assert.True((bool)_api.Post("Etl/Connection/connectionDetail_flatDelimitedForm/save", new { ConnectionId = id, FileType = "Delimited", DataDelimiter = "," })["IsValid"]);
@@ -131,7 +131,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job30_FoldersHereAreBrowsedAndAnFtpServerThatDoesNotAnswerGivesNoFiles()
+        public void FoldersHereAreBrowsedAndAnFtpServerThatDoesNotAnswerGivesNoFiles()
         {
             var root = Path.Combine(Path.GetTempPath(), NewName("etl"));
             Directory.CreateDirectory(Path.Combine(root, "in"));
@@ -144,7 +144,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job31_ConnectionsAreListedCountedRenamedAndDeleted()
+        public void ConnectionsAreListedCountedRenamedAndDeleted()
         {
             var id = SaveDbConnection("Postgre", 5432);
             Assert.Equal(id, (int)_api.Get("Etl/Connection/count").Single()["ConnectionId"]);
@@ -156,7 +156,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job32_ColumnMetadataOfTheUsersTablesComesWithTheirKeys()
+        public void ColumnMetadataOfTheUsersTablesComesWithTheirKeys()
         {
             object Meta(string password) => new { DataBaseType = "MySQL", ServerName = "localhost", PortNumber = 3306, DatabaseName = UserDb, Username = "talsatix", Userpassword = password };
             var columns = _api.Post("Etl/Connection/metaDataConnection/meta", Meta("talsatix")).ToObject<string[]>();
@@ -166,7 +166,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job33_PickListsOfferTheSavedSourcesConnectionsFilesAndColumns()
+        public void PickListsOfferTheSavedSourcesConnectionsFilesAndColumns()
         {
             var id = SaveDbConnection("MySQL", 3306, "Authentication-Pass");
             var sourceId = (int)ConnectionRow(id)["SourceId"];
@@ -181,7 +181,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job34_ADatabaseIsBrowsedWithTheCredentialsInTheUrl()
+        public void ADatabaseIsBrowsedWithTheCredentialsInTheUrl()
         {
             var server = $"Postgre/localhost/5432/{UserDb}/talsatix";
             Assert.Contains(_api.Get($"Etl/appData/getDataBaseTable/SQL/{server}/talsatix/source/x/x/x/x/public/x").ToObject<string[]>(), t => t.Contains("\"public.orders\""));

@@ -9,7 +9,7 @@ using Xunit;
 namespace TalsaTix.Tests
 {
     /// <summary>
-    /// Schema compare (jobs 35-38) and the schema, file, data and row-count test cases (39-42),
+    /// Schema compare and the schema, file, data and row-count test cases,
     /// over a small MariaDB and PostgreSQL source database made here.
     /// </summary>
     [Collection("api")]
@@ -97,7 +97,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job35_ListsTheObjectsOfASavedConnection()
+        public void ListsTheObjectsOfASavedConnection()
         {
             string Names(string kind, int connection) => string.Join(" ", _api.Get("Etl/appData/get" + kind + "Entity/" + connection)[0]);
             Assert.Contains("\"orders\"", Names("Table", _myConnection));
@@ -115,7 +115,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job36_ReadsTheLiveDetailsOfEachObject()
+        public void ReadsTheLiveDetailsOfEachObject()
         {
             Assert.Equal(new[] { "id", "customer_id", "amount" }, Rows(_api.Post("Etl/appData/getTableGridData", My("orders"))).Select(c => (string)c["COLUMN_NAME"]));
             Assert.Contains(Rows(_api.Post("Etl/appData/getTableGridDataIndex", My("orders"))), i => (string)i["INDEX_NAME"] == "ix_amount");
@@ -128,7 +128,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job37_SavesTheExpectedSnapshot()
+        public void SavesTheExpectedSnapshot()
         {
             var schema = SchemaCase(CaseId());
             SaveView(schema.Item3);
@@ -143,7 +143,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job38_LoadsTheSnapshotAndComparesItWithTheChangedSource()
+        public void LoadsTheSnapshotAndComparesItWithTheChangedSource()
         {
             var schema = SchemaCase(CaseId());
             SaveView(schema.Item3);
@@ -164,7 +164,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job39_SchemaTestCaseIsSavedReadUpdatedAndPasted()
+        public void SchemaTestCaseIsSavedReadUpdatedAndPasted()
         {
             var caseId = CaseId();
             var schema = SchemaCase(caseId);
@@ -181,7 +181,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job40_FileTestCaseIsSavedReadUpdatedPastedAndDeleted()
+        public void FileTestCaseIsSavedReadUpdatedPastedAndDeleted()
         {
             var caseId = CaseId();
             var fileValidationId = (int)_api.Post("Etl/appData/Validation/save", new { ProjectId = 1, ValidationType = "File Validation", CaseId = caseId, CaseName = "file", SourceId = 1, ConnectionId = _myConnection.ToString() })["Id"];
@@ -201,7 +201,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job41_DataAndRowCountTestCasesAreSavedReadUpdatedAndDeleted()
+        public void DataAndRowCountTestCasesAreSavedReadUpdatedAndDeleted()
         {
             var caseId = CaseId();
             var mappingId = (int)_api.Post("Etl/appData/rowValidation/save", new { ProjectId = 1, ValidationType = "Data Validation", CaseId = caseId, CaseName = "data" })["Id"];
@@ -245,7 +245,7 @@ namespace TalsaTix.Tests
         }
 
         [Fact]
-        public void Job42_CatalogueListsRetypesAndDeletesTestCases()
+        public void CatalogueListsRetypesAndDeletesTestCases()
         {
             var caseId = CaseId();
             var mappingId = (int)_api.Post("Etl/appData/rowValidation/save", new { ProjectId = 1, ValidationType = "Row Count Validation", CaseId = caseId, CaseName = "rows" })["Id"];

@@ -11,7 +11,7 @@ using Xunit;
 namespace TalsaTix.Tests
 {
     /// <summary>
-    /// Templates, test records, reports and object repositories (jobs 14-26), as the UI drives them.
+    /// Templates, test records, reports and object repositories, as the UI drives them.
     /// </summary>
     [Collection("api")]
     public class RecordJobTests
