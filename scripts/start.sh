@@ -1,10 +1,10 @@
 #!/usr/bin/env bash
-# Starts the program: MariaDB, the site built into 003_TalsaTixToolApi (Global.asax, Web.config,
+# Starts the program: MariaDB, the site built into TalsaTix.Tool.Api (Global.asax, Web.config,
 # bin/) under Mono's ASP.NET FastCGI server, and nginx in front of it on 127.0.0.1:8080.
 set -eo pipefail
 cd "$(dirname "$0")/.."
 ROOT=$(pwd)
-SITE="$ROOT/003_TalsaTixToolApi"
+SITE="$ROOT/TalsaTix.Tool.Api"
 PORT="${TALSATIX_PORT:-8080}"
 FCGI_PORT="${TALSATIX_FCGI_PORT:-9000}"
 RUN="${TALSATIX_RUN:-/tmp/talsatix-run}"
