@@ -687,7 +687,7 @@ namespace TalsaTix.ETL.Core
                 {
                     case "MongoDB":
                         var strings = ".";
-                        apply(conStr, strings);
+                        ListMongoDatabaseNames(conStr, strings);
                         break;
                     default:
                         //set the used to off for testing connection
@@ -703,7 +703,7 @@ namespace TalsaTix.ETL.Core
         /// Reaches the MongoDB server of connectionString and returns the names of its databases
         /// joined by separator; when the server does not answer, the error message is returned.
         /// </summary>
-        private string apply(string connectionString, string separator)
+        private string ListMongoDatabaseNames(string connectionString, string separator)
         {
             try
             {
@@ -712,7 +712,7 @@ namespace TalsaTix.ETL.Core
             }
             catch (Exception ex)
             {
-                _logger.Debug("AppDataService.apply failed: " + ex.Message);
+                _logger.Debug("AppDataService.ListMongoDatabaseNames failed: " + ex.Message);
                 return ex.Message;
             }
         }
