@@ -372,7 +372,6 @@ namespace TalsaTix.ETL.Core
                     // query returns one already.
                     responseValue = GetRowNameInJsonString(dataValue, dt, dataReader, "GetPostGreConstraint", "", "Database", true, true);
                 }
-                conn.Close();
             }
             catch (Exception)
             {
@@ -663,7 +662,6 @@ where t.oid = ix.indrelid
                     var dataReader = cmd.ExecuteReader();
                     responseValue = GetRowNameInJsonString(dataValue, dt, dataReader, "GetPostGreIndex", "", "Database", true, true);
                 }
-                conn.Close();
             }
             catch (Exception)
             {
