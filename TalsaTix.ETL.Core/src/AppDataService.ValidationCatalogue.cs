@@ -34,12 +34,12 @@ namespace TalsaTix.ETL.Core
                 // none of these branches keep their name fields unset.
                 if (data.ValidationType == "Data Validation" || data.ValidationType == "Row Count Validation")
                 {
-                    // Each of these three calls runs GetDataTable again with all of its queries.
-                    // Every element it returns carries the same strings, so Distinct keeps
-                    // that value once.
-                    data.DataSourcesName = string.Join(",", GetDataTable(data.Id).Select(x => x.DataSourcesName).Distinct());
-                    data.FileAndTableName = string.Join(",", GetDataTable(data.Id).Select(x => x.FileAndTableName).Distinct());
-                    data.TargetTable = string.Join(",", GetDataTable(data.Id).Select(x => x.TargetTable).Distinct());
+                    // GetDataTable runs its queries once for all three names. Every element it
+                    // returns carries the same strings, so Distinct keeps that value once.
+                    var dataTable = GetDataTable(data.Id).ToList();
+                    data.DataSourcesName = string.Join(",", dataTable.Select(x => x.DataSourcesName).Distinct());
+                    data.FileAndTableName = string.Join(",", dataTable.Select(x => x.FileAndTableName).Distinct());
+                    data.TargetTable = string.Join(",", dataTable.Select(x => x.TargetTable).Distinct());
                 }
                 if (data.ValidationType == "File Validation")
                 {
