@@ -200,6 +200,7 @@ namespace TalsaTix.Tests
         {
             Project(out var ids, out var project, 3);
             var path = $"v1/enterprise/enterprisedefect/PostDefect/{project}/UserAdmin";
+            Assert.Equal(HttpStatusCode.Unauthorized, _api.Send(HttpMethod.Post, path, new { data = new { Title = "Anonymous" } }, withToken: false).StatusCode);
             var created = _api.Post(path, new { data = new { Title = "Crash", Priority = new[] { "High" }, Browser = new[] { new { ColumnContent = "Edge" } } } });
             _api.Post(path, new { data = new { Title = "Freeze", Browser = new[] { new { ColumnContent = "Firefox" } } } });
             Assert.StartsWith("REC-00", (string)created["Data"]);

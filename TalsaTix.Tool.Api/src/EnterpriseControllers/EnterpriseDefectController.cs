@@ -15,7 +15,6 @@ public class EnterpriseDefectController : ApiController
         _enterpriseDefectService = enterpriseDefectService;
     }
 
-    [Filters.AllowAnonymous]
     [HttpPost]
     [Route("PostDefect/{ProjectName}/{UserName}")]
     public PayloadPost Post(string projectName, string userName, [FromBody] JObject defectRequest)
