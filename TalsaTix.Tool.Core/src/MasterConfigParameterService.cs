@@ -35,10 +35,9 @@ namespace TalsaTix.Tool.Core
         {
             _logger.Debug("MasterConfigParameterService.AddConfigParameterValue method calling by " + _userContext.UsernameWithoutDomainName + ".");
             MessageInfo mapping = new MessageInfo();
-            // The request's MasterConfigParameterValueId is passed where the helper expects a
-            // parameter id. The helper compares the value against MasterConfigParameter names, not
-            // against existing values.
-            bool checkValue = ValidateMasterConfigurationParameterValue(request.MasterConfigParameterValueId, request.Value);
+            // The request's MasterConfigParameterValueId carries the id of the parameter that the
+            // value is added to; the value must not stand among that parameter's values yet.
+            bool checkValue = ValidateConfigurationParameterValue(request.MasterConfigParameterValueId, 0, request.Value);
 
             if (checkValue)
             {

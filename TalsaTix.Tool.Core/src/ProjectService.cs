@@ -151,7 +151,6 @@ namespace TalsaTix.Tool.Core
             masterVersionControlConfig.MasterVersionControlId = project.MasterVersionRepositoryId;
             masterVersionControlConfig.Url = project.VersionRepositoryUrl;
             masterVersionControlConfig.UserName = project.VersionRepositoryUsername;
-            masterVersionControlConfig.Password = project.VersionRepositoryPassword;
             masterVersionControlConfig.VersionControlName = versionControl;
             _logger.Debug("ProjectService.GetProjectVersionControlConfigurations method called.");
 

@@ -174,6 +174,8 @@ namespace TalsaTix.Tests
             Assert.Equal(new[] { "UAT", "Chrome" }, project["ProjectConfiguration"].Select(c => (string)c["Value"]));
             Assert.Equal("http://jira", (string)project["ProjectToolConfiguration"]["ProjectManagementConfiguration"]["Url"]);
             Assert.Equal("Git", (string)project["ProjectToolConfiguration"]["ProjectVersionControlConfiguration"]["VersionControlName"]);
+            // The project list leaves out the repository password.
+            Assert.Null((string)project["ProjectToolConfiguration"]["ProjectVersionControlConfiguration"]["Password"]);
         }
 
         [Fact]
@@ -194,7 +196,10 @@ namespace TalsaTix.Tests
             var name = ApiFixture.Unique("str");
             var saved = _api.Post("MasterConfigParameter/configWithValue", new { MasterConfigParameterId = 0, MasterConfigParameterName = name, MasterConfigParameterValue = new[] { new { MasterConfigParameterValueId = 0, Value = "1" }, new { MasterConfigParameterValueId = 0, Value = "2" } } });
             Assert.True((bool)saved["IsValid"]);
-            Assert.Equal("1,2", (string)_api.Get("MasterConfigParameter")["ProjectConfigDesc"].Single(c => (string)c["MasterConfigParameterName"] == name)["MasterConfigParameterValueDesc"]);
+            // A value is added to the parameter whose id it carries, once.
+            Assert.False((bool)_api.Post("MasterConfigParameter/value", new { MasterConfigParameterValueId = (long)saved["Id"], Value = "2" })["IsValid"]);
+            Assert.True((bool)_api.Post("MasterConfigParameter/value", new { MasterConfigParameterValueId = (long)saved["Id"], Value = "3" })["IsValid"]);
+            Assert.Equal("1,2,3", (string)_api.Get("MasterConfigParameter")["ProjectConfigDesc"].Single(c => (string)c["MasterConfigParameterName"] == name)["MasterConfigParameterValueDesc"]);
             Assert.False((bool)_api.Post("MasterConfigParameter/config", new { Value = name })["IsValid"]);
             Assert.True((bool)_api.Post("MasterConfigParameter/deleteMasterConfig/" + (long)saved["Id"]));
             Assert.DoesNotContain(_api.Get("MasterConfigParameter")["ProjectConfigs"], c => (string)c["MasterConfigParameterName"] == name);
