@@ -21,7 +21,7 @@ namespace TalsaTix.Tool.Core
 
         public AuthenticationResult CreatePrincipal(UserInfo userInfo)
         {
-            var roles = new List<string> { "Admin" };
+            var roles = new List<string>();
 
             var user = _unitOfWork.GetRepository<User>().Queryable()
                                  .FirstOrDefault(x => x.UserName == userInfo.UserName && x.IsActive);
@@ -30,6 +30,8 @@ namespace TalsaTix.Tool.Core
             {
                 return null;
             }
+            if (user.IsSuperAdmin)
+                roles.Add("Admin");
 
             bool successUser = true;
             
