@@ -144,7 +144,7 @@ namespace TalsaTix.ETL.Core
             string compression = request.Compression;
             string prefixLength = request.PREFIX_LENGTH;
             string tablespaceName = request.TABLESPACE_NAME;
-            string iniTrans = request.INITIAL_EXTENT;
+            string iniTrans = request.INI_TRANS;
             string maxTrans = request.MAX_TRANS;
             string initialExtent = request.INITIAL_EXTENT;
             string nextExtent = request.NEXT_EXTENT;

@@ -425,9 +425,7 @@ namespace TalsaTix.ETL.Core
             _unitOfWork.Save();
             _unitOfWork.Commit();
             messageInfo.IsValid = true;
-            // This reads the highest MappingId, although the row just inserted is an
-            // ETL_datavalidationdetail.
-            messageInfo.Id = _unitOfWork.GetRepository<ETL_mappingfiledetail>().Queryable().Max(x => x.MappingId);
+            messageInfo.Id = newTestDataValidation.DataValidationId;
 
             return messageInfo;
         }

@@ -133,13 +133,15 @@ namespace TalsaTix.Tests
             var schema = SchemaCase(CaseId());
             SaveView(schema.Item3);
             var column = (JObject)Rows(_api.Post("Etl/appData/getTableGridData", My("orders")))[0];
-            column.Merge(JObject.FromObject(new { Id = schema.Item3, TableName = "orders", Entity = "Table", CONSTRAINT_NAME = "" }));
+            column.Merge(JObject.FromObject(new { Id = schema.Item3, TableName = "orders", Entity = "Table", CONSTRAINT_NAME = "", INI_TRANS = "2", INITIAL_EXTENT = "65536" }));
             Assert.True((bool)_api.Post("Etl/appData/gridData/saveTableEntity", column)["IsValid"]);
             var entities = _api.Get("Etl/appData/getSchemaValidationTabledetail/" + schema.Item2);
             Assert.Equal(new[] { "Table orders", "View v_orders" }, entities.Select(e => e["Entity"] + " " + e["EntityName"]).OrderBy(e => e));
             var table = entities.First(e => (string)e["Entity"] == "Table")["SchemaEntityId"];
             var saved = _api.Post("Etl/appData/getSelectedDataDetail", new { SchemaEntity = new[] { new { SchemaEntityId = table } } });
             Assert.Equal("id int(11)", saved.Single()["COLUMN_NAME"] + " " + saved.Single()["COLUMN_TYPE"]);
+            var index = _api.Post("Etl/appData/getSelectedIndexDataDetail", new { SchemaEntity = new[] { new { SchemaEntityId = table } } }).Single();
+            Assert.Equal("2 65536", index["INI_TRANS"] + " " + index["INITIAL_EXTENT"]);
         }
 
         [Fact]
@@ -218,7 +220,8 @@ namespace TalsaTix.Tests
             _api.Post("Etl/appData/deleteDataValidationTableData/" + validationId);
             Assert.Empty(_api.Get("Etl/appData/getDataValidationDetailId/" + mappingId));
             var rowCase = (int)_api.Post("Etl/appData/rowValidation/save", new { ProjectId = 1, ValidationType = "Row Count Validation", CaseId = CaseId() })["Id"];
-            _api.Post("Etl/appData/dataValidation/savingRowMapping", new { Id = rowCase, source = 1, target = 2, SourceConnection = _myConnection, TargetConnection = _pgConnection, SourceColumns = "", SourceQuery = "select count(*) from orders" });
+            var rowMapping = _api.Post("Etl/appData/dataValidation/savingRowMapping", new { Id = rowCase, source = 1, target = 2, SourceConnection = _myConnection, TargetConnection = _pgConnection, SourceColumns = "", SourceQuery = "select count(*) from orders" });
+            Assert.Equal((int)_api.Get("Etl/appData/getDataValidationDetailId/" + rowCase).Single()["ValidationId"], (int)rowMapping["Id"]);
             Assert.Equal("select count(*) from orders", (string)_api.Get("Etl/appData/getValidationdetail/" + rowCase).Single()["SourceQuery"]);
         }
 
