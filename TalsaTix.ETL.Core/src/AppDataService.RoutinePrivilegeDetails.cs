@@ -361,7 +361,7 @@ namespace TalsaTix.ETL.Core
                 string connectionString = _commonService.GetConnectionString(dataValue);
                 using (Oracle.ManagedDataAccess.Client.OracleConnection con = new Oracle.ManagedDataAccess.Client.OracleConnection(connectionString))
                 {
-                    using (Oracle.ManagedDataAccess.Client.OracleCommand myCommand = new Oracle.ManagedDataAccess.Client.OracleCommand("select PARAM_VALUE,S Owner,OverLoad,Object_Type,Aggregate,Pipelined,ImplTypeOwner,ImplTypeName,Parallel,Interface,Deterministic,AuthId,Result_Cache,Origin_Con_Id,Polymorphic,Sql_Macro,Blockchain,Blockchain_Mandatory_Votes from SYS.ALL_PROCEDURES where object_name = :viewName", con))
+                    using (Oracle.ManagedDataAccess.Client.OracleCommand myCommand = new Oracle.ManagedDataAccess.Client.OracleCommand("select Owner,OverLoad,Object_Type,Aggregate,Pipelined,ImplTypeOwner,ImplTypeName,Parallel,Interface,Deterministic,AuthId,Result_Cache,Origin_Con_Id,Polymorphic,Sql_Macro,Blockchain,Blockchain_Mandatory_Votes from SYS.ALL_PROCEDURES where object_name = :viewName", con))
                     {
                         // The parameter name is given without the colon; it binds to :viewName in
                         // the query text. Oracle stores unquoted names in upper case, so the match

@@ -2497,7 +2497,7 @@ namespace TalsaTix.ETL.Core
                     return MetaTableData;
                 }
 
-                using (OleDbCommand myCommandCon = new OleDbCommand("SELECT SYSCAT.KEYCOLUSE.COLNAME, SYSCAT.TABCONST. TYPE FROM SYSCAT.KEYCOLUSE, SYSCAT.TABCONST)", myConnection))
+                using (OleDbCommand myCommandCon = new OleDbCommand("SELECT SYSCAT.KEYCOLUSE.COLNAME, SYSCAT.TABCONST. TYPE FROM SYSCAT.KEYCOLUSE, SYSCAT.TABCONST", myConnection))
                 {
 
                     var reader = myCommandCon.ExecuteReader();
