@@ -483,7 +483,7 @@ namespace TalsaTix.ETL.Core
             {
                 try 
                 {
-                    OleDbConnection con = new OleDbConnection("Provider=IBMDADB2.IBMDBCL1;Data Source=" + databaseName + ";User ID=" + username + ";PWD=" + userpassword + ";Location=" + serverName + ":" + portNumber + "");
+                    using OleDbConnection con = new OleDbConnection("Provider=IBMDADB2.IBMDBCL1;Data Source=" + databaseName + ";User ID=" + username + ";PWD=" + userpassword + ";Location=" + serverName + ":" + portNumber + "");
                     con.Open();
                     using (var cmd = new OleDbCommand("SELECT  CREATOR as TABLE_SCHEMA,NAME as TABLE_NAME FROM SYSIBM.SYSTABLES where CREATOR=?; ", con))
                     {

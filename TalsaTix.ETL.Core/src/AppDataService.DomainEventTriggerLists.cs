@@ -120,7 +120,7 @@ namespace TalsaTix.ETL.Core
             try
             {
                 string ConnectionString = this._commonService.GetConnectionString((object)dataValue);
-                OleDbConnection connection = new OleDbConnection(ConnectionString);
+                using OleDbConnection connection = new OleDbConnection(ConnectionString);
                 connection.Open();
                 using (OleDbCommand command = new OleDbCommand("select distinct name as EVENT_NAME from sysibm.SYSEVENTS", connection))
                 {
@@ -287,7 +287,7 @@ namespace TalsaTix.ETL.Core
             try
             {
                 string ConnectionString = this._commonService.GetConnectionString((object)dataValue);
-                OleDbConnection connection = new OleDbConnection(ConnectionString);
+                using OleDbConnection connection = new OleDbConnection(ConnectionString);
                 connection.Open();
                 using (OleDbCommand command = new OleDbCommand("select distinct name as TRIGGER_NAME from sysibm.SYSTRIGGERS", connection))
                 {
