@@ -11,8 +11,8 @@ namespace TalsaTix.ETL.Abstractions
     {
         /// <summary>
         /// Runs the stored procedure and returns a JSON object with two tables, SourceList and
-        /// TargetList, built from its four result sets. Any exception is swallowed, so a failure
-        /// yields an empty serialized DataSet rather than an error.
+        /// TargetList, built from its four result sets. A failure reaches the caller as its
+        /// exception.
         /// </summary>
         public static string GetSourceTargetList()
         {
@@ -40,6 +40,7 @@ namespace TalsaTix.ETL.Abstractions
             }
             catch (Exception)
             { 
+                throw;
             }
             return JsonConvert.SerializeObject(dataSet);
         }
