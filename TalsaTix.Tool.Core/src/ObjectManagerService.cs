@@ -184,10 +184,13 @@ namespace TalsaTix.Tool.Core
                     File.WriteAllBytes(path + objectFileName, objectImage);
                     objectDetails.ObjectImageName = dynamicPath + objectFileName;
 
-                    string objectMappedPageFileName = "page_" + pageDetails.PageId + "_" + objectDetails.ObjectId + ".png";
-                    var pageImageForEachObject = Convert.FromBase64String(pageObject.pageImage.Substring(pageObject.pageImage.IndexOf(',') + 1));
-                    File.WriteAllBytes(path + objectMappedPageFileName, pageImageForEachObject);
-                    objectDetails.PageImageName = dynamicPath + objectMappedPageFileName;
+                    if (pageObject.pageImage != null)
+                    {
+                        string objectMappedPageFileName = "page_" + pageDetails.PageId + "_" + objectDetails.ObjectId + ".png";
+                        var pageImageForEachObject = Convert.FromBase64String(pageObject.pageImage.Substring(pageObject.pageImage.IndexOf(',') + 1));
+                        File.WriteAllBytes(path + objectMappedPageFileName, pageImageForEachObject);
+                        objectDetails.PageImageName = dynamicPath + objectMappedPageFileName;
+                    }
 
                     string pageFileName = "page_" + pageDetails.PageId + ".png";
 

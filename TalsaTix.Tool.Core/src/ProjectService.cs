@@ -99,7 +99,7 @@ namespace TalsaTix.Tool.Core
             masterManagementRepository.ToList().ForEach(toolName =>
             {
                 var projectConfigParameter = GetProjectConfigParameter(projectId, toolName.MasterManagementRepositoryName, "URL");
-                var projectConfigParameterValue = GetProjectConfigParameterValue(projectConfigParameter.ProjectConfigParameterId);
+                var projectConfigParameterValue = projectConfigParameter == null ? null : GetProjectConfigParameterValue(projectConfigParameter.ProjectConfigParameterId);
                 if (projectConfigParameterValue != null)
                     managementProjectToolConfig = GetProjectManagementConfigurationValues(projectConfigParameterValue, projectId, toolName.MasterManagementRepositoryName);
             });
@@ -752,7 +752,7 @@ namespace TalsaTix.Tool.Core
             var project = _unitOfWork.GetRepository<Project>().Queryable().FirstOrDefault(x => x.ProjectId == projectId);
             var managementRepositoryId = _unitOfWork.GetRepository<MasterVersionRepository>().Queryable().FirstOrDefault(x => x.MasterVersionRepositoryId == versionControlConfig.MasterVersionControlId);
 
-            project.MasterVersionRepositoryId = managementRepositoryId.MasterVersionRepositoryId;
+            project.MasterVersionRepositoryId = managementRepositoryId?.MasterVersionRepositoryId;
             project.VersionRepositoryUrl = versionControlConfig.Url;
             project.VersionRepositoryUsername = versionControlConfig.UserName;
             if (!string.IsNullOrWhiteSpace(versionControlConfig.Password))

@@ -166,6 +166,8 @@ namespace TalsaTix.Tool.Core
                 if (reportGraphDetail.GraphId > 0)
                 {
                     var reportgraph = _unitOfWork.GetRepository<UserReportGraphDetail>().Queryable().FirstOrDefault(x => x.GraphId == reportGraphDetail.GraphId && !x.IsDeleted);
+                    if (reportgraph == null)
+                        return messageInfo;
 
                     reportgraph.IsPublic = reportGraphDetail.IsPublic;
                     reportgraph.GraphName = reportGraphDetail.GraphName;
@@ -186,9 +188,9 @@ namespace TalsaTix.Tool.Core
 
                     // remove old filter and insert new filter
                     var userReportFilterDetails = _unitOfWork.GetRepository<UserReportFilterDetail>().Queryable().Where(y => y.GraphId == reportGraphDetail.GraphId &&  y.IsActive);
-                    userReportFilterDetails.ToList().Where(p =>  !reportGraphDetail.UserReportFilterDetails.Any(p2 => p2.ModuleName == p.ModuleName && p2.FieldName == p.FieldName)).ToList().ForEach(filter =>
+                    userReportFilterDetails.ToList().Where(p =>  !reportGraphDetail.UserReportFilterDetails.Any(p2 => p2.ModuleName == p.ModuleName && p2.FieldName == p.FieldName && p2.Operator == p.Operator)).ToList().ForEach(filter =>
                     {
-                        var existingFilter = _unitOfWork.GetRepository<UserReportFilterDetail>().Queryable().Where(y => y.GraphId == reportGraphDetail.GraphId && y.ModuleName == filter.ModuleName && y.FieldName == filter.FieldName && y.IsActive).FirstOrDefault();
+                        var existingFilter = _unitOfWork.GetRepository<UserReportFilterDetail>().Queryable().Where(y => y.GraphId == reportGraphDetail.GraphId && y.ModuleName == filter.ModuleName && y.FieldName == filter.FieldName && y.Operator == filter.Operator && y.IsActive).FirstOrDefault();
                         existingFilter.IsActive = false;
                         _unitOfWork.GetRepository<UserReportFilterDetail>().Update(existingFilter);
                         _unitOfWork.Save();						

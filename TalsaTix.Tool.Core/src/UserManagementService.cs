@@ -172,6 +172,7 @@ namespace TalsaTix.Tool.Core
             }
             catch (Exception)
             {
+                throw;
             }
             return result;
         }

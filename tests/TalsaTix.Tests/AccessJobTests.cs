@@ -186,6 +186,18 @@ namespace TalsaTix.Tests
                 _api.Post("project/toolConfig/" + projectId, new { ProjectManagementConfiguration = new { ManagementConfigControl = "JIRA", Url = url, UserName = "ju", Password = "jp" }, ProjectVersionControlConfiguration = new { MasterVersionControlId = 2 } });
             var project = _api.Get("project/getAllProjects/UserAdmin").Single(p => (long)p["ProjectId"] == projectId);
             Assert.Equal("http://jira2", (string)project["ProjectToolConfiguration"]["ProjectManagementConfiguration"]["Url"]);
+            Assert.True((bool)_api.Post("project/toolConfig/" + projectId, new { ProjectManagementConfiguration = new { }, ProjectVersionControlConfiguration = new { MasterVersionControlId = 0 } }));
+            // A management tool added later has no settings in the projects made before it.
+            var database = System.Configuration.ConfigurationManager.AppSettings["DatabaseName"];
+            ApiFixture.Execute("INSERT INTO MasterManagementRepositories (Name, IsActive, CreatedDate) VALUES ('Later', 1, NOW())", database);
+            try
+            {
+                Assert.Contains(_api.Get("project/getAllProjects/UserAdmin"), p => (long)p["ProjectId"] == projectId);
+            }
+            finally
+            {
+                ApiFixture.Execute("DELETE FROM MasterManagementRepositories WHERE Name = 'Later'", database);
+            }
         }
 
         [Fact]

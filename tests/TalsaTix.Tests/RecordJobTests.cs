@@ -258,6 +258,9 @@ namespace TalsaTix.Tests
             Assert.True((bool)_api.Post("Report/save/UserAdmin", graph)["IsValid"]);
             var pinned = _api.Get("Report/getUserReportGraphDetails/UserAdmin/1").Single(g => (long)g["GraphId"] == id);
             Assert.Equal("pie", (string)pinned["GraphType"]);
+            graph["UserReportFilterDetails"][0]["Operator"] = "LIKE";
+            _api.Post("Report/save/UserAdmin", graph);
+            Assert.Equal("LIKE", (string)_api.Get("Report/getAllReportFilters/UserAdmin").Single(g => (long)g["GraphId"] == id)["UserReportFilterDetails"].Single()["Operator"]);
             Assert.NotNull(pinned["GraphSource"].First);
             Assert.True((bool)_api.Get($"Report/unpinGraphFromDashBoard/{id}/1")["IsValid"]);
             Assert.DoesNotContain(_api.Get("Report/getUserReportGraphDetails/UserAdmin/1"), g => (long)g["GraphId"] == id);
@@ -268,6 +271,7 @@ namespace TalsaTix.Tests
             Assert.True((bool)_api.Post($"Report/deleteReportFilter/{id}"));
             Assert.False((bool)_api.Post("Report/deleteReportFilter/0"));
             Assert.DoesNotContain(_api.Get("Report/getAllReportFilters/UserAdmin"), g => (long)g["GraphId"] == id);
+            Assert.False((bool)_api.Post("Report/save/UserAdmin", graph)["IsValid"]);
         }
 
         [Fact]
@@ -371,6 +375,7 @@ namespace TalsaTix.Tests
             Assert.Equal("sucess", (string)_api.Post("objectManager/pageUtility", new { pageId, targetRepoId = target, action = "copy", createdBy = "UserAdmin" }));
             var copy = _api.Get($"objectManager/getPages/{target}").Single(p => (long)p["PageId"] != otherPage);
             Assert.Equal(2, _api.Get($"objectManager/getObjects/{copy["PageId"]}").Count());
+            Page(projectId, target, ApiFixture.Unique("NoShot"), "Go", null);
         }
     }
 }
