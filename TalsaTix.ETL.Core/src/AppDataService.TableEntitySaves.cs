@@ -82,9 +82,8 @@ namespace TalsaTix.ETL.Core
             {
                 message.Message = exception.Message;
             }
-            // IsValid is set to true whether or not an exception was caught. A caller has to check
-            // Message to learn that saving or committing failed.
-            message.IsValid = true;
+            // IsValid is true only when neither Save nor Commit threw.
+            message.IsValid = message.Message == null;
 
             this._logger.Debug("AppDataService.CreateSchemaTableIndexEntityDetail method called.");
             return message;
@@ -393,9 +392,8 @@ namespace TalsaTix.ETL.Core
             {
                 message.Message = exception.Message;
             }
-            // IsValid is set to true whether or not an exception was caught. A caller has to check
-            // Message to learn that saving or committing failed.
-            message.IsValid = true;
+            // IsValid is true only when neither Save nor Commit threw.
+            message.IsValid = message.Message == null;
 
             this._logger.Debug("AppDataService.CreateSchemaTableEntityDetail method called.");
             return message;
@@ -677,10 +675,9 @@ namespace TalsaTix.ETL.Core
                 _detail = this._unitOfWork.GetRepository<ETL_schematableentitydetail>().Insert(_detail);
             }
 
-            // This check runs independently of the one above, so a column with a table catalog and
-            // a constraint name is inserted twice: once as a plain column row and once as a
-            // constraint row. Only the second inserted entity is returned.
-            if (_COLUMN_NAME != "" && _CONSTRAINT_NAME != "")
+            // A column with no table catalog is inserted here when it has a constraint name, so
+            // no column is inserted twice.
+            else if (_COLUMN_NAME != "" && _CONSTRAINT_NAME != "")
             {
                 // This is the same field mapping as the block above, with "" turned into null.
                 // Only the order of the last two fields differs, and that has no effect.

@@ -26,10 +26,9 @@ namespace TalsaTix.ETL.Core
             _logger.Debug("AppDataService.UpdateValidation method calling.");
             var model = new MessageInfo();
 
-            // ValidateUpdateTestCaseId returns false only when the id appears in the table and
-            // every row carrying it is soft-deleted; an id never stored, or one held by any live
-            // row, passes.
-            bool isexists = ValidateUpdateTestCaseId(request.CaseId);
+            // ValidateUpdateTestCaseId returns false when another live case of the project already
+            // holds the id; an id never stored, or one held only by this case, passes.
+            bool isexists = ValidateUpdateTestCaseId(request.CaseId, request.Id, request.ProjectId);
             if (isexists == false)
             {
                 model.Message = "Test Case Id already exist";
@@ -39,13 +38,14 @@ namespace TalsaTix.ETL.Core
             }
 
             // Reads the type stored before UpdateValidationDetail overwrites it, so both switches
-            // below see the old value; if no live row has this case id, validationtype is null and
-            // ToString() throws.
-            var validationtype = _unitOfWork.GetRepository<ETL_mappingfiledetail>().Queryable().Where(x => x.CaseId == request.CaseId && !x.IsDeleted).Select(x => x.ValidationType).FirstOrDefault();
+            // below see the old value. The row is found by MappingId, as the update below finds
+            // it, so a new case id in the request does not hide it. With no live row it is null,
+            // nothing is cleared, and the update below answers IsValid false.
+            var validationtype = _unitOfWork.GetRepository<ETL_mappingfiledetail>().Queryable().Where(x => x.MappingId == request.Id && !x.IsDeleted).Select(x => x.ValidationType).FirstOrDefault();
 
             // Same type: the Data and Row Count detail rows are cleared anyway, so
             // UpdateDataMapping can write them again without duplicates.
-            if (validationtype.ToString() == request.ValidationType)
+            if (validationtype?.ToString() == request.ValidationType)
             {
                 // Child rows (table, column, rule) are deleted before the parent detail row, in
                 // both switches.
@@ -68,14 +68,14 @@ namespace TalsaTix.ETL.Core
             }
             // Same query as above, run again; nothing between the two reads changes the mapping
             // row, so it returns the same stored type.
-            var validationtypeId = _unitOfWork.GetRepository<ETL_mappingfiledetail>().Queryable().Where(x => x.CaseId == request.CaseId && !x.IsDeleted).Select(x => x.ValidationType).FirstOrDefault();
+            var validationtypeId = _unitOfWork.GetRepository<ETL_mappingfiledetail>().Queryable().Where(x => x.MappingId == request.Id && !x.IsDeleted).Select(x => x.ValidationType).FirstOrDefault();
 
             // Type changed: detail rows of the old type are removed. A "Data Validation" row goes
             // through both switches only if request.ValidationType differs in one and equals in
             // the other, which the two matching comparisons rule out.
-            if (validationtypeId.ToString() != request.ValidationType)
+            if (validationtypeId?.ToString() != request.ValidationType)
             {
-                switch (validationtypeId.ToString())
+                switch (validationtypeId?.ToString())
                 {
                     case "File Validation":
                         DeleteFilePathDetails(request.Id);
@@ -96,8 +96,7 @@ namespace TalsaTix.ETL.Core
                 }
             }
 
-            // Looks up the row by MappingId == request.Id, while the case lookups above go by
-            // CaseId; the two can point at different rows.
+            // Looks up the row by MappingId == request.Id, as the type lookups above do.
             var isvalid = UpdateValidationDetail(request);
 
             // Starts false so every early return reports failure; Save and Commit are reached only
@@ -140,11 +139,12 @@ namespace TalsaTix.ETL.Core
             _logger.Debug("AppDataService.UpdateTestFileValidation method called.");
             return true;
         }
-        private bool ValidateUpdateTestCaseId(string CaseId)
+        private bool ValidateUpdateTestCaseId(string CaseId, int MappingId, int ProjectId)
         {
             _logger.Debug("AppDataService.ValidateUpdateTestCaseId method calling.");
-            // Counts only live rows; the query below also sees soft-deleted ones.
-            var Count = _unitOfWork.GetRepository<ETL_mappingfiledetail>().Queryable().Count(x => x.CaseId == CaseId && !x.IsDeleted);
+            // Counts the live rows of the project, other than the case being updated, that hold
+            // the id; the query below also sees soft-deleted ones.
+            var Count = _unitOfWork.GetRepository<ETL_mappingfiledetail>().Queryable().Count(x => x.CaseId == CaseId && !x.IsDeleted && x.MappingId != MappingId && x.ProjectId == ProjectId);
             var b = _unitOfWork.GetRepository<ETL_mappingfiledetail>().Queryable().Select(x => x.CaseId);
 
             // An id never stored passes at once, so a new id can be given to an existing case.
@@ -153,7 +153,7 @@ namespace TalsaTix.ETL.Core
                 return true;
             }
             _logger.Debug("AppDataService.ValidateUpdateTestCaseId method called.");
-            return Count > 0;
+            return Count == 0;
         }
 
         /// <summary>
