@@ -232,7 +232,7 @@ namespace TalsaTix.ETL.Core
                         }
                         else 
                         {
-                            cnn.ConnectionString = "Data Source =" + serverName + ";Database =" + databaseName + ";User ID = " + username + ";Password = " + userpassword;
+                            cnn.ConnectionString = "Data Source =" + serverName + "," + portNumber + ";Database =" + databaseName + ";User ID = " + username + ";Password = " + userpassword;
                         }
                         cnn.Open();
                         using (var cmd = new SqlCommand("use [" + databaseName.Replace("]", "]]") + "]; SELECT TABLE_SCHEMA,TABLE_NAME  FROM INFORMATION_SCHEMA.TABLES order by TABLE_NAME;", cnn))
@@ -350,7 +350,7 @@ namespace TalsaTix.ETL.Core
                 try
                 {
                     _logger.Debug("AppDataService.GetSchemaTable method calling.");
-                    NpgsqlConnection cnn = new NpgsqlConnection("Host="+serverName+";Username="+username+";Password="+ userpassword + ";Database="+databaseName+"");
+                    using NpgsqlConnection cnn = new NpgsqlConnection("Host="+serverName+";Port="+portNumber+";Username="+username+";Password="+ userpassword + ";Database="+databaseName+"");
                     cnn.Open();
 
                     using (var cmd = new NpgsqlCommand("SELECT table_schema AS \"TABLE_SCHEMA\",TABLE_NAME AS \"TABLE_NAME\" FROM information_schema.tables where table_schema NOT IN ('pg_catalog','information_schema') order by TABLE_SCHEMA,TABLE_NAME", cnn))

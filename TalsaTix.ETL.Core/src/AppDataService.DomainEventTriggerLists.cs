@@ -446,7 +446,7 @@ namespace TalsaTix.ETL.Core
             {
                 _logger.Debug("AppDataService.GetSchemaTable method calling.");
                 string ConnectionString = this._commonService.GetConnectionString((object)dataValue);
-                NpgsqlConnection conn = new NpgsqlConnection(ConnectionString);
+                using NpgsqlConnection conn = new NpgsqlConnection(ConnectionString);
                 conn.Open();
                 using (NpgsqlCommand command = new NpgsqlCommand("select distinct trigger_name from information_schema.triggers", conn))
                 {

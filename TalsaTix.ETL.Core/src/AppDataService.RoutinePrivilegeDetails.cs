@@ -189,8 +189,12 @@ namespace TalsaTix.ETL.Core
                 }
 
                 // The per-routine fragments are joined back into one JSON array and deserialized.
-                // An "Error" fragment from a failed query makes the text invalid JSON, and the
-                // deserialize call then throws.
+                // An "Error" fragment from a failed query is not JSON, so the answer is then
+                // "Error", as for a single routine.
+                if (tableSchemaGridDataList.Contains("Error"))
+                {
+                    return new List<string> { "Error" };
+                }
                 string JoinStringValue = JoinString(tableSchemaGridDataList);
                 JSValue = JsonConvert.DeserializeObject<IEnumerable<DomainModelObj.SchemaRoutineEntity>>(JoinStringValue);
 
@@ -328,7 +332,7 @@ namespace TalsaTix.ETL.Core
             {
                 _logger.Debug("AppDataService.GetPostGreRputineSchProp method calling.");
                 string connectionString = _commonService.GetConnectionString(dataValue);
-                NpgsqlConnection conn = new NpgsqlConnection(connectionString);
+                using NpgsqlConnection conn = new NpgsqlConnection(connectionString);
                 conn.Open();
                 // The subquery must return at most one row. If the routine name is overloaded or
                 // exists in several schemas, PostgreSQL raises an error and the result becomes

@@ -457,18 +457,16 @@ namespace TalsaTix.ETL.Core
                     SqlDataReader reader;
                     using (SqlConnection conn = new SqlConnection())
                     {
-                        // "windows" adds the port using the server,port form and
-                        // Trusted_Connection. In that case SQL Server uses the process's Windows
-                        // identity and ignores the user and password. The other form omits the
-                        // port, so the default instance port or an instance name in serverName
-                        // applies.
+                        // Both forms give the port in the server,port form. "windows" adds
+                        // Trusted_Connection; SQL Server then uses the process's Windows
+                        // identity and ignores the user and password.
                         if (authenticationType == "windows")
                         {
                             conn.ConnectionString = "data source =" + serverName + "," + portNumber + ";Database =" + databaseName + ";User ID = " + username + ";Password = " + userpassword + ";Trusted_Connection=True;"; 
                         }
                         else
                         {
-                            conn.ConnectionString = "Data Source =" + serverName + ";Database =" + databaseName + ";User ID = " + username + ";Password = " + userpassword;
+                            conn.ConnectionString = "Data Source =" + serverName + "," + portNumber + ";Database =" + databaseName + ";User ID = " + username + ";Password = " + userpassword;
                         }
 
                         conn.Open();
@@ -820,9 +818,8 @@ namespace TalsaTix.ETL.Core
                 {
 
                     _logger.Debug("AppDataService.GetSchemaTable method calling.");
-                    // No port is given, so Npgsql uses its default port and portNumber is not used
-                    // in this branch. The connection is disposed only when no exception occurs.
-                    NpgsqlConnection con = new NpgsqlConnection("Host = " + serverName + ";" + "Username = " + username + "; Password =" + userpassword + "; Database = " + databaseName);
+                    // The connection is disposed only when no exception occurs.
+                    NpgsqlConnection con = new NpgsqlConnection("Host = " + serverName + ";" + "Port = " + portNumber + ";" + "Username = " + username + "; Password =" + userpassword + "; Database = " + databaseName);
                     con.Open();
                     // Only key columns are listed, with column 0 as the name and column 1 as the
                     // constraint name. The filter is by table name alone across all schemas.

@@ -96,8 +96,7 @@ namespace TalsaTix.ETL.Core
                     }                    
                     else
                     {
-                        // This form names no port, so the provider's default port is used.
-                        connectionString = string.Format("Data Source ={0};Database ={1};User ID = {2};Password = {3}", dataValue.ServerName, 
+                        connectionString = string.Format("Data Source ={0},{1};Database ={2};User ID = {3};Password = {4}", dataValue.ServerName, dataValue.PortNumber,
                             dataValue.DatabaseName, dataValue.Username, dataValue.Userpassword);
                     }
                     break;
@@ -116,9 +115,8 @@ namespace TalsaTix.ETL.Core
                     connectionString= string.Format("account={0};user={1};password={2};ROLE={3};db={4};schema={5}", dataValue.AccountName, dataValue.Username, dataValue.Userpassword, 
                         dataValue.Role, dataValue.DatabaseName, dataValue.DBSchema);
                     break;
-                // No port is written, so the provider's default port applies.
                 case "Postgre":
-                    connectionString= string.Format("Host={0};Username={1};Password={2};Database={3}",dataValue.ServerName, dataValue.Username, dataValue.Userpassword, dataValue.DatabaseName);
+                    connectionString= string.Format("Host={0};Port={1};Username={2};Password={3};Database={4}",dataValue.ServerName, dataValue.PortNumber, dataValue.Username, dataValue.Userpassword, dataValue.DatabaseName);
                     break;
                 case "IBMDB2":
                     // Server and port are joined with a colon here, e.g. "db01:50000".

@@ -2144,8 +2144,8 @@ namespace TalsaTix.ETL.Core
 
                 using (var myCon = new SqlConnection())
                 {
-                    myCon.ConnectionString = "data source=" + request.ServerName + "; Database=" +
-                                             request.DatabaseName + "; User ID=" + request.Username + "; pwd=" + request.Userpassword + " ;Trusted_Connection=true";
+                    myCon.ConnectionString = "data source=" + request.ServerName + "," + request.PortNumber + "; Database=" +
+                                             request.DatabaseName + "; User ID=" + request.Username + "; pwd=" + request.Userpassword + (request.AuthenticationType?.ToLower() == "windows" ? " ;Trusted_Connection=true" : "");
                     try
                     {
                         myCon.Open();
@@ -2267,7 +2267,7 @@ namespace TalsaTix.ETL.Core
             {
                 _logger.Debug("AppDataService.GetSchemaTable method calling.");
 
-                string con = "Host = "+request.ServerName+";Username = "+request.Username+"; Password ="+request.Userpassword+"; Database = " + request.DatabaseName + "";
+                string con = "Host = "+request.ServerName+";Port = "+request.PortNumber+";Username = "+request.Username+"; Password ="+request.Userpassword+"; Database = " + request.DatabaseName + "";
 
                 NpgsqlConnection NPGSQLConn = new NpgsqlConnection(con);
                 try

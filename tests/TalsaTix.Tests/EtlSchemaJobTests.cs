@@ -133,7 +133,7 @@ namespace TalsaTix.Tests
             var schema = SchemaCase(CaseId());
             SaveView(schema.Item3);
             var column = (JObject)Rows(_api.Post("Etl/appData/getTableGridData", My("orders")))[0];
-            column.Merge(JObject.FromObject(new { Id = schema.Item3, TableName = "orders", Entity = "Table", CONSTRAINT_NAME = "", INI_TRANS = "2", INITIAL_EXTENT = "65536" }));
+            column.Merge(JObject.FromObject(new { Id = schema.Item3, TableName = "orders", Entity = "Table", CONSTRAINT_NAME = "PRIMARY", INI_TRANS = "2", INITIAL_EXTENT = "65536" }));
             Assert.True((bool)_api.Post("Etl/appData/gridData/saveTableEntity", column)["IsValid"]);
             var entities = _api.Get("Etl/appData/getSchemaValidationTabledetail/" + schema.Item2);
             Assert.Equal(new[] { "Table orders", "View v_orders" }, entities.Select(e => e["Entity"] + " " + e["EntityName"]).OrderBy(e => e));
@@ -142,6 +142,9 @@ namespace TalsaTix.Tests
             Assert.Equal("id int(11)", saved.Single()["COLUMN_NAME"] + " " + saved.Single()["COLUMN_TYPE"]);
             var index = _api.Post("Etl/appData/getSelectedIndexDataDetail", new { SchemaEntity = new[] { new { SchemaEntityId = table } } }).Single();
             Assert.Equal("2 65536", index["INI_TRANS"] + " " + index["INITIAL_EXTENT"]);
+            // A save that fails (no schema details 0) is reported as failed.
+            Assert.False((bool)_api.Post("Etl/appData/saveSchemaTableEntityDetail/save", new[] { new { Id = 0, Entity = "Table", EntityName = "orders" } })["IsValid"]);
+            Assert.False((bool)_api.Post("Etl/appData/saveSchemaTableIndexEntityDetail/save", new[] { new { Id = 0, Entity = "Index", EntityName = "ix_amount" } })["IsValid"]);
         }
 
         [Fact]
@@ -228,8 +231,11 @@ namespace TalsaTix.Tests
         [Fact]
         public void PostgreSqlConnectionsAreGivenBack()
         {
+            // An overloaded name makes the routine lookup fail.
+            PgExecute(SourceDb, "CREATE FUNCTION f_pick(x integer) RETURNS integer AS 'SELECT x' LANGUAGE SQL", "CREATE FUNCTION f_pick(x text) RETURNS text AS 'SELECT x' LANGUAGE SQL");
             Func<long> round = () =>
             {
+                _api.Post("Etl/appData/getRoutineSchemaGridData", Pg("f_pick"));
                 foreach (var kind in new[] { "Table", "View", "Trigger", "Routine", "Domain" })
                     _api.Get($"Etl/appData/get{kind}Entity/{_pgConnection}");
                 foreach (var route in new[] { "getViewGridData", "getTableGridDataIndex", "getTableGridDataColumn", "getRoutineSchemaGridData" })
@@ -242,9 +248,19 @@ namespace TalsaTix.Tests
                     return (long)new NpgsqlCommand($"SELECT COUNT(*) FROM pg_stat_activity WHERE datname = '{SourceDb}'", connection).ExecuteScalar();
                 }
             };
-            var first = round();
-            round();
-            Assert.Equal(first, round());
+            try
+            {
+                var first = round();
+                round();
+                Assert.Equal(first, round());
+                var routines = new { SchemaEntity = new object[0], Table_Name = new[] { new { ViewName = "f_double", TableName = "f_double" }, new { ViewName = "f_pick", TableName = "f_pick" } } };
+                Assert.Equal("Error", (string)_api.Post("Etl/appData/getRoutineSchemaGridData", Body(Pg("f_double"), routines)).Single());
+            }
+            finally
+            {
+                PgExecute(SourceDb, "DROP FUNCTION f_pick(integer)", "DROP FUNCTION f_pick(text)");
+            }
+            Assert.Equal("Error", (string)_api.Get($"Etl/appData/getDataBaseTable/SQL/Postgre/localhost/1/{SourceDb}/talsatix/talsatix/source/x/x/x/x/public/x")[0]);
         }
 
         [Fact]
@@ -256,6 +272,9 @@ namespace TalsaTix.Tests
             Assert.True((bool)_api.Post("Etl/appData/updateValidation", new { Id = mappingId, ProjectId = 1, CaseId = caseId, CaseName = "data now", ValidationType = "Data Validation" })["IsValid"]);
             var data = _api.Get("Etl/appData/getValidationData/" + mappingId).Single();
             Assert.Equal("data now Data Validation", data["TestCaseName"] + " " + data["ValidationType"]);
+            var other = (int)_api.Post("Etl/appData/rowValidation/save", new { ProjectId = 1, ValidationType = "Row Count Validation", CaseId = CaseId() })["Id"];
+            Assert.Equal("Test Case Id already exist", (string)_api.Post("Etl/appData/updateValidation", new { Id = other, ProjectId = 1, CaseId = caseId, ValidationType = "Row Count Validation" })["Message"]);
+            Assert.True((bool)_api.Post("Etl/appData/updateValidation", new { Id = other, ProjectId = 1, CaseId = CaseId(), ValidationType = "Row Count Validation" })["IsValid"]);
             Assert.Equal(mappingId, (int)_api.Post("Etl/appData/delete", new[] { mappingId })["MappingId"]);
             Assert.DoesNotContain(_api.Get("Etl/appData/getAllValidations"), v => (int)v["Id"] == mappingId);
         }
