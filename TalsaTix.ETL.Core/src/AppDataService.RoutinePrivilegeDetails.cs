@@ -297,9 +297,7 @@ namespace TalsaTix.ETL.Core
             try
             {
                 string connectionString = _commonService.GetConnectionString(dataValue);
-                // The connection is not in a using block. It is closed only on the success path,
-                // so when an exception is thrown it stays open until collected.
-                OleDbConnection conn = new OleDbConnection(connectionString);
+                using OleDbConnection conn = new OleDbConnection(connectionString);
                 conn.Open();
 
                 using (OleDbCommand myCommand = new OleDbCommand("select RoutineType,Parameter_Style,Sql_Data_Access,NewSavePointLevel,Parallel,Deterministic,Parm_Signature,Return_Type,Origin,Function_Type,Parm_Count,External_Action,Fenced,Null_Call,Cast_Function,Assign_Function,Scratchpad,Final_Call,Language,Implementation,SourceSpecific,SourceSchema,Ios_Per_Invoc,Insts_Per_Invoc,Ios_Per_Argbyte,Insts_Per_Argbyte,Percent_Argbytes,Initial_Ios,Initial_Insts,Internal_Prec1,Internal_Prec2,Remarks,Internal_Desc,DBInfo,Result_cols,Text,Cardinality,MethodImplemented,MethoDeffect,Func_Path,Type_Preserving,With_Func_Access, Selectivity,Overridden_MethodId,Subject_TypeSchema,Subject_TypeName,Qualifier,Scratchpad_Length,Lib_Id,Spec_Reg,Federated,AlteredTs,SourceRoutineId,Subject_TypeId,ThreadSafe,Result_Sets,Program_Type,Valid,Text_Body_Offset,Commit_On_Return,NameSpace,MethodProperty,Execution_Control,Debug_Mode,CodePage,Encoding_Scheme,Last_Regen_Time,InheritLockRequest,DefinerType,CollationId,CollationId_OrderBy,RoutineModuleId,Published,Autonomous,Dialect,Secure,StringUnits,EnvId from " +
