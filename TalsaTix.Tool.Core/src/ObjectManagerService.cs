@@ -367,6 +367,7 @@ namespace TalsaTix.Tool.Core
             catch (Exception ex)
             {
                 Console.WriteLine("========= " + ex?.ToString());
+                throw;
             }
 
             this._logger.Debug("ObjectManagerService.deleteRepositoryDetailsByRepoId method called!");
@@ -838,16 +839,17 @@ namespace TalsaTix.Tool.Core
                 _unitOfWork.Commit();
                 string imagePath = objectDetails.ObjectImageName;
                 string path = orConfig.BasePath + imagePath;
+                var objectImage = Convert.FromBase64String(pageObjectDetails.objectImage.Substring(pageObjectDetails.objectImage.IndexOf(',') + 1));
                 if (File.Exists(path))
                 {
                     File.Delete(path);
                 }
-                var objectImage = Convert.FromBase64String(pageObjectDetails.objectImage.Substring(pageObjectDetails.objectImage.IndexOf(',') + 1));
                 File.WriteAllBytes(path, objectImage);
             }
             catch (Exception ex)
             {
                 this._logger.Info("Exception occured while updating the object");
+                throw;
             }
         }
 

@@ -318,6 +318,8 @@ namespace TalsaTix.Tests
             Assert.Equal($"Renamed_{repoId}", (string)_api.Get($"objectManager/getPages/{repoId}")[0]["PageName"]);
             Assert.Equal("Repository updated sucessfully", (string)Put($"objectManager/updateRepository/{repoId}", new { Title = ApiFixture.Unique("Repo"), Description = "d" }));
             Assert.Equal(HttpStatusCode.NoContent, _api.Send(HttpMethod.Put, $"objectManager/updateFromBrowser/{objectId}", new { userName = "UserAdmin", pageObjectDetails = new[] { new { objectProperties = new { id = "user2" }, objectImage = Png } } }).StatusCode);
+            Assert.Equal(HttpStatusCode.InternalServerError, _api.Send(HttpMethod.Put, $"objectManager/updateFromBrowser/{objectId}", new { userName = "UserAdmin", pageObjectDetails = new[] { new { objectProperties = new { id = "user2" }, objectImage = "data:image/png;base64,*" } } }).StatusCode);
+            Assert.All(files, o => Assert.True(File.Exists((string)o["ObjectImageName"])));
             Assert.Equal("Record saved succcessfully", (string)_api.Post("objectManager/updateObject", new[] { new { type = "objectProperties", objectId, properties = new { id = "user3" }, createdBy = "UserAdmin" } }));
             Assert.Equal("user3", (string)_api.Get($"objectManager/getObjects/{pageId}")[0]["ObjectProperties"][0]["Value"]);
             Assert.StartsWith("The data deleted", (string)ApiFixture.Read(_api.Send(HttpMethod.Delete, $"objectManager/deleteObject/{objectId}")));
