@@ -276,6 +276,7 @@ namespace TalsaTix.ETL.Core
                                         if (value.ToUpper().Trim() == row1["TABLE_NAME"].ToString().ToUpper().Trim())
                                         {
                                             tableSchema = row1["TABLE_SCHEMA"].ToString();
+                                            schema.Rows.Remove(row1);
                                             break;
                                         }
 
@@ -284,7 +285,7 @@ namespace TalsaTix.ETL.Core
                                     {
                                         j = 30;
                                         yPos[rowIndex] = j.ToString();
-                                        returnMessage = "{" + name + ":\"" + dataValue.DatabaseName + "." + value
+                                        returnMessage = "{" + name + ":\"" + tableSchema + "." + value
                                                           + "\", Authentication :\"" + dataValue.AuthenticationType
                                                           + "\", Database :\"" + dataValue.DatabaseName
                                                           + "\", DatabaseType :\"" + dataValue.DataBaseType + "\", PortNumber :\""
@@ -297,7 +298,7 @@ namespace TalsaTix.ETL.Core
                                     {
                                         j = j + 30;
                                         yPos[rowIndex] = j.ToString();
-                                        returnMessage += "{" + name + ":\"" + dataValue.DatabaseName + "." + value
+                                        returnMessage += "{" + name + ":\"" + tableSchema + "." + value
                                                           + "\", Authentication :\"" + dataValue.AuthenticationType
                                                           + "\", Database :\"" + dataValue.DatabaseName + "\", DatabaseType :\""
                                                           + dataValue.DataBaseType + "\", PortNumber :\""
@@ -382,6 +383,7 @@ namespace TalsaTix.ETL.Core
                                         if (value.ToUpper().Trim() == row1["TABLE_NAME"].ToString().ToUpper().Trim())
                                         {
                                             tableSchema = row1["TABLE_SCHEMA"].ToString();
+                                            schema.Rows.Remove(row1);
                                             break;
                                         }
 

@@ -184,6 +184,7 @@ namespace TalsaTix.ETL.Core
                                             if (columnData.ToUpper().Trim() == dr["TABLE_NAME"].ToString().ToUpper().Trim())
                                             {
                                                 schemaName = dr["TABLE_SCHEMA"].ToString();
+                                                dt.Rows.Remove(dr);
                                                 break;
 
                                             }
@@ -276,6 +277,7 @@ namespace TalsaTix.ETL.Core
                                             if (columnData.ToUpper().Trim() == dr["TABLE_NAME"].ToString().ToUpper().Trim())
                                             {
                                                 schemaName = dr["TABLE_SCHEMA"].ToString();
+                                                dt.Rows.Remove(dr);
                                                 break;
 
                                             }
@@ -285,7 +287,7 @@ namespace TalsaTix.ETL.Core
                                             coordinateY1 = 30;
                                             number[i] = coordinateY1.ToString();
 
-                                            strReport = '{' + columnName + ':' + '"' + databaseName + "." + columnData + '"' + ", Authentication :" + '"' + authenticationType + '"' + ", Database :" + '"' + databaseName + '"' + ", DatabaseType :" + '"' + databaseType + '"' + ", PortNumber :" + '"' + portNumber.ToString() + '"' + ", Username :" + '"' + username + '"' + ", ServerName :" + '"' + serverName + '"' + ", Userpassword :" + '"' + userpassword + '"' + ", id :" + '"' + id.ToString() + '"' + ", coordinateY1" + ":" + '"' + number[i] + '"' + ",option" + ":" + '"' + option + '"' + ",visible" + ":" + '"' + Vis + '"';
+                                            strReport = '{' + columnName + ':' + '"' + schemaName + "." + columnData + '"' + ", Authentication :" + '"' + authenticationType + '"' + ", Database :" + '"' + databaseName + '"' + ", DatabaseType :" + '"' + databaseType + '"' + ", PortNumber :" + '"' + portNumber.ToString() + '"' + ", Username :" + '"' + username + '"' + ", ServerName :" + '"' + serverName + '"' + ", Userpassword :" + '"' + userpassword + '"' + ", id :" + '"' + id.ToString() + '"' + ", coordinateY1" + ":" + '"' + number[i] + '"' + ",option" + ":" + '"' + option + '"' + ",visible" + ":" + '"' + Vis + '"';
 
                                         }
                                         else
@@ -293,7 +295,7 @@ namespace TalsaTix.ETL.Core
                                             coordinateY1 += 30;
                                             number[i] = coordinateY1.ToString();
 
-                                            strReport = strReport + '{' + columnName + ':' + '"' + databaseName + "." + columnData + '"' + ", Authentication :" + '"' + authenticationType + '"' + ", Database :" + '"' + databaseName + '"' + ", DatabaseType :" + '"' + databaseType + '"' + ", PortNumber :" + '"' + portNumber.ToString() + '"' + ", Username :" + '"' + username + '"' + ", ServerName :" + '"' + serverName + '"' + ", Userpassword :" + '"' + userpassword + '"' + ", id :" + '"' + id.ToString() + '"' + ", coordinateY1" + ":" + '"' + number[i] + '"' + ",option" + ":" + '"' + option + '"' + ",visible" + ":" + '"' + Vis + '"';
+                                            strReport = strReport + '{' + columnName + ':' + '"' + schemaName + "." + columnData + '"' + ", Authentication :" + '"' + authenticationType + '"' + ", Database :" + '"' + databaseName + '"' + ", DatabaseType :" + '"' + databaseType + '"' + ", PortNumber :" + '"' + portNumber.ToString() + '"' + ", Username :" + '"' + username + '"' + ", ServerName :" + '"' + serverName + '"' + ", Userpassword :" + '"' + userpassword + '"' + ", id :" + '"' + id.ToString() + '"' + ", coordinateY1" + ":" + '"' + number[i] + '"' + ",option" + ":" + '"' + option + '"' + ",visible" + ":" + '"' + Vis + '"';
 
                                         }
                                         

@@ -70,14 +70,14 @@ namespace TalsaTix.ETL.Core
                 // Extract the roles from the command result
                 var values = result.Values.ToList();
                 var firstrow = values[0];
-                var valueRow = firstrow[0];
-                var dict = BsonTypeMapper.MapToDotNetValue(valueRow)
-    as IDictionary<string, object>;
-                var role = dict["role"];
-                data = new string[1];
+                data = new string[firstrow.AsBsonArray.Count];
 
-                for (int i = 0; i < 1; i++)
+                for (int i = 0; i < data.Length; i++)
                 {
+                    var valueRow = firstrow[i];
+                    var dict = BsonTypeMapper.MapToDotNetValue(valueRow)
+        as IDictionary<string, object>;
+                    var role = dict["role"];
                     temp = ("{ role:\"" + (role?.ToString()) + "\", Authentication :\"" + dataValue.AuthenticationType + "\", Database :\""
                         + dataValue.DatabaseName + "\", DatabaseType :\"" + dataValue.DataBaseType + "\", PortNumber :\"" + dataValue.PortNumber.ToString()
                         + "\", Username :\"" + dataValue.Username + "\", ServerName :\"" + dataValue.ServerName + "\", Userpassword :\"" + dataValue.Userpassword + "\",AuthenticationType:\"" + dataValue.AuthenticationType + "\",ServiceId:\"" + dataValue.ServiceId + "\",ServiceName:\"" + dataValue.ServiceName + "\"}");
@@ -142,14 +142,14 @@ namespace TalsaTix.ETL.Core
                 // Extract the users from the command result
                 var values = result.Values.ToList();
                 var firstrow = values[0];
-                var valueRow = firstrow[0];
-                var dict = BsonTypeMapper.MapToDotNetValue(valueRow)
-    as IDictionary<string, object>;
-                var user = dict["user"];
-                data = new string[1];
+                data = new string[firstrow.AsBsonArray.Count];
 
-                for (int i = 0; i < 1; i++)
+                for (int i = 0; i < data.Length; i++)
                 {
+                    var valueRow = firstrow[i];
+                    var dict = BsonTypeMapper.MapToDotNetValue(valueRow)
+        as IDictionary<string, object>;
+                    var user = dict["user"];
                     temp = ("{ user:\"" + (user?.ToString()) + "\", Authentication :\"" + dataValue.AuthenticationType + "\", Database :\""
                         + dataValue.DatabaseName + "\", DatabaseType :\"" + dataValue.DataBaseType + "\", PortNumber :\"" + dataValue.PortNumber.ToString()
                         + "\", Username :\"" + dataValue.Username + "\", ServerName :\"" + dataValue.ServerName + "\", Userpassword :\"" + dataValue.Userpassword + "\",AuthenticationType:\"" + dataValue.AuthenticationType + "\",ServiceId:\"" + dataValue.ServiceId + "\",ServiceName:\"" + dataValue.ServiceName + "\"}");

@@ -537,7 +537,7 @@ namespace TalsaTix.ETL.Core
             if (existingConnection == true)
             {
                 var updateConnectionDetail = UpdateConnectionDetail_sqlForm(request);
-                messageInfo.IsValid = true;
+                messageInfo.IsValid = updateConnectionDetail;
                 if (updateConnectionDetail == false)
                 {
                     return messageInfo;
@@ -1558,8 +1558,8 @@ namespace TalsaTix.ETL.Core
             {
                 var ftpRequest = (FtpWebRequest)WebRequest.Create(request.fileServerLocation);
                 ftpRequest.Method = WebRequestMethods.Ftp.ListDirectory;
-                var response = (FtpWebResponse)ftpRequest.GetResponse();
-                StreamReader sr = new StreamReader(response.GetResponseStream());
+                using var response = (FtpWebResponse)ftpRequest.GetResponse();
+                using StreamReader sr = new StreamReader(response.GetResponseStream());
                 string files = sr.ReadLine();
 
                 while (!string.IsNullOrEmpty(files))

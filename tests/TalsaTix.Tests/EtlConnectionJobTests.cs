@@ -99,6 +99,7 @@ namespace TalsaTix.Tests
         public void DatabaseConnectionIsSavedTestedAndReadBack()
         {
             var id = SaveDbConnection("MySQL", 3306);
+            Assert.False((bool)_api.Post("Etl/Connection/connectionDetail_sqlForm/save", new { ConnectionId = 0 })["IsValid"]);
             var form = _api.Get("Etl/Connection/getDatabaseFormsData/" + id).Single();
             Assert.Equal((UserDb, "talsatix"), ((string)form["DatabaseName"], (string)form["Userpassword"]));
             var test = _api.Post("Etl/Connection/testConnection/test", form);
